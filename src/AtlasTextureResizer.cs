@@ -1,0 +1,13 @@
+/*
+ * Marker component; SetOriginalTexture resets the scale of objects carrying it to one.
+ */
+using UnityEngine;
+
+public class AtlasTextureResizer : MonoBehaviour
+{
+    public float SetSizeToWhenInAtlas;
+
+    public AtlasTextureResizer()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Picks which kind of icon floats up: weapon, potion or heal.
+/// </summary>
+public enum FloatingIconType
+{
+    Weapon,
+    Potion,
+    Heal
+}

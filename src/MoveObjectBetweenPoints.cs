@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class MoveObjectBetweenPoints : MonoBehaviour
+{
+    public float secondsForOneLength;
+    public float movementDistance;
+    public float startOffset;
+    Vector3 frometh;
+    Vector3 untoeth;
+
+    // Use this for initialization
+    void Start()
+    {
+        frometh = transform.localPosition + startOffset * Vector3.up;
+        // Also moves the object up by movementDistance straight away, so untoeth starts at the
+        // raised position.
+        untoeth = transform.localPosition = transform.localPosition + Vector3.up * movementDistance;
+    
+        untoeth += startOffset * Vector3.up;
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+
+        // Eases back and forth once per secondsForOneLength; going through Vector2 drops z to 0,
+        // and 0.75 is added to y.
+        transform.localPosition =Vector2.Lerp(frometh, untoeth, Mathf.SmoothStep(0f, 1f, Mathf.PingPong(Time.time / secondsForOneLength, 1))) + new Vector2(0,0.75f);
+
+    }
+}
