@@ -14,7 +14,7 @@ public class AreaInteractable : MonoBehaviour
     void Awake()
     {
         // Areas with id None are not registered, so FetchArea cannot find them.
-        if (id != WorldObjectId.None)
+        if (id != WorldObjectId.NoneImportant)
         {
             AreaManager.Instance.RegisterArea(this);
         }        
@@ -63,7 +63,7 @@ public class AreaInteractable : MonoBehaviour
 
     void OnDestroy()
     {
-        if (id != WorldObjectId.None && AreaManager.Instance != null)
+        if (id != WorldObjectId.NoneImportant && AreaManager.Instance != null)
         {
             AreaManager.Instance.UnRegisterArea(this);
         }

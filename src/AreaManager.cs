@@ -122,7 +122,7 @@ public class AreaManager : MonoSingleton<AreaManager>
     public AreaInteractable FetchArea(WorldObjectId id)
     {
 
-        if (id == WorldObjectId.None)
+        if (id == WorldObjectId.NoneImportant)
         {
             return null;
         }

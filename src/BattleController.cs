@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
-using H = Helper;
 using DarkTonic.MasterAudio;
 using UnityEngine.SceneManagement;
 

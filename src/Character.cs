@@ -364,7 +364,7 @@ public class Character : Singleton<Character>
         // Only the first bonus of the item is applied, and the list must hold at least one entry.
         var bonus = item.Bonuses[0];
 
-        bonus.ApplyBonus();
+        bonus.ApplyBonus(null);
 
         // Without an index the potion is applied but nothing is removed from the usable item
         // slots.

@@ -227,8 +227,8 @@ public class CharacterPartView : PartialView
 
         weightPeneltyLabel.text = weightText;
 
-        // Any load other than Normalt uses the overload sprite.
-        if (Singleton<Character>.Instance.EquipLoad != EquipLoad.Normalt)
+        // Any load other than Light uses the overload sprite.
+        if (Singleton<Character>.Instance.EquipLoad != EquipLoad.Light)
         {
             weightSprite.spriteName = "weight overload";
         }

@@ -88,19 +88,19 @@ public class DialogSequence : AnimationSequence
     public List<DialogAnswer> GetAnswers()
     {
         List<DialogAnswer> answers = new List<DialogAnswer>();
-        if (answer1 != null && answer1.type != AnswerEnum.NoAnswer)
+        if (answer1 != null && answer1.type != DialogType.NoAnswer)
         {
             answers.Add(answer1);
         }
-        if (answer2 != null && answer2.type != AnswerEnum.NoAnswer)
+        if (answer2 != null && answer2.type != DialogType.NoAnswer)
         {
             answers.Add(answer2);
         }
-        if (answer3 != null && answer3.type != AnswerEnum.NoAnswer)
+        if (answer3 != null && answer3.type != DialogType.NoAnswer)
         {
             answers.Add(answer3);
         }
-        if (answer4 != null && answer4.type != AnswerEnum.NoAnswer)
+        if (answer4 != null && answer4.type != DialogType.NoAnswer)
         {
             answers.Add(answer4);
         }

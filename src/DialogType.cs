@@ -18,5 +18,9 @@ public enum DialogType{
 	OpenInventory,
 	OpenQuestLog,
 	RequireItem,
-	WorldEventMaybe
+	WorldEventMaybe,
+	/// <summary>
+	/// Marks an answer slot that is not used.
+	/// </summary>
+	NoAnswer
 }

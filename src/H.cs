@@ -232,7 +232,7 @@ public class H
 		yield return null;
 	}
 
-	public static IEnumerator smoothMoveTo (Transform toMove, Vector3 to, float smoothTime, float precision)
+	public static IEnumerator smoothMoveTo (Transform toMove, Vector3 to, float smoothTime, float precision = 0.01f)
 	{
 		var lerpVelocity = Vector3.zero;
 		// Ends only once x and y are both strictly within precision of the target; z is not

@@ -366,7 +366,7 @@ public class Hud : MonoSingleton<Hud>
     public void AddTextOverlayInteraction(string text, Transform worldObject, OverlayType type)
     {
         // Only these three types set a colour. Any other type keeps the previous colour.
-        if (type == OverlayType.Interact)
+        if (type == OverlayType.Talk)
         {
             this.overLayText.color = new Color32(255, 255, 255, 173);
         }

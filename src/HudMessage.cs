@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 
 /// <summary>
 /// Data carried to the HUD for one message, with optional xp and gold amounts.

@@ -63,7 +63,7 @@ public class Item : ICloneable
             } 
             set
             {
-                tempCost = value;
+                tempCost = (int)value;
             }
         }
         public ObscuredInt InventorySlotPlace { get; set; }

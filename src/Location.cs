@@ -15,7 +15,7 @@ public class Location : MonoBehaviour {
     public void Setup()
     {
         // Default behaviour
-        if (requirement.RequiredActiveQuest != QuestId.none && !requirement.IsActiveRequiredQuestActive())
+        if (requirement.RequiredActiveQuest != QuestId.None && !requirement.IsActiveRequiredQuestActive())
         {
             gameObject.SetActive(false);
             return;

@@ -37,7 +37,7 @@ public class LootManager : Singleton<LootManager> {
 
             // Highest enemy level divided by 2.5, rounded up: level 6 allows items up to level 3.
             var itemRarity = (int)System.Math.Ceiling((decimal)(enemy.Level / 2.50f));
-            items = Singleton<ItemRepository>.Instance.GetItems().Where(x => x.ItemLevel <= itemRarity).Where(x => x.Rarity < ItemRarity.SetItem).ToList();
+            items = Singleton<ItemRepository>.Instance.GetItems().Where(x => x.ItemLevel <= itemRarity).Where(x => x.Rarity < ItemRarity.Set).ToList();
             // Usable items are excluded except these three IDs.
             items = items.Where(x => x.PrimaryType != PrimaryType.UsableItem || x.ID == 33 || x.ID == 118 || x.ID == 119).ToList();
         }

@@ -1,5 +1,3 @@
-using Anima2D;
-using CodeStage.AntiCheat.Storage;
 using UnityEngine;
 
 /// <summary>

@@ -4,10 +4,8 @@
  * keeps its default until it is assigned.
  */
 using UnityEngine;
-using MG_Survivor.Enum;
 
 using CodeStage.AntiCheat.ObscuredTypes;
-using MG_Survivor.VO;
 
 public class Monster 
 { 

@@ -1,7 +1,6 @@
 /*
  * Loads the monster prefab whose Resources path equals the enemy's enum name.
  */
-using MG_Survivor.Enum;
 using UnityEngine;
 
 public class MonsterManager : Singleton<MonsterManager>

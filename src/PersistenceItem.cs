@@ -17,6 +17,6 @@ public class PersistenceItem
     {
         Id = item.ID;
         InventorySlotPlace = item.InventorySlotPlace;
-        equipiedSlot = Singleton<CharacterEquipment>.Instance.GetSlotEquipedTo(item);
+        equipiedSlot = (int)Singleton<CharacterEquipment>.Instance.GetSlotEquipedTo(item);
     }
 }

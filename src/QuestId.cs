@@ -1,5 +1,5 @@
 /// <summary>
-/// Quest identifiers with explicit values in bands (1-3, 10, 20-34, 40-43), so ids aren't
+/// Quest identifiers with explicit values in bands (1-3, 10, 20-34, 40-44), so ids aren't
 /// contiguous and a count of quests can't stand for the highest id.
 /// </summary>
 public enum QuestId
@@ -27,5 +27,6 @@ public enum QuestId
     SokriatiesBuddy = 40,
     TheMissingLumberJack = 41,
     WalkerOfSoil1 = 42,
-    PetyrEyelessInfo= 43
+    PetyrEyelessInfo= 43,
+    Chat = 44
 }

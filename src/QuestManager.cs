@@ -1,9 +1,4 @@
-using Code.SteamShim;
 using CodeStage.AntiCheat.ObscuredTypes;
-using MessageHub;
-using SiphoningRealms.Code.QuestSystem;
-using SiphoningRealms.CraftingSystem;
-using SiphoningRealms.GlobalUi.HUD;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -67,7 +62,7 @@ public class QuestManager : Singleton<QuestManager>
     /// </summary>
     public KillQuestPart GetQuestPartThatWantsToTalkAfterFight(WorldObjectId id)
     {
-        if (id == WorldObjectId.None)
+        if (id == WorldObjectId.NoneImportant)
         {
             return null;
         }
@@ -201,7 +196,7 @@ public class QuestManager : Singleton<QuestManager>
                 QuestId qid = q.Id;
                 List<QuestPart> qps = new List<QuestPart>();
                 qps.Add(finishedQuestPart);
-                MessageHub.MessageHub.Publish<TinyNewQuestEventMessage>(new TinyNewQuestEventMessage(qid, qps));
+                MessageHub.Publish<TinyNewQuestEventMessage>(new TinyNewQuestEventMessage(qid, qps));
                 Singleton<AnalyticsController>.Instance.QuestProgress((int)q.Id, (int)finishedQuestPart.Id, (int)Singleton<Character>.Instance.Level, QuestAnalyticEvent.Completed);
             }
             else
@@ -225,7 +220,7 @@ public class QuestManager : Singleton<QuestManager>
                 QuestId qid = q.Id;
                 List<QuestPart> qps = new List<QuestPart>();
                 qps.Add(finishedQuestPart);
-                MessageHub.MessageHub.Publish<TinyNewQuestEventMessage>(new TinyNewQuestEventMessage(qid, qps));
+                MessageHub.Publish<TinyNewQuestEventMessage>(new TinyNewQuestEventMessage(qid, qps));
             }
         }
         return finishedQuestPart;

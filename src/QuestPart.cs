@@ -1,5 +1,3 @@
-using MessageHub;
-using SiphoningRealms.Code.Services.Messages;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -266,7 +264,7 @@ public class TalkQuestPart : QuestPart
     public override bool CheckIfPlayerFinishedAQuest(QuestCheck questCheck)
     {
         // A check without a talker never matches, even a part whose TalkerId is None.
-        if(questCheck.TalkerId == WorldObjectId.None)
+        if(questCheck.TalkerId == WorldObjectId.NoneImportant)
         {
             return false;
         }
@@ -303,7 +301,7 @@ public class TravelToQuestPart : QuestPart
             }
         }
         // Object targets are reached through the check's TalkerId, not a separate travel field.
-        if(questCheck.TalkerId != WorldObjectId.None && WorldObjectToTravelTo == questCheck.TalkerId)
+        if(questCheck.TalkerId != WorldObjectId.NoneImportant && WorldObjectToTravelTo == questCheck.TalkerId)
         {
             return true;
         }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class QuestSequence : AnimationSequence
 {
 
-    public QuestId QuestIdToStart = QuestId.NoneImportant;
+    public QuestId QuestIdToStart = QuestId.None;
     public WorldObjectId WorldObjectIdToInteractiWith = WorldObjectId.NoneImportant;
     /// <summary>
     /// Starts the quest when one is set; otherwise it runs a finished-quest check against the given
@@ -14,7 +14,7 @@ public class QuestSequence : AnimationSequence
     /// </summary>
     public override IEnumerator PlaySequence(SequenceJumper sequenceJumper)
     {
-        if (QuestIdToStart != QuestId.NoneImportant)
+        if (QuestIdToStart != QuestId.None)
         {
             var quest = Singleton<QuestManager>.Instance.GetQuest(QuestIdToStart);
             quest.StartQuest();

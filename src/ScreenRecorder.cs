@@ -13,7 +13,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using MG_Survivor.VO;
 
 public class ScreenRecorder : MonoBehaviour
 {

@@ -40,7 +40,7 @@ public class ShopInWorld : MonoBehaviour {
         items = items.Where(x => x.Rarity.Equals(itemsAmountAndType.rarity)).ToList();
 
         if (itemsAmountAndType.primaryType.Equals(PrimaryType.HandHeld)) {
-            if (itemsAmountAndType.weaponType != WeaponType.Undefined) {
+            if (itemsAmountAndType.weaponType != WeaponType.None) {
                 // Casts every item to HandHeld, so this filter only runs for the HandHeld type.
                 items = items.Where(x => ((HandHeld)x).weaponType.Equals(itemsAmountAndType.weaponType)).ToList();
             }

@@ -22,7 +22,7 @@ public class ShopManager : Singleton<ShopManager> {
                 newStore.items.Add(Singleton<ItemRepository>.Instance.GetItem(item.Id));
             }
             newStore.Id = (WorldObjectId)store.storeId;
-            if (newStore.Id == WorldObjectId.None) {
+            if (newStore.Id == WorldObjectId.NoneImportant) {
                 Debug.Log("Trying to load store with id none important");
                 continue;
             }
@@ -107,7 +107,7 @@ public class ShopManager : Singleton<ShopManager> {
         }
 
         if (itemsAmountAndType.PrimaryType.Equals(PrimaryType.HandHeld)) {
-            if (itemsAmountAndType.WeaponType != WeaponType.Undefined) {
+            if (itemsAmountAndType.WeaponType != WeaponType.None) {
                 items = items.Where(x => ((HandHeld)x).weaponType.Equals(itemsAmountAndType.WeaponType)).ToList();
             }
         }

@@ -189,7 +189,7 @@ public class ShopView : View
         weight.text = itemPresent.GetWeightString();
         weight.transform.parent.gameObject.SetActive(true);
 
-        if (item.Rarity != ItemRarity.Normal) {
+        if (item.Rarity != ItemRarity.Common) {
             itemRarity.text = item.Rarity.GetRarityName();
         } else {
             itemRarity.text = string.Empty;

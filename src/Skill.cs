@@ -1,4 +1,3 @@
-using SiphonRealms;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

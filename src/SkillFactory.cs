@@ -26,7 +26,7 @@ public class SkillFactory {
 
 		// Several prerequisites are passed as a list; the 5 fills the {1} cap in the description
 		// via ModifierTwo.
-		AddSkill(SkillId.VamphiricTouch,	"Vampiric Touch",			2f, 10,SkillCategory.Vitality, "Gain {0}% of damage dealt with weapons in HP. (Max {1}% of MAX HP per turn)", 20, new List<SkillId>(){SkillId.FocusedMind, SkillId.ExtraCombo, SkillId.GreaterHelath}, 5f);
+		AddSkill(SkillId.VampiricTouch,	"Vampiric Touch",			2f, 10,SkillCategory.Vitality, "Gain {0}% of damage dealt with weapons in HP. (Max {1}% of MAX HP per turn)", 20, new List<SkillId>(){SkillId.FocusedMind, SkillId.ExtraCombo, SkillId.GreaterHelath}, 5f);
 
 		AddSkill(SkillId.HardHitter,		"Hard Hitter",				1f,3,SkillCategory.Anger,"+{0} Max DMG for weapons");
 		AddSkill(SkillId.PreciseHitter,		"Precise Hitter",			0.5f,20,SkillCategory.Anger,"Chance for critial hit +{0}%",3,SkillId.HardHitter);
@@ -54,7 +54,7 @@ public class SkillFactory {
 		AddSkill(SkillId.StrongBack,		"Strong Back",				2f,15,SkillCategory.Deceit,"+{0} Max Equip Load",3,SkillId.LesserDodge);
 
 		AddSkill(SkillId.ExtraPocket,		"Extra Pocket",				1f,1,SkillCategory.Deceit,"+{0} Crafting slot",3,SkillId.StrongBack);
-		AddSkill(SkillId.BackpackerSkill,	"Backpacker",				1f,1,SkillCategory.Deceit,"+{0} Potion Inventory Slots",1, new List<SkillId>(){SkillId.ExtraPocket, SkillId.ExperienceFever}, 0);
+		AddSkill(SkillId.Backpacker,	"Backpacker",				1f,1,SkillCategory.Deceit,"+{0} Potion Inventory Slots",1, new List<SkillId>(){SkillId.ExtraPocket, SkillId.ExperienceFever}, 0);
 
 	}
 

@@ -80,7 +80,7 @@ public class SkillManager : Singleton<SkillManager>
         foreach (Skill skill in skillList)
         {
             // Sums modifier values over all listed skills; ids not registered add nothing.
-            if (ids.Any(x => x == skill.Id))
+            if (ids.Any(x => (int)x == skill.Id))
                 counter += skill.GetSkillModfierVaule();
         }
         return counter;
@@ -97,7 +97,7 @@ public class SkillManager : Singleton<SkillManager>
     {
         foreach (Skill skill in skillList)
         {
-            if (id == skill.Id)
+            if ((int)id == skill.Id)
                 return skill.GetSkillModfierVaule();
         }
 
@@ -116,7 +116,7 @@ public class SkillManager : Singleton<SkillManager>
 
         foreach (Skill skill in skillList)
         {
-            if (id == skill.Id)
+            if ((int)id == skill.Id)
                 return skill.GetSkillModiferTwo();
         }
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Character;
 
 /// <summary>
 /// UI screen that is shown after a fight is won.

@@ -10,5 +10,8 @@ public enum ViewType{
 	Victory,
 	CompareItem,
 	ConfirmPopUp,
-	Menu
+	Menu,
+	Crafting,
+	OptionWindow,
+	PopUp
 }

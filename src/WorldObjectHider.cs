@@ -34,32 +34,32 @@ public class WorldObjectHider : MonoBehaviour
         newQuestToken = MessageHub.Subscribe<TinyNewQuestEventMessage>(OnNewQuestEvent);
         // The required event takes priority: when both events are set, only the required one is
         // applied at start.
-        if (reqWorldEventId != WorldEventId.NONE)
+        if (reqWorldEventId != WorldEventId.None)
         {
             SetFromEventId(reqWorldEventId);
         }
-        else if (disWorldEventId != WorldEventId.NONE)
+        else if (disWorldEventId != WorldEventId.None)
         {
             SetFromEventId(disWorldEventId);
         }
 
-        if (requirment.RequiredFinishedQuest != QuestId.NONE)
+        if (requirment.RequiredFinishedQuest != QuestId.None)
         {
             SetFromQuest(requirment.RequiredFinishedQuest);
         }
-        if (requirment.RequiredActiveQuest != QuestId.NONE)
+        if (requirment.RequiredActiveQuest != QuestId.None)
         {
             SetFromQuest(requirment.RequiredActiveQuest);
         }
-        if (requirment.RequiredFinishedQuest != QuestId.NONE)
+        if (requirment.RequiredFinishedQuest != QuestId.None)
         {
             SetFromQuest(requirment.RequiredFinishedQuest);
         }
-        if (requirment.DisqFinishedQuest != QuestId.NONE)
+        if (requirment.DisqFinishedQuest != QuestId.None)
         {
             SetFromQuest(requirment.DisqFinishedQuest);
         }
-        if (requirment.DisquActiveOrFinishedeQuest != QuestId.NONE)
+        if (requirment.DisquActiveOrFinishedeQuest != QuestId.None)
         {
             SetFromQuest(requirment.DisquActiveOrFinishedeQuest);
         }
@@ -76,7 +76,7 @@ public class WorldObjectHider : MonoBehaviour
     {
         // The numeric id from the message is cast to WorldEventId, and SetFromEventId ignores any
         // id that matches neither configured event.
-        MonoSingleton<ActionEnqueuer>.Instance.RunOrWaitForAnimationDone(() => SetFromEventId((WorldEventId)newEvent.WorldEvent.Id));
+        MonoSingleton<ActionEnqueuer>.Instance.RunOrWaitForAnimationDone(() => SetFromEventId((WorldEventId)(int)newEvent.WorldEvent.Id));
     }
 
     public void OnNewQuestEvent(TinyNewQuestEventMessage newEvent)
@@ -90,12 +90,12 @@ public class WorldObjectHider : MonoBehaviour
     {
         // Example: with reqWorldEventId set, the object is shown if the character has that event
         // and hidden if not.
-        if (reqWorldEventId != WorldEventId.NONE && eventId == reqWorldEventId)
+        if (reqWorldEventId != WorldEventId.None && eventId == reqWorldEventId)
         {
             bool isEventActive = Character.Instance.HasWorldEvent(reqWorldEventId);
             SetGameObject(isEventActive);
         }
-        else if (disWorldEventId != WorldEventId.NONE && eventId == disWorldEventId)
+        else if (disWorldEventId != WorldEventId.None && eventId == disWorldEventId)
         {
             // This test is inverted, so the object stays visible until the disqualifying event is
             // present.
@@ -110,7 +110,7 @@ public class WorldObjectHider : MonoBehaviour
         // finished, then disqualifying active-or-finished. Later checks override earlier ones.
         // Example: the required active quest is active (show) but the disqualifying finished quest
         // is finished (hide), so the object ends hidden.
-        if (requirment.RequiredActiveQuest != QuestId.NONE)
+        if (requirment.RequiredActiveQuest != QuestId.None)
         {
             if (requirment.IsActiveRequiredQuestActive())
             {
@@ -122,7 +122,7 @@ public class WorldObjectHider : MonoBehaviour
             }
         }
 
-        if (requirment.RequiredFinishedQuest != QuestId.NONE)
+        if (requirment.RequiredFinishedQuest != QuestId.None)
         {
             if (requirment.IsFinishedRequiredQuestFinsihed())
             {
@@ -133,7 +133,7 @@ public class WorldObjectHider : MonoBehaviour
                 SetGameObject(false);
             }
         }
-        if (requirment.DisqFinishedQuest != QuestId.NONE)
+        if (requirment.DisqFinishedQuest != QuestId.None)
         {
             if (requirment.IsDisqFinishedQuestFinshed())
             {
@@ -144,7 +144,7 @@ public class WorldObjectHider : MonoBehaviour
                 SetGameObject(true);
             }
         }
-        if (requirment.DisquActiveOrFinishedeQuest != QuestId.NONE)
+        if (requirment.DisquActiveOrFinishedeQuest != QuestId.None)
         {
             if (requirment.IsActiveOrFinishedDisqualifiedQuestActiveOrFinished())
             {

@@ -1,0 +1,7 @@
+/// <summary>
+/// What an achievement is earned for.
+/// </summary>
+public enum AchivementType
+{
+	WorldInformation
+}

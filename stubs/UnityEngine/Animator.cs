@@ -1,0 +1,25 @@
+// Stand-in for Unity's Animator: plays nothing; triggers are recorded in order and parameters kept (both readable by tests).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		public float speed = 1f;
+		public readonly List<string> triggers = new List<string>();
+		public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+
+		public void SetTrigger(string name) { triggers.Add(name); }
+		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public void SetFloat(string name, float value) { parameters[name] = value; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+	}
+
+	public struct AnimatorStateInfo
+	{
+		public float length;
+		public float normalizedTime;
+		public bool IsName(string name) { return false; }
+	}
+}

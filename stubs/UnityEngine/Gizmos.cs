@@ -1,0 +1,29 @@
+// Stand-in for Unity's Gizmos and immediate-mode GUI (GUI, GUIStyle, TextAnchor): values are kept, nothing is drawn.
+namespace UnityEngine
+{
+	public static class Gizmos
+	{
+		public static Color color = Color.white;
+		public static void DrawSphere(Vector3 center, float radius) { }
+		public static void DrawCube(Vector3 center, Vector3 size) { }
+	}
+
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+	public class GUIStyleState
+	{
+		public Color textColor = Color.black;
+	}
+
+	public class GUIStyle
+	{
+		public TextAnchor alignment;
+		public int fontSize;
+		public GUIStyleState normal = new GUIStyleState();
+	}
+
+	public static class GUI
+	{
+		public static void Label(Rect position, string text, GUIStyle style) { }
+	}
+}

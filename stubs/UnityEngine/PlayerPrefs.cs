@@ -1,0 +1,52 @@
+// Stand-in for Unity's PlayerPrefs: kept in a JSON file under persistentDataPath.
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
+		class Store
+		{
+			public Dictionary<string, int> i { get; set; } = new Dictionary<string, int>();
+			public Dictionary<string, float> f { get; set; } = new Dictionary<string, float>();
+			public Dictionary<string, string> s { get; set; } = new Dictionary<string, string>();
+		}
+
+		static Store store;
+		static string loadedFrom;
+		static string File_ { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+
+		static Store Data
+		{
+			get
+			{
+				if (store == null || loadedFrom != File_)
+				{
+					loadedFrom = File_;
+					store = File.Exists(loadedFrom) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(loadedFrom)) : new Store();
+				}
+				return store;
+			}
+		}
+
+		static void Set<T>(Dictionary<string, T> d, string key, T value)
+		{
+			DeleteKey(key);
+			d[key] = value;
+			Save();
+		}
+
+		public static int GetInt(string key, int defaultValue = 0) { return Data.i.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0f) { return Data.f.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static string GetString(string key, string defaultValue = "") { return Data.s.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static void SetInt(string key, int value) { Set(Data.i, key, value); }
+		public static void SetFloat(string key, float value) { Set(Data.f, key, value); }
+		public static void SetString(string key, string value) { Set(Data.s, key, value); }
+		public static bool HasKey(string key) { return Data.i.ContainsKey(key) || Data.f.ContainsKey(key) || Data.s.ContainsKey(key); }
+		public static void DeleteKey(string key) { Data.i.Remove(key); Data.f.Remove(key); Data.s.Remove(key); Save(); }
+		public static void DeleteAll() { store = new Store(); Save(); }
+		public static void Save() { File.WriteAllText(loadedFrom = File_, JsonSerializer.Serialize(Data)); }
+	}
+}

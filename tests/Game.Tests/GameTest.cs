@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the engine afresh on an empty save folder, with the host's scenes registered.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Engine.Reset();
+		Application.SetPersistentDataPath(dataPath);
+		Scenes.Register();
+	}
+
+	protected static void Load(string scene)
+	{
+		SceneManager.LoadScene(scene);
+		Engine.Frame(0.02f);
+	}
+
+	/// <summary>Runs frames of 0.02 s until the condition holds; fails after the given seconds of game time.</summary>
+	protected static void RunUntil(Func<bool> done, float seconds = 120f)
+	{
+		for (float t = 0; !done(); t += 0.02f)
+		{
+			if (t > seconds) throw new TimeoutException();
+			Engine.Frame(0.02f);
+		}
+	}
+
+	protected static void Run(float seconds) { float end = Time.time + seconds; RunUntil(() => Time.time >= end, seconds + 1); }
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		try { Directory.Delete(dataPath, true); } catch (IOException) { }
+	}
+}
