@@ -1,11 +1,14 @@
 /*
  * The start, as the Unity player does it: registers the scenes, loads the first one, runs the frames in real
- * time and turns each line of standard input into a tap "ObjectName Method [argument]", sent at the start of
- * the next frame to the active object of that name ("Name#2": the second one). `--data <folder>` (or
- * GAME_DATA_PATH) moves persistentDataPath.
+ * time, prints the game's log and the text of the labels on screen, and turns each line of standard input
+ * into a tap "ObjectName Method [argument]" sent with SendMessage at the start of the next frame to the active
+ * object of that name ("Name#2": the second one); the argument is read as the method's parameter type (an
+ * object's name for a GameObject or component). "Item OnDragEnd Target" ends a drag over Target. End of
+ * input or Application.Quit ends it. `--data <folder>` (or GAME_DATA_PATH) moves persistentDataPath.
  */
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
@@ -49,10 +52,9 @@ public static class Program
 		return 0;
 	}
 
-	static readonly System.Collections.Generic.Dictionary<UILabel, string> shown = new System.Collections.Generic.Dictionary<UILabel, string>();
-	static readonly System.Collections.Generic.Dictionary<UILabel, (string, double)> seen = new System.Collections.Generic.Dictionary<UILabel, (string, double)>();
+	static readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
+	static readonly Dictionary<UILabel, (string, double)> seen = new Dictionary<UILabel, (string, double)>();
 
-	// What the screen shows: a visible label's text once it has held for a moment.
 	static void Screen(double now)
 	{
 		var labels = UnityEngine.Object.FindObjectsOfType<UILabel>();
@@ -76,6 +78,7 @@ public static class Program
 			var go = Find(string.Join(" ", w, 0, n));
 			if (go == null) continue;
 			string arg = n + 1 < w.Length ? string.Join(" ", w, n + 1, w.Length - n - 1) : null;
+			if (w[n] == "OnDragEnd" && arg != null) { UICamera.hoveredObject = Find(arg); arg = null; }
 			var m = go.GetComponents<MonoBehaviour>().SelectMany(c => Methods(c.GetType()))
 				.Where(x => x.Name == w[n] && x.GetParameters().Length == (arg == null ? 0 : 1)).FirstOrDefault();
 			if (m == null) continue;
@@ -90,13 +93,12 @@ public static class Program
 		if (w.Length > 0) Console.WriteLine("> " + line + ": no active object with that method");
 	}
 
-	static System.Collections.Generic.IEnumerable<MethodInfo> Methods(Type t)
+	static IEnumerable<MethodInfo> Methods(Type t)
 	{
 		for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			foreach (var m in t.GetMethods(Any | BindingFlags.DeclaredOnly)) yield return m;
 	}
 
-	// The active object of that name; "Name#k" is the k-th of them.
 	static GameObject Find(string name)
 	{
 		int k = name.LastIndexOf('#');

@@ -1,7 +1,9 @@
 /*
  * What each scene of the game holds, as the code finds it: the objects it looks up by name or tag, the
- * singletons, the components beside them and the children they need. Everything else is left to the
- * engine's loader. World parts "i.j" are a 2x2 corner of the map around the start position.
+ * singletons, the components beside them and the children they need; everything else is left to the
+ * engine's loader. References a scene leaves unwired (Unity keeps them null and the code tests them) are
+ * cleared, with the loader's placeholders for them, by an Unwired object that wakes first in each scene.
+ * The world parts "i.j" are a 2x2 corner of the map around the start position.
  */
 using System;
 using System.Collections.Generic;
@@ -16,15 +18,50 @@ public static class Scenes
 
 	public static void Register()
 	{
-		Engine.RegisterScene(First, StartScreen);
-		Engine.RegisterScene("CharacterCreateScreen", CharacterCreate);
-		Engine.RegisterScene("Introtest", IntroScene);
-		Engine.RegisterScene("mainscene", MainScene);
-		Engine.RegisterScene("BattleScene", BattleScene);
-		Engine.RegisterScene("0.0", Village);
-		Engine.RegisterScene("1.0", Forest);
-		Engine.RegisterScene("0.1", Hills);
-		Engine.RegisterScene("1.1", Road);
+		Engine.RegisterScene(First, Scene(StartScreen));
+		Engine.RegisterScene("CharacterCreateScreen", Scene(CharacterCreate));
+		Engine.RegisterScene("Introtest", Scene(IntroScene));
+		Engine.RegisterScene("mainscene", Scene(MainScene));
+		Engine.RegisterScene("BattleScene", Scene(BattleScene));
+		Engine.RegisterScene("0.0", Scene(Village));
+		Engine.RegisterScene("1.0", Scene(Forest));
+		Engine.RegisterScene("0.1", Scene(Hills));
+		Engine.RegisterScene("1.1", Scene(Road));
+		Engine.RegisterScene("Tests", Scene(LootTests));
+		Engine.RegisterScene("GearTest", Scene(GearTest));
+		Engine.RegisterScene("Screenshot", Scene(Screenshot));
+	}
+
+	class Unwired : MonoBehaviour
+	{
+		public readonly List<KeyValuePair<Component, string>> fields = new List<KeyValuePair<Component, string>>();
+
+		void Awake()
+		{
+			foreach (var p in fields)
+				for (var t = p.Key.GetType(); t != null; t = t.BaseType)
+				{
+					var f = t.GetField(p.Value, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+					if (f == null) continue;
+					var v = f.GetValue(p.Key);
+					var g = v is Component c ? c.gameObject : v as GameObject;
+					if (g != null && g.name == p.Value && g.transform.parent == p.Key.transform) DestroyImmediate(g);
+					f.SetValue(p.Key, null);
+					break;
+				}
+		}
+	}
+
+	static Unwired unwired;
+
+	static void Unset(Component c, params string[] fields)
+	{
+		foreach (var f in fields) unwired.fields.Add(new KeyValuePair<Component, string>(c, f));
+	}
+
+	static Action Scene(Action build)
+	{
+		return () => { unwired = Go("Unwired").AddComponent<Unwired>(); build(); };
 	}
 
 	static GameObject Go(string name, GameObject parent = null, bool active = true, string tag = null, float x = 0, float y = 0)
@@ -40,7 +77,6 @@ public static class Scenes
 	static T C<T>(GameObject parent, string name, bool active = true) where T : Component { return Go(name, parent, active).AddComponent<T>(); }
 	static UILabel L(GameObject parent, string name, bool active = true) { return C<UILabel>(parent, name, active); }
 
-	// An NGUI button: a sprite, the button and a child "Label".
 	static UIButton B(GameObject parent, string name, bool active = true)
 	{
 		var b = C<UISprite>(parent, name, active).gameObject.AddComponent<UIButton>();
@@ -58,12 +94,15 @@ public static class Scenes
 		box.size = new Vector2(size, size);
 		var a = g.AddComponent<T>();
 		a.id = id;
+		if (a is TalkArea) Unset(a, "questionMark");
 		return a;
 	}
 
 	static void Common(bool backend)
 	{
-		Go("BasicUI").AddComponent<BasicUI>();
+		var ui = Go("BasicUI").AddComponent<BasicUI>();
+		ui.messageWindow = Go("MessageWindow", ui.gameObject, false);
+		ui.messageLabel = L(ui.messageWindow, "MessageLabel");
 		if (!backend || UnityEngine.Object.FindObjectOfType<Backend>() != null) return;
 		var b = Go("Backend");
 		b.AddComponent<GameSparkBackend>();
@@ -75,7 +114,6 @@ public static class Scenes
 		return Go("Main Camera", null, true, "MainCamera").AddComponent<Camera>();
 	}
 
-	// A character rig: gender switch, animator, face and hair sets per gender, hands.
 	static CharacterAppearanceController Rig(GameObject g)
 	{
 		g.AddComponent<Animator>();
@@ -86,9 +124,6 @@ public static class Scenes
 		c.hairCustomizations = Looks<AppearanceHair>(g, "Hair");
 		c.leftHand = Hand(g, "LeftHand", HeldInHand.Left);
 		c.rightHand = Hand(g, "RightHand", HeldInHand.Right);
-		var acts = Go("HandActions", g, false);
-		c.leftHandCharacterActions = HandGui(acts, "LeftHand", HeldInHand.Left, null);
-		c.rightHandCharacterActions = HandGui(acts, "RightHand", HeldInHand.Right, null);
 		return c;
 	}
 
@@ -113,6 +148,7 @@ public static class Scenes
 	static CharacterHand Hand(GameObject rig, string name, HeldInHand inHand)
 	{
 		var h = C<CharacterHand>(rig, name);
+		Unset(h, "handheldInScene");
 		h.inHand = inHand;
 		h.detachedTransform = Go(name + "Detached", rig).transform;
 		return h;
@@ -125,7 +161,6 @@ public static class Scenes
 		return r;
 	}
 
-	// The start screen (build index 0).
 	static void StartScreen()
 	{
 		Common(true);
@@ -165,6 +200,7 @@ public static class Scenes
 		cc.nearPosition = Go("NearPosition", null, true, null, 0, 1).transform;
 		var rig = Rig(Go("CharacterRig"));
 		rig.isStartingScene = true;
+		Unset(rig, "leftHandCharacterActions", "rightHandCharacterActions");
 		var g = Go("CharacterCreate");
 		var c = g.AddComponent<CreateCharacterController>();
 		c.ccCamera = cc;
@@ -208,9 +244,10 @@ public static class Scenes
 	static void MainScene()
 	{
 		Common(true);
-		Go("GameInitilizer").AddComponent<GameInitilizer>().asset = Resources.Load<TextAsset>(Catalogue);
+		var boot = Go("GameInitilizer");
+		boot.AddComponent<GameInitilizer>().asset = Resources.Load<TextAsset>(Catalogue);
+		boot.AddComponent<ActionEnqueuer>(); // it subscribes on the first load only, so it stays with the kept boot object
 		Go("SceneLoader").AddComponent<SceneLoader>();
-		Go("ActionEnqueuer").AddComponent<ActionEnqueuer>();
 		var seq = Go("AnimationSequenceHandler");
 		seq.AddComponent<AnimationSequenceHandler>();
 		var intro = C<AnimationSequencePlayer>(seq, "Intro");
@@ -221,9 +258,9 @@ public static class Scenes
 		foreach (var n in new[] { "WakeUpVampire", "WakeUpVampireSeeBlood", "SavaIntro" })
 			C<AnimationSequencePlayer>(seq, n);
 		var scripts = Go("WorldScripts");
-		scripts.AddComponent<AreaManager>();
+		Unset(scripts.AddComponent<AreaManager>(), "activeInteractable", "activeDynamicInteractable");
 		scripts.AddComponent<AreaInputHandler>();
-		scripts.AddComponent<TutorialManager>().TutorialParent = Go("Tutorials");
+		Tutorials(scripts);
 
 		var cam = MainCamera();
 		var follow = cam.gameObject.AddComponent<CameraFollow>();
@@ -276,6 +313,7 @@ public static class Scenes
 		move.characterPicture = model.gameObject;
 
 		var rig = Rig(Go("PlayerWorldRig"));
+		Unset(rig, "leftHandCharacterActions", "rightHandCharacterActions");
 		Views(ui, rig);
 		Messages(ui);
 		Crafting(ui);
@@ -285,17 +323,28 @@ public static class Scenes
 		C<Stomt.StomtPopup>(feedback, "StomtPopup");
 	}
 
+	static void Tutorials(GameObject g)
+	{
+		var t = g.AddComponent<TutorialManager>();
+		t.TutorialParent = Go("Tutorials");
+		Unset(t, "activeTutorial");
+	}
+
 	static Hud Hud(GameObject ui)
 	{
 		var g = Go("Hud", ui);
 		var h = g.AddComponent<Hud>();
 		h.interactButton = B(g, "InteractButton").gameObject;
 		h.interactButton.AddComponent<AreaInteractableFakeButton>();
-		h.VampireMenu = B(g, "VampireMenu").gameObject;
+		var vampire = B(g, "VampireMenu");
+		On(vampire.onClick, h, "ShowVampireView");
+		h.VampireMenu = vampire.gameObject;
 		h.bottomMeny = Go("BottomMenu", g);
-		B(h.bottomMeny, "MapButton");
-		B(h.bottomMeny, "MenuButton");
-		h.levelUpButton = B(g, "LevelUpButton").gameObject;
+		On(B(h.bottomMeny, "MapButton").onClick, h, "ShowMap");
+		On(B(h.bottomMeny, "MenuButton").onClick, h, "ShowMenuView");
+		var levelUp = B(g, "LevelUpButton");
+		On(levelUp.onClick, h, "GoToLevelupView");
+		h.levelUpButton = levelUp.gameObject;
 		h.joystick = Go("Joystick", g);
 		var stick = h.joystick.AddComponent<UIJoyStick>();
 		stick.joyStickSprite = h.joystick.AddComponent<UISprite>();
@@ -320,14 +369,15 @@ public static class Scenes
 		var q = Go("HUDMessageQueue", ui).AddComponent<HUDMessageQueue>();
 		q.label = L(q.gameObject, "MessageLabel");
 		q.label.gameObject.AddComponent<HudMessageButton>();
-		q.GoldLabel = L(Go("Gold", q.gameObject, false), "GoldLabel");
-		q.XpLabel = L(Go("Xp", q.gameObject, false), "XpLabel");
+		q.GoldLabel = L(C<UISprite>(q.gameObject, "Gold", false).gameObject, "GoldLabel");
+		q.XpLabel = L(C<UISprite>(q.gameObject, "Xp", false).gameObject, "XpLabel");
 	}
 
 	static void Crafting(GameObject ui)
 	{
 		var g = Go("Crafting", ui);
 		var c = g.AddComponent<CraftingManager>();
+		Unset(c, "activeCraftingObject");
 		c.craftingParent = Go("CraftingParent", g, true, null, 0, 300);
 		c.crafting = c.craftingParent;
 		for (int i = 0; i < 3; i++)
@@ -372,8 +422,13 @@ public static class Scenes
 		c.scrollView = C<UIScrollView>(inner, "ScrollView");
 		c.chatMessagesTable = C<UITable>(c.scrollView.gameObject, "Messages");
 		c.scrollBar = C<UIScrollBar>(inner, "ScrollBar");
-		var name = Go("ChangeName", g, false);
-		c.changeNameUI = name.AddComponent<ChangeNameUI>();
+		var n = c.changeNameUI = Go("ChangeName", g).AddComponent<ChangeNameUI>();
+		n.innerWindow = Go("NameWindow", n.gameObject, false);
+		n.windowTween = n.innerWindow.AddComponent<TweenScale>();
+		n.nameInput = L(C<UIInput>(n.innerWindow, "MPNameInput").gameObject, "Label");
+		n.windowTitle = L(n.innerWindow, "Title");
+		n.windowMessage = L(n.innerWindow, "Message");
+		n.windowMessageTween = n.windowMessage.gameObject.AddComponent<TweenAlpha>();
 		var row = C<ChatEntryRow>(Go("Prefabs", g, false), "ChatEntryRow");
 		c.ChatEntryRowPrefab = row.gameObject;
 	}
@@ -420,11 +475,11 @@ public static class Scenes
 		dialog.AddComponent<UIWidget>();
 		var text = Go("questText", dialog);
 		text.AddComponent<UILabel>();
-		text.AddComponent<TypewriterEffect>();
-		for (int i = 1; i <= 4; i++) B(dialog, "Option" + i);
+		On(text.AddComponent<TypewriterEffect>().onFinished, vm.dialogView, "TypeWriterFinsihed");
+		for (int i = 1; i <= 4; i++) B(dialog, "Option" + i).gameObject.AddComponent<DialogButton>().Id = i - 1;
 		L(Go("Sprite", dialog), "Name");
-		B(dialog, "CloseButton");
-		B(dialog, "NextButton");
+		On(B(dialog, "CloseButton").onClick, vm.dialogView, "Close");
+		On(B(dialog, "NextButton").onClick, vm.dialogView, "ShowNext");
 
 		var map = Go("Map", g, false);
 		var mv = vm.mapView = map.AddComponent<MapView>();
@@ -486,15 +541,17 @@ public static class Scenes
 		v.menyButtons = Go("MenuButtons", g);
 		v.inventory = B(v.menyButtons, "InventoryTab");
 		v.character = B(v.menyButtons, "CharacterTab");
+		On(v.character.onClick, v, "ClickCharacter");
 		v.bloodlines = B(v.menyButtons, "SkillsTab");
 		v.abilites = B(v.menyButtons, "AbilitiesTab");
 		v.quests = B(v.menyButtons, "QuestsTab");
+		On(v.quests.onClick, v, "ClickQuest");
 		v.closeButton = B(g, "CloseButton").gameObject;
 		v.overFlowSlots = Go("OverflowSlots", g, false);
 
 		var inv = v.inventoryPartView = C<InventoryPartView>(g, "Inventory", false);
 		var item = Go("GUIItem", prefabs);
-		item.AddComponent<GUIItem>();
+		Unset(item.AddComponent<GUIItem>(), "original");
 		item.AddComponent<BoxCollider>();
 		C<UITexture>(item, "PicObject");
 		inv.guiItemPrefab = item;
@@ -503,24 +560,23 @@ public static class Scenes
 		inv.overFlowGrid = Go("OverflowGrid", v.overFlowSlots);
 		for (int i = 1; i <= 10; i++) Surface(inv.overFlowGrid, "Overflow" + i, PrimaryType.None, ItemSlotType.None);
 		var equip = Go("Equipment", inv.gameObject);
-		inv.equipAreaBody = Surface(equip, "EquipBody", PrimaryType.ChestArmor, ItemSlotType.Body);
-		inv.equipAreaAmulet = Surface(equip, "EquipNeck", PrimaryType.Necklace, ItemSlotType.Neck);
-		inv.equipAreaLegs = Surface(equip, "EquipLegs", PrimaryType.LegArmor, ItemSlotType.Legs);
-		inv.equipAreaFeet = Surface(equip, "EquipFeet", PrimaryType.FeetArmor, ItemSlotType.Feet);
-		inv.equipAreaRingLeft = Surface(equip, "EquipRingLeft", PrimaryType.Ring, ItemSlotType.FingerLeft);
-		inv.equipAreaRingRight = Surface(equip, "EquipRingRight", PrimaryType.Ring, ItemSlotType.FingerRight);
-		inv.equipAreaWeaponLeft = Surface(equip, "EquipHandLeft", PrimaryType.HandHeld, ItemSlotType.HandLeft);
-		inv.equipAreaWeaponRight = Surface(equip, "EquipHandRight", PrimaryType.HandHeld, ItemSlotType.HandRight);
-		inv.equipAreaCape = Surface(equip, "EquipBack", PrimaryType.BackArmor, ItemSlotType.Back);
-		inv.equipAreaHelmet = Surface(equip, "EquipHead", PrimaryType.HeadArmor, ItemSlotType.Head);
-		inv.equipAreaGloves = Surface(equip, "EquipGloves", PrimaryType.GloveArmor, ItemSlotType.Glove);
-		inv.equipAreaUsableItems1 = Surface(equip, "EquipPotion1", PrimaryType.UsableItem, ItemSlotType.UsableItem1);
-		inv.equipAreaUsableItems2 = Surface(equip, "EquipPotion2", PrimaryType.UsableItem, ItemSlotType.UsableItem2);
-		inv.equipAreaUsableItems3 = Surface(equip, "EquipPotion3", PrimaryType.UsableItem, ItemSlotType.UsableItem3);
-		inv.equipAreaUsableItems4 = Surface(equip, "EquipPotion4", PrimaryType.UsableItem, ItemSlotType.UsableItem4);
-		inv.equipAreaUsableItems5 = Surface(equip, "EquipPotion5", PrimaryType.UsableItem, ItemSlotType.UsableItem5);
-		Surface(inv.gameObject, "Delete", PrimaryType.None, ItemSlotType.Delete);
-		foreach (Transform t in equip.transform) inv.resetAbleSlots.Add(t.GetComponent<DragAndDropSurface>());
+		inv.equipAreaBody = Equip(inv, equip, "Body", PrimaryType.ChestArmor, ItemSlotType.Body);
+		inv.equipAreaAmulet = Equip(inv, equip, "Neck", PrimaryType.Necklace, ItemSlotType.Neck);
+		inv.equipAreaLegs = Equip(inv, equip, "Legs", PrimaryType.LegArmor, ItemSlotType.Legs);
+		inv.equipAreaFeet = Equip(inv, equip, "Feet", PrimaryType.FeetArmor, ItemSlotType.Feet);
+		inv.equipAreaRingLeft = Equip(inv, equip, "RingLeft", PrimaryType.Ring, ItemSlotType.FingerLeft);
+		inv.equipAreaRingRight = Equip(inv, equip, "RingRight", PrimaryType.Ring, ItemSlotType.FingerRight);
+		inv.equipAreaWeaponLeft = Equip(inv, equip, "HandLeft", PrimaryType.HandHeld, ItemSlotType.HandLeft);
+		inv.equipAreaWeaponRight = Equip(inv, equip, "HandRight", PrimaryType.HandHeld, ItemSlotType.HandRight);
+		inv.equipAreaCape = Equip(inv, equip, "Back", PrimaryType.BackArmor, ItemSlotType.Back);
+		inv.equipAreaHelmet = Equip(inv, equip, "Head", PrimaryType.HeadArmor, ItemSlotType.Head);
+		inv.equipAreaGloves = Equip(inv, equip, "Gloves", PrimaryType.GloveArmor, ItemSlotType.Glove);
+		inv.equipAreaUsableItems1 = Equip(inv, equip, "Potion1", PrimaryType.UsableItem, ItemSlotType.UsableItem1);
+		inv.equipAreaUsableItems2 = Equip(inv, equip, "Potion2", PrimaryType.UsableItem, ItemSlotType.UsableItem2);
+		inv.equipAreaUsableItems3 = Equip(inv, equip, "Potion3", PrimaryType.UsableItem, ItemSlotType.UsableItem3);
+		inv.equipAreaUsableItems4 = Equip(inv, equip, "Potion4", PrimaryType.UsableItem, ItemSlotType.UsableItem4);
+		inv.equipAreaUsableItems5 = Equip(inv, equip, "Potion5", PrimaryType.UsableItem, ItemSlotType.UsableItem5);
+		inv.resetAbleSlots.Add(Surface(v.overFlowSlots, "Delete", PrimaryType.None, ItemSlotType.Delete));
 		inv.potionlock = C<UISprite>(equip, "PotionLock");
 		inv.characterStatsLabel = L(inv.gameObject, "StatsLabel");
 		inv.selectedSprite = C<UISprite>(inv.gameObject, "Selected");
@@ -541,6 +597,7 @@ public static class Scenes
 		}
 
 		var q = v.questPartView = C<QuestPartView>(g, "Quests", false);
+		Unset(q, "activeQuestButton");
 		q.questGrid = C<UIGrid>(q.gameObject, "QuestGrid");
 		var qp = Go("QuestRow", prefabs);
 		L(qp, "Title");
@@ -549,7 +606,9 @@ public static class Scenes
 		Go("Things", qp, false);
 		q.questPrefab = qp;
 		q.activeButton = B(q.gameObject, "ActiveButton");
+		On(q.activeButton.onClick, q, "PressActivate");
 		q.doneButton = B(q.gameObject, "DoneButton");
+		On(q.doneButton.onClick, q, "PressDone");
 
 		var s = v.skillPartView = C<SkillPartView>(g, "Skills", false);
 		s.SkillTreeAnger = SkillTree(s.gameObject, "AngerTree", SkillCategory.Anger);
@@ -576,14 +635,21 @@ public static class Scenes
 		L(ab.pointsDataAbility, "Label");
 	}
 
-	static UISprite Surface(GameObject parent, string name, PrimaryType type, ItemSlotType slot)
+	static DragAndDropSurface Surface(GameObject parent, string name, PrimaryType type, ItemSlotType slot)
 	{
-		var s = C<UISprite>(parent, name);
-		var d = s.gameObject.AddComponent<DragAndDropSurface>();
+		var d = C<UISprite>(parent, name).gameObject.AddComponent<DragAndDropSurface>();
 		d.itemSurfaceType = type;
 		d.itemSlotType = slot;
-		s.gameObject.AddComponent<BoxCollider>();
-		return s;
+		d.gameObject.AddComponent<BoxCollider>();
+		Unset(d, "itemInSlot");
+		return d;
+	}
+
+	static UISprite Equip(InventoryPartView inv, GameObject parent, string name, PrimaryType type, ItemSlotType slot)
+	{
+		var area = C<UISprite>(parent, "Equip" + name);
+		inv.resetAbleSlots.Add(Surface(area.gameObject, name + "Slot", type, slot));
+		return area;
 	}
 
 	static readonly Dictionary<SkillCategory, SkillId[]> skillTrees = new Dictionary<SkillCategory, SkillId[]>
@@ -639,9 +705,9 @@ public static class Scenes
 		v.coinTotal = C<UISprite>(g, "CoinTotal");
 		v.newAbilitySprite = C<UISprite>(g, "NewAbilitySprite");
 		v.newAbility = Go("NewAbility", g);
-		v.item1 = LootItem(g, "Loot1");
-		v.item2 = LootItem(g, "Loot2");
-		v.item3 = LootItem(g, "Loot3");
+		v.item1 = LootItem(g, "1");
+		v.item2 = LootItem(g, "2");
+		v.item3 = LootItem(g, "3");
 		v.CloseButton = B(g, "CloseButton").gameObject;
 		v.SpeedUpButton = B(g, "SpeedUpButton").gameObject;
 	}
@@ -663,7 +729,7 @@ public static class Scenes
 		var bc = scripts.AddComponent<BattleController>();
 		bc.oteManager = scripts.AddComponent<OverTurnsEffectManager>();
 		bc.owaeManager = scripts.AddComponent<OverWeaponActionsEffectManager>();
-		scripts.AddComponent<TutorialManager>().TutorialParent = Go("Tutorials");
+		Tutorials(scripts);
 		bc.follow2DEnemy = Go("EnemyCamera").AddComponent<Follow2D>();
 		bc.enemyContainerTransform = Go("Enemies").transform;
 		bc.cheatMenu = Go("CheatMenu", null, false);
@@ -775,7 +841,6 @@ public static class Scenes
 		return h;
 	}
 
-	// World-part scenes: one root named after the part, as WorldSceneCreation lays them out.
 	static GameObject PartRoot(string name)
 	{
 		var p = name.Split('.');
@@ -796,9 +861,14 @@ public static class Scenes
 			{
 				new DialogAnswer { buttonAnswer = "Reporting for duty", type = DialogType.TalkInteraction },
 				new DialogAnswer { buttonAnswer = "Let's fight", type = DialogType.Fight, enemy = EnemyEnum.STARTINGRAT },
-				new DialogAnswer { buttonAnswer = "See wares", type = DialogType.EnterShop },
+				new DialogAnswer { buttonAnswer = "See wares", type = DialogType.EnterShop, answerToGet = "Take what you need, recruit." },
 			}
 		});
+		angmar.postFightDialog = new Dialog
+		{
+			text = "Not bad for a recruit. Now go and find Sava, he will tend to your wounds.",
+			answers = new List<DialogAnswer> { new DialogAnswer { buttonAnswer = "Yes, captain", type = DialogType.TalkInteraction } }
+		};
 		var store = Area<ShopArea>(angmar.gameObject, "Angmar's Store", WorldObjectId.CaptainAngmarStore, 0, 0, 1f, null);
 		Stock(store, 6, PrimaryType.HandHeld, PrimaryType.ChestArmor, PrimaryType.UsableItem);
 		var shop = Area<ShopArea>(root, "Village Store", WorldObjectId.VampireStoreOwner, 12, 0);
@@ -812,8 +882,47 @@ public static class Scenes
 			text = "You look pale, child. Let me tend to your wounds.",
 			answers = new List<DialogAnswer> { new DialogAnswer { buttonAnswer = "Heal", type = DialogType.Heal }, new DialogAnswer { type = DialogType.TalkInteraction } }
 		});
+		var mushrooms = Area<FightArea>(root, "Mushrooms", WorldObjectId.NoneImportant, -25, 0);
+		mushrooms.monsters.Add(new MonsterContainer { id = EnemyEnum.BEAST_SAVAQUEST, chanceToFight = 1 });
+		mushrooms.requirment.RequiredActiveQuest = QuestId.Thirst;
+		mushrooms.requirment.ReqActivePartId = 103;
 		var fight = Area<FightArea>(root, "Training Ground", WorldObjectId.AvanFightScene, 0, -12);
 		fight.monsters.Add(new MonsterContainer { id = EnemyEnum.SOLDIER_01, chanceToFight = 1 });
+		var arja = Area<TalkArea>(root, "Arja", WorldObjectId.ArjaMedallions, 20, 20);
+		arja.ShowQuestionMarkIfStartDialogIsPresent = true;
+		arja.dialogs.Add(new Dialog
+		{
+			text = "Thieves scattered the four medallions of my family around the village. Will you find them?",
+			answers = new List<DialogAnswer>
+			{
+				new DialogAnswer { type = DialogType.StartQuest, questId = QuestId.FindingTheMedallions, requirement = new DialogRequirement { DisquActiveOrFinishedeQuest = QuestId.FindingTheMedallions } },
+				new DialogAnswer { type = DialogType.ExitDialog, requirement = new DialogRequirement { DisquActiveOrFinishedeQuest = QuestId.FindingTheMedallions } },
+				new DialogAnswer { buttonAnswer = "Here they are", type = DialogType.TalkInteraction, requirement = new DialogRequirement { RequiredActiveQuest = QuestId.FindingTheMedallions, ReqActivePartId = 1003 }, answerToGet = "Lay them in the family grave." },
+			}
+		});
+		for (int i = 0; i < 4; i++)
+		{
+			var m = Area<TalkArea>(root, "Medallion " + (i + 1), WorldObjectId.NoneImportant, 30 + 8 * i, 30);
+			m.isMonologue = true;
+			m.dialogs.Add(new Dialog
+			{
+				text = "A medallion lies in the grass.",
+				requirement = new DialogRequirement { RequiredActiveQuest = QuestId.FindingTheMedallions, DisqWorldInformation = 6 + i },
+				answers = new List<DialogAnswer> { new DialogAnswer { buttonAnswer = "Take it", type = DialogType.AddWorldInformation, data = 6 + i } }
+			});
+		}
+		var grave = Area<TalkArea>(root, "Family Grave", WorldObjectId.NoneImportant, -20, 20);
+		grave.isMonologue = true;
+		grave.dialogs.Add(new Dialog
+		{
+			text = "The grave of Arja's family.",
+			requirement = new DialogRequirement { RequiredActiveQuest = QuestId.FindingTheMedallions, ReqActivePartId = 1004 },
+			answers = new List<DialogAnswer>
+			{
+				new DialogAnswer { buttonAnswer = "Bury the medallions", type = DialogType.WorldEventAccept, data = (int)WorldEventId.BuryMedallion },
+				new DialogAnswer { buttonAnswer = "Keep them", type = DialogType.WorldEventDecline, data = (int)WorldEventId.BuryMedallion },
+			}
+		});
 	}
 
 	static void Stock(ShopArea shop, int max, params PrimaryType[] types)
@@ -842,6 +951,12 @@ public static class Scenes
 		hidden.system = C<ParticleSystem>(hidden.gameObject, "Smoke");
 		hidden.system2 = C<ParticleSystem>(hidden.gameObject, "Sparks");
 		hidden.pillar = Area<PillarArea>(hidden.gameObject, "Pillar", WorldObjectId.NoneImportant, 0, 0).gameObject;
+		var walk = Area<WorldEventArea>(root, "Soil Walk", WorldObjectId.NoneImportant, 0, -40, 4f, "DynamicInteractable");
+		walk.WorldEventIdToGet = WorldEventId.WalkedSoilWalk1;
+		walk.WorldEventStatus = WorldEventStatus.Yes;
+		var trail = Go("Soil Trail", root, true, null, 0, -30).AddComponent<WorldObjectHider>();
+		trail.reqWorldEventId = WorldEventId.WalkedSoilWalk1;
+		trail.gameObjectToSet = Go("Footprints", trail.gameObject);
 	}
 
 	static void Road()
@@ -849,5 +964,56 @@ public static class Scenes
 		var root = PartRoot("1.1");
 		var hunter = Area<TalkArea>(root, "Hunter", WorldObjectId.HunterNeedingLunch, 0, 0);
 		hunter.defaultDialog.Add("Fine weather for a hunt.");
+	}
+
+	// Developer scenes: the loot statistics, the gear test screen, and the screenshot camera that is loaded over
+	// the main scene.
+	static void LootTests()
+	{
+		Common(true);
+		Go("GameInitilizer").AddComponent<GameInitilizer>().asset = Resources.Load<TextAsset>(Catalogue);
+		Go("Tests").AddComponent<Tests>();
+	}
+
+	static void GearTest()
+	{
+		Common(true);
+		MainCamera();
+		Go("GameInitilizer").AddComponent<GameInitilizer>().asset = Resources.Load<TextAsset>(Catalogue);
+		var player = Go("Player");
+		var rig = Rig(player);
+		Unset(rig, "leftHandCharacterActions", "rightHandCharacterActions");
+		var c = Go("GearTest").AddComponent<GearTestController>();
+		c.characterAppearance = rig;
+		c.characterAnimationController = player.AddComponent<CharacterAnimationController>();
+		Unset(c.characterAnimationController, "battleController", "leftHandCharacterActions", "rightHandCharacterActions");
+		c.leftHand = rig.leftHand;
+		c.rightHand = rig.rightHand;
+		c.maleToggle = Toggle(c, "Male", "GenderMaleToggle", true, 1);
+		c.femaleToggle = Toggle(c, "Female", "GenderFemaleToggle", false, 1);
+		c.weaponsToggle = Toggle(c, "Weapons", "ToggleWeapons", false);
+		c.chestToggleBox = Toggle(c, "Chest", "chestToggle", true);
+		c.legsToggleBox = Toggle(c, "Legs", "legsToggle", true);
+		c.feetToggleBox = Toggle(c, "Feet", "feetToggle", true);
+		c.handsToggleBox = Toggle(c, "Hands", "handsToggle", true);
+		c.lHandHeldToggleBox = Toggle(c, "LeftHandHeld", "lHandHeldToggle", true);
+		c.rHandHeldToggleBox = Toggle(c, "RightHandHeld", "rHandHeldToggle", true);
+	}
+
+	static UIToggle Toggle(MonoBehaviour target, string name, string method, bool on, int group = 0)
+	{
+		var t = C<UIToggle>(target.gameObject, name);
+		t.startsActive = on;
+		t.group = group;
+		On(t.onChange, target, method);
+		return t;
+	}
+
+	static void Screenshot()
+	{
+		var cam = Go("ScreenshotCamera");
+		cam.AddComponent<Camera>();
+		cam.AddComponent<ScreenRecorder>().format = ScreenRecorder.Format.PNG;
+		cam.AddComponent<CameraScreenshot>();
 	}
 }

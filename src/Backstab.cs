@@ -52,7 +52,7 @@ public class Backstab : BattleAct
         characterController.characterAnimationController.backstabHitsFX.hits1fx();
         yield return controller.StartCoroutine(controller.doAct(RightDefaultBattleAct));
         // If the fight ends after the first strike, the return trip is skipped.
-        if (controller.CheckIfFightShouldEnd())
+        if (enemyController.EnemyData.Health <= 0)
         {
             cleanup(RightDefaultBattleAct, LeftDefaultBattleAct);
             yield break;
@@ -96,7 +96,7 @@ public class Backstab : BattleAct
                 yield return controller.StartCoroutine(controller.doAct(acts[Random.Range(0, acts.Count)]));
                 extraTurnsPassed++;
 
-                if (controller.CheckIfFightShouldEnd())
+                if (enemyController.EnemyData.Health <= 0)
                 {
                     break;
                 }

@@ -310,8 +310,8 @@ public class BattleController : MonoBehaviour {
                 // second time.
                 if(actsQueue.Any(x => (x.act is HandHeldAct)
                  && x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw))) {
-                    if(actsQueue.First(x => x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw)).act
-                      .handHeld.ID.Equals(battleAct.handHeld.ID)) {
+                    if(actsQueue.First(x => (x.act is HandHeldAct) && x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw)).act
+                      .handHeld.ID.Equals(battleAct.handHeld?.ID)) {
                         gui.playBigMessageLabelTweens(BattleGui.TEXT_CANNOT_DO_THAT);
                         return;
                     }
@@ -407,6 +407,10 @@ public class BattleController : MonoBehaviour {
         if(victory && nextEnemy != EnemyEnum.NONE) {
             yield return StartCoroutine(playerCharacter.characterAnimationController.runToStartPosRoutine(0.8f));
             yield return new WaitForSeconds(1);
+            if(MonoSingleton<GameInitilizer>.Instance.GetCarryOverData() != null) {
+                MonoSingleton<GameInitilizer>.Instance.GetCarryOverData()
+                    .BeatenEnemies.Add((ObscuredInt)(int)enemyData.enemyId);
+            }
             SetUpEnemy(nextEnemy, true);
             enemyController.transform.position =
               MonoSingleton<AnchorManager>.Instance.enemyStartPosition.position + Vector3.right * 3;
@@ -417,10 +421,6 @@ public class BattleController : MonoBehaviour {
             // The follow-up fight goes on from the next turn in the cycle; the turn counter is not
             // reset.
             StartQueueOrDirectTurn();
-            if(MonoSingleton<GameInitilizer>.Instance.GetCarryOverData() != null) {
-                MonoSingleton<GameInitilizer>.Instance.GetCarryOverData()
-                    .BeatenEnemies.Add((ObscuredInt)(int)enemyData.enemyId);
-            }
         } else if(victory) {
             playerCharacter.characterAnimationController.win();
             MonoSingleton<GameInitilizer>.Instance.GetCarryOverData().BeatenEnemies.Add((ObscuredInt)(int)enemyData.enemyId);

@@ -581,9 +581,6 @@ public class Character : Singleton<Character>
             // Level is raised first so MaxHealth already includes the new level's health when the
             // Health setter clamps this addition.
             Health += (int)GameConstants.HealthIncreasePerLevel;
-            // The recursive call runs before this level's HUD messages, so with several levels
-            // gained the messages are queued from the highest level down.
-            CheckForLevelUp(disableHud);
 
             if (!disableHud)
             {
@@ -594,6 +591,7 @@ public class Character : Singleton<Character>
                     HUDMessageQueue.Instance.AddMessage("New Ability - " + ability.Name, HudMessageType.NewAbility);
                 }
             }
+            CheckForLevelUp(disableHud);
         }
     }
 

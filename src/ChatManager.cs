@@ -380,7 +380,7 @@ public class ChatManager : MonoSingleton<ChatManager>
         //is it maxed out? drop the oldest from the queue.
         if (insertedMessages.Count > maximumMessages)
         {
-            ChatEntryRow removed = insertedMessages.Dequeue();
+            Destroy(insertedMessages.Dequeue().gameObject);
         }
   
 

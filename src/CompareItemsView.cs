@@ -103,9 +103,7 @@ public class CompareItemsView : View
 
                 if (leftItem.PrimaryType == PrimaryType.HandHeld)
                 {
-                    // The label reads "right hand" whenever the left hand slot is filled, even
-                    // though compareItem may have come from the left hand.
-                    if (Singleton<CharacterEquipment>.Instance.HasEquipedItemInSlot(ItemSlotType.HandLeft))
+                    if (Singleton<CharacterEquipment>.Instance.HasEquipedItemInSlot(ItemSlotType.HandRight))
                     {
                         equipeHandLabel.text = "Equipped in right hand";
                     }
@@ -125,7 +123,7 @@ public class CompareItemsView : View
                 }
                 else if (leftItem.PrimaryType == PrimaryType.Ring)
                 {
-                    if (Singleton<CharacterEquipment>.Instance.HasEquipedItemInSlot(ItemSlotType.FingerLeft))
+                    if (Singleton<CharacterEquipment>.Instance.HasEquipedItemInSlot(ItemSlotType.FingerRight))
                     {
                         equipeHandLabel.text = "Equipped on right hand";
                     }

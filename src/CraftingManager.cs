@@ -209,6 +209,7 @@ public class CraftingManager : MonoSingleton<CraftingManager> {
         presentation.SetPresentation(itemID);
         Singleton<Character>.Instance.AddCraft(craft);
         ResetReceptButtons(craftingObjects.First());
+        activeCraftingObject = null;
         PersistenceManager.SaveData();
     }
 

@@ -71,7 +71,6 @@ public class ExitDialogAction : DialogAction
 {
     public override bool DoDialog(DialogAnswer dialog)
     {
-        MonoSingleton<ViewManager>.Instance.dialogView.Close();
         return false;
     }
 }

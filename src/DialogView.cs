@@ -358,6 +358,7 @@ public class DialogView : View
 			}
 		}
 		DialogAction dialogAction = DialogManager.GetDialogOption(dialog.type);
+        button.gameObject.SetActive(true);
 
 		if (!string.IsNullOrEmpty (dialog.buttonAnswer)) 
 		{
@@ -369,7 +370,6 @@ public class DialogView : View
         {
             button.GetComponentInChildren<UILabel>().text = dialogAction.DefaultOptionString;
         }
-        button.gameObject.SetActive(true);
 
 		// Unaffordable answers stay clickable but are tinted; PressButton refuses them without
 		// charging.

@@ -33,7 +33,6 @@ public class PlayerData : CreatureData
 	{
 		Character character = Singleton<Character>.Instance;
 		Name = character.Name;
-		Level = character.Level;
 		maxHealth = character.MaxHealth;
 		maxFocus = character.FocusMax;
 		maxStamina = character.StaminaMax;
@@ -52,27 +51,14 @@ public class PlayerData : CreatureData
 		}
 	}
 
-	/// <summary>
-	/// A cost higher than the focus left is refused and nothing is spent.
-	/// </summary>
-	public bool ReduceFocus(int cost)
+	public void ReduceFocus(int cost)
 	{
-		if (cost > Focus)
-		{
-			return false;
-		}
 		Focus = Focus - cost;
-		return true;
 	}
 
-	public bool ReduceStamina(int cost)
+	public void ReduceStamina(int cost)
 	{
-		if (cost > Stamina)
-		{
-			return false;
-		}
 		Stamina = Stamina - cost;
-		return true;
 	}
 
 	public void AddFocus(int amount)

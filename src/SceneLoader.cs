@@ -41,7 +41,7 @@ public class SceneLoader : MonoSingleton<SceneLoader>
     {
         H.print("UnLoading " + name);
 
-        yield return new WaitForEndOfFrame();
+        yield return SceneManager.UnloadSceneAsync(name);
         H.print("UnLoading complete");
     }
 

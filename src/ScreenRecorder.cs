@@ -71,7 +71,7 @@ public class ScreenRecorder : MonoBehaviour
             string path2 = string.Format("{0}/{1}.{2}", folder, name,
 
                 format.ToString().ToLower());
-            path2 = Path.GetFullPath(Application.dataPath + path2);
+            path2 = Path.GetFullPath(path2);
             H.print("filename: " + path2);
             return path2;
         }

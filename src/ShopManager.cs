@@ -48,6 +48,8 @@ public class ShopManager : Singleton<ShopManager> {
             return store.items;
         } else {
             Store store = new Store();
+            store.lastLevelChange = Singleton<Character>.Instance.Level;
+            store.lastQuestChange = Singleton<QuestManager>.Instance.GetNumberOfFinishedQuestsSegments();
 
             var itemsToAdd = CreateItems(area, false);
             store.items.AddRange(itemsToAdd);

@@ -413,11 +413,11 @@ public class VictoryView : View {
 		Singleton<Character>.Instance.AddXP (battleResult.Xp, true);
 		Singleton<Character>.Instance.AddGold (battleResult.Gold);
 
-		FightInitializer.AfterVictoryScreen();
-
 		MonoSingleton<Hud>.Instance.ForceHideDynamicHud = false;
 
 		base.Close ();
+
+		FightInitializer.AfterVictoryScreen();
 	}
 
 	/// <summary>

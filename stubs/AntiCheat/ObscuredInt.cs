@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredInt : IEquatable<ObscuredInt>
+	public struct ObscuredInt : IEquatable<ObscuredInt>, IComparable<ObscuredInt>
 	{
 		public int value;
 
@@ -15,5 +15,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public override bool Equals(object o) { return o is ObscuredInt x && value == x.value; }
 		public override int GetHashCode() { return value.GetHashCode(); }
 		public override string ToString() { return value.ToString(); }
+		public int CompareTo(ObscuredInt o) { return value.CompareTo(o.value); }
 	}
 }

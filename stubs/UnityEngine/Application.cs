@@ -16,7 +16,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		static string dataDir;
+		static string dataDir, assetsDir;
 
 		public static RuntimePlatform platform
 		{
@@ -27,7 +27,10 @@ namespace UnityEngine
 		public static bool runInBackground { get; set; }
 		public static string version { get { return "1.0.0"; } }
 		public static string installerName { get { return null; } }
-		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
+		public static string dataPath { get { return assetsDir ?? AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
+
+		// Stand-in only: moves dataPath (null: back to the program's folder).
+		public static void SetDataPath(string path) { assetsDir = path; }
 
 		public static string persistentDataPath
 		{

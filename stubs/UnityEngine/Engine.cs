@@ -133,6 +133,8 @@ namespace UnityEngine
 					else Call(v.mb, m);
 				}
 				Each(m => m.lateUpdate);
+				GUI.labels.Clear();
+				Each(m => m.onGUI);
 				foreach (var c in routines.ToArray())
 					if (!c.done && c.wait is WaitForEndOfFrame) c.Step();
 				foreach (var d in doomed.ToArray())
@@ -164,9 +166,11 @@ namespace UnityEngine
 			Time.unscaledTime = 0;
 			Time.timeD = 0;
 			Resources.cache.Clear();
+			GameSparks.Api.Messages.ScriptMessage.Listener = null;
+			Application.SetDataPath(null);
 		}
 
-		internal class Hooks { public MethodInfo awake, onEnable, start, update, fixedUpdate, lateUpdate, onDisable, onDestroy; }
+		internal class Hooks { public MethodInfo awake, onEnable, start, update, fixedUpdate, lateUpdate, onGUI, onDisable, onDestroy; }
 		static readonly Dictionary<Type, Hooks> messages = new Dictionary<Type, Hooks>();
 
 		internal static Hooks Messages(this MonoBehaviour b)
@@ -176,7 +180,7 @@ namespace UnityEngine
 				messages[t] = m = new Hooks
 				{
 					awake = Serialization.Method(t, "Awake", true), onEnable = Serialization.Method(t, "OnEnable", true), start = Serialization.Method(t, "Start", true),
-					update = Serialization.Method(t, "Update", true), fixedUpdate = Serialization.Method(t, "FixedUpdate", true), lateUpdate = Serialization.Method(t, "LateUpdate", true),
+					update = Serialization.Method(t, "Update", true), fixedUpdate = Serialization.Method(t, "FixedUpdate", true), lateUpdate = Serialization.Method(t, "LateUpdate", true), onGUI = Serialization.Method(t, "OnGUI", true),
 					onDisable = Serialization.Method(t, "OnDisable", true), onDestroy = Serialization.Method(t, "OnDestroy", true)
 				};
 			return m;

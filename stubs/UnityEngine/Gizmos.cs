@@ -1,4 +1,6 @@
 // Stand-in for Unity's Gizmos and immediate-mode GUI (GUI, GUIStyle, TextAnchor): values are kept, nothing is drawn.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public static class Gizmos
@@ -24,6 +26,8 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		public static void Label(Rect position, string text, GUIStyle style) { }
+		// Stand-in only: the text of the labels drawn in the latest OnGUI pass.
+		public static readonly List<string> labels = new List<string>();
+		public static void Label(Rect position, string text, GUIStyle style) { labels.Add(text); }
 	}
 }

@@ -64,6 +64,8 @@ namespace UnityEngine
 				if (v != null && !(v is Object uo && uo.destroyed))
 				{
 					if (Plain(t)) Fill(v, g, rec, depth + 1);
+					else if (v is IList l && Plain(t.IsArray ? t.GetElementType() : IsList(t) ? t.GetGenericArguments()[0] : t))
+						foreach (var e in l) if (e != null) Fill(e, g, rec, depth + 1);
 					continue;
 				}
 				if (t == typeof(string)) n = "";

@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Engine.Reset();
+		GameState.Fresh();
 		Application.SetPersistentDataPath(dataPath);
 		Scenes.Register();
 	}

@@ -1,0 +1,223 @@
+using System.Collections.Generic;
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using GameSparks.Core;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StartChatTests : GameTest
+{
+	static BasicUI UI { get { return BasicUI.Instance; } }
+	static int Sent(string key) { int n; GSServer.Load().Analytics.TryGetValue(key, out n); return n; }
+
+	// The start screen as the game opens on it, then the world with a new game, as character creation leaves it.
+	static void World()
+	{
+		Load("StartScreen");
+		CharacterStartSettings.SetCharacter("Mira", true);
+		PersistenceManager.creatingNewGame = true;
+		Load("mainscene");
+		RunUntil(() => GameObject.Find("0.0") != null && !AnimationSequencePlayer.IsPlayingAnimation, 60);
+	}
+
+	[Fact]
+	public void StartScreenRegistersLoadsTheSettingsAndShowsTheBetaMessage()
+	{
+		Load("StartScreen");
+		Assert.True(GS.Authenticated);
+		Assert.True(GameSettings.get().chatEnabled);
+		Program.Tap("StartScreen ShowCredit");
+		Engine.Frame(0.02f);
+		Assert.False(GameObject.Find("CreditScreen"));
+		Program.Tap("StartScreen HideIntroScreen");
+		Program.Tap("StartScreen ShowCredit");
+		Program.Tap("StartScreen StartButtonClicked");
+		Run(2);
+		Assert.True(GameObject.Find("CreditScreen"));
+		Assert.StartsWith("The beta is disabled for now.", UI.messageLabel.text);
+		Assert.True(UI.messageWindow.activeSelf);
+		Assert.Equal("StartScreen", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void SavedGameFillsTheFirstSlotAtTheNextStart()
+	{
+		World();
+		Engine.Reset();
+		GameState.Fresh();
+		Application.SetPersistentDataPath(dataPath);
+		Scenes.Register();
+		Load("StartScreen");
+		var slots = Object.FindObjectOfType<StartScreenController>().profilesGrid.GetComponentsInChildren<GameSlotGUIElenent>();
+		Assert.False(slots[0].isEmpty);
+		Assert.Equal("Mira of Nosferatu", slots[0].nameLabel.text);
+		Assert.Equal("LVL 1", slots[0].lvlLabel.text);
+		Assert.True(slots.Skip(1).All(s => s.isEmpty));
+	}
+
+	[Fact]
+	public void CharacterCreationSetsTheCharacterAndGoesToTheIntro()
+	{
+		Load("CharacterCreateScreen");
+		var c = Object.FindObjectOfType<CreateCharacterController>();
+		c.input.value = "Al";
+		Program.Tap("CharacterCreate NextButtonClicked");
+		Engine.Frame(0.02f);
+		Assert.Equal("Name is must be min. 3 characters", c.errorLabel.text);
+		c.input.value = "Mira";
+		c.isFemale.value = true;
+		Program.Tap("CharacterCreate hairstyleNext");
+		Program.Tap("CharacterCreate skinColorNext");
+		Program.Tap("CharacterCreate NextButtonClicked");
+		Engine.Frame(0.02f);
+		Program.Tap("Lineage changeToNext");
+		Program.Tap("CharacterCreate StartGame");
+		RunUntil(() => SceneManager.GetActiveScene().name == "Introtest", 10);
+		var ch = Singleton<Character>.Instance;
+		Assert.Equal(new object[] { "Mira", true, LineageEnum.Magistrav, 1, "D9A47EFF", true },
+			new object[] { (string)ch.Name, (bool)ch.IsFemale, ch.Lineage, (int)ch.HairStyle, (string)ch.SkinColor, PersistenceManager.creatingNewGame });
+	}
+
+	[Fact]
+	public void IntroSkipsOnTheSecondPressAfterTheLockAndGoesToTheWorld()
+	{
+		CharacterStartSettings.SetCharacter("Mira", true);
+		PersistenceManager.creatingNewGame = true;
+		Load("Introtest");
+		var intro = Object.FindObjectOfType<Intro>();
+		Program.Tap("Intro PressSkip");
+		Program.Tap("Intro PressSkip");
+		Run(3);
+		Assert.True(intro.skip.gameObject.activeSelf);
+		Assert.Equal("Introtest", SceneManager.GetActiveScene().name);
+		Program.Tap("Intro PressSkip");
+		Run(2.5f);
+		Assert.Equal("mainscene", SceneManager.GetActiveScene().name);
+		Assert.True(ObscuredPrefs.GetBool("WatchedOrSkippedIntro"));
+	}
+
+	[Fact]
+	public void MenuStoresSoundAndChatSettingsAndExitSavesBeforeQuitting()
+	{
+		World();
+		Program.Tap("Hud ShowMenuView");
+		Engine.Frame(0.02f);
+		var menu = Object.FindObjectOfType<MenuView>();
+		menu.MusicToggle.value = false;
+		menu.ChatGlobalToggle.value = true;
+		Assert.False(H.getSoundSetting());
+		Assert.True(H.getChatGlobalSetting());
+		Singleton<Character>.Instance.SetLevel(2);
+		Program.Tap("Hud ExitGameClick");
+		Engine.Frame(0.02f);
+		Assert.False(Engine.QuitRequested);
+		Program.Tap("ConfirmButton OnClick");
+		Engine.Frame(0.02f);
+		Assert.True(Engine.QuitRequested);
+		Assert.Equal(2, (int)PersistenceManager.LoadProfileBasicData(PersistenceManager.currentProfile).lvl);
+	}
+
+	[Fact]
+	public void ChatAsksTermsAndNameThenSendsAndReceives()
+	{
+		World();
+		var chat = ChatManager.Instance;
+		Program.Tap("Chat toggleChatWindow");
+		Run(0.5f);
+		Assert.True(chat.chatConditions.activeSelf);
+		Program.Tap("Chat chatTermsAccept");
+		Run(0.5f);
+		Assert.True(chat.changeNameUI.innerWindow.activeSelf);
+		Program.Tap("ChangeName okClicked");
+		Run(1);
+		Assert.Equal("Online name: Mira", chat.playerMPName.text);
+		Program.Tap("ChatInput Set Hello night");
+		Program.Tap("Chat sendMessageButtonClicked");
+		Run(0.5f);
+		Program.Tap("Chat toggleChatWindow");
+		Run(0.5f);
+		Program.Tap("Chat toggleChatWindow");
+		Run(0.5f);
+		Assert.True(chat.chatWindowOpen);
+		var row = Assert.Single(chat.chatMessagesTable.GetComponentsInChildren<ChatEntryRow>());
+		Assert.Equal("Mira", row.nameLabel.text);
+		Assert.Equal("Hello night", row.messageLabel.text);
+		Program.Tap("ChatInput Set Second");
+		Program.Tap("Chat sendMessageButtonClicked");
+		Load("mainscene");
+		Program.Tap("Chat toggleChatWindow");
+		Run(0.5f);
+		Assert.Equal(new[] { "Hello night", "Second" }, ChatManager.Instance.chatMessagesTable.GetComponentsInChildren<ChatEntryRow>().Select(r => r.messageLabel.text));
+	}
+
+	[Fact]
+	public void ChatNameMustHaveThreeCharacters()
+	{
+		World();
+		var ui = ChatManager.Instance.changeNameUI;
+		Program.Tap("Chat toggleChatWindow");
+		Engine.Frame(0.02f);
+		Program.Tap("Chat chatTermsAccept");
+		Run(0.5f);
+		Program.Tap("MPNameInput Set ab");
+		Program.Tap("ChangeName okClicked");
+		Run(0.5f);
+		Assert.Equal("Please enter a name that is at least 3 characters long.", ui.windowMessage.text);
+		Assert.True(ui.innerWindow.activeSelf);
+		Assert.Empty(GSServer.Load().DisplayNames);
+		Program.Tap("MPNameInput Set Abe");
+		Program.Tap("ChangeName okClicked");
+		Run(1);
+		Assert.False(ui.innerWindow.activeSelf);
+		Assert.Equal("Abe", GSServer.Load().DisplayNames.Values.Single());
+		Assert.Equal("Online name: Abe", ChatManager.Instance.playerMPName.text);
+	}
+
+	[Fact]
+	public void ChatDropsTheOldestRowsBeyondTheLimit()
+	{
+		World();
+		var chat = ChatManager.Instance;
+		for (int i = 0; i < 60; i++)
+		{
+			chat.chatInput.value = "m" + i;
+			Program.Tap("Chat sendMessageButtonClicked");
+			Engine.Frame(0.02f);
+		}
+		Engine.Frame(0.02f);
+		Assert.Equal(chat.insertedMessages.Count, chat.chatMessagesTable.transform.childCount);
+		Assert.Equal("m59", chat.insertedMessages.Last().chatMessageDTO.message);
+	}
+
+	[Fact]
+	public void QuestStepAndAchievementReachTheServerOnceEach()
+	{
+		World();
+		for (int i = 0; i < 2; i++)
+		{
+			var won = new CarryOverData { HasWon = true, IsFightDone = true, BeatenEnemies = new List<ObscuredInt> { (int)EnemyEnum.SOLDIER_HUNTERKILLER } };
+			MonoSingleton<GameInitilizer>.Instance.SetCarryOverData(won);
+			WorldSceneLoader.SetClosestWorldPart();
+			WorldSceneLoader.ClearAll();
+			Load("mainscene");
+			RunUntil(() => MonoSingleton<ViewManager>.Instance.victoryView.gameObject.activeSelf, 30);
+		}
+		Assert.Equal(1, Sent("QPBETA-100-started"));
+		Assert.Equal(1, Sent("ACHBETA-3"));
+	}
+
+	[Fact]
+	public void FeedbackWidgetPausesTheGameWhileOpen()
+	{
+		World();
+		Program.Tap("Feedback FeedbackButtonPressed");
+		Engine.Frame(0.02f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(UI.inputBlocker.activeSelf);
+		Program.Tap("Feedback FeedbackButtonPressed");
+		Engine.Frame(0.02f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(UI.inputBlocker.activeSelf);
+	}
+}
