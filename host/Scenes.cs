@@ -874,7 +874,7 @@ public static class Scenes
 		var shop = Area<ShopArea>(root, "Village Store", WorldObjectId.VampireStoreOwner, 12, 0);
 		shop.shopName = "Village Store";
 		shop.showIconArmorWeaponIcon = true;
-		Stock(shop, 8, PrimaryType.HandHeld, PrimaryType.ChestArmor, PrimaryType.LegArmor, PrimaryType.FeetArmor, PrimaryType.Ring, PrimaryType.UsableItem);
+		Stock(shop, 12, PrimaryType.HandHeld, PrimaryType.ChestArmor, PrimaryType.LegArmor, PrimaryType.FeetArmor, PrimaryType.Ring, PrimaryType.UsableItem);
 		var sava = Area<TalkArea>(root, "Sava Savanovic", WorldObjectId.FirstSava, -12, 0);
 		sava.showHealMark = true;
 		sava.dialogs.Add(new Dialog
@@ -931,7 +931,7 @@ public static class Scenes
 		shop.refreshAmount = 2;
 		shop.criterias = new ShopItemsAmountAndType[types.Length];
 		for (int i = 0; i < types.Length; i++)
-			shop.criterias[i] = new ShopItemsAmountAndType { Amount = 3, TierMin = 0, TierMax = 10, PrimaryType = types[i], WeaponType = WeaponType.None };
+			shop.criterias[i] = new ShopItemsAmountAndType { Amount = max / types.Length, TierMin = 0, TierMax = 10, PrimaryType = types[i], WeaponType = WeaponType.None };
 	}
 
 	static void Forest()

@@ -349,7 +349,7 @@ public class DialogView : View
         {
             return;
         }
-		if (dialog.type == DialogType.WorldEventAccept || dialog.type == DialogType.WorldEventAccept) 
+		if (dialog.type == DialogType.WorldEventAccept || dialog.type == DialogType.WorldEventDecline) 
 		{
 			if(Character.Instance.HasWorldEvent((WorldEventId)dialog.data))
 			{

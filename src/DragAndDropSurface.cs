@@ -220,7 +220,7 @@ public class DragAndDropSurface : MonoBehaviour
 	{
 		if (itemInSlot != null && !CharacterEquipment.Instance.IsEquiped(itemInSlot.Item))
 		{
-			UnityEngine.Object.Destroy(itemInSlot.gameObject);
+			NGUITools.Destroy(itemInSlot.gameObject);
 			ResetEquipedSlot(itemInSlot);
 		}
 	}

@@ -34,7 +34,7 @@ public class GUIItem : UIDragDropItem {
     protected override void OnDragDropRelease(GameObject surface) {
         // Cleared before the null check so a drop outside any surface still ends the drag state.
         isDragging = false;
-        if (surface != null) {
+        if (original != null) {
             // Runs on the clone, which StartDragging gave the reference to the dimmed source item;
             // restores its textures to full opacity.
             UITexture[] spriteMaps = original.GetComponentsInChildren<UITexture>();

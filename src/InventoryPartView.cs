@@ -73,7 +73,7 @@ public class InventoryPartView : PartialView
 
         // Destroy takes effect at frame end, so slot contents are also cleared by nulling
         // itemInSlot.
-        foreach(Transform p in itemGrid.transform)
+        foreach(Transform p in itemGrid.transform.Cast<Transform>().Concat(overFlowGrid.transform.Cast<Transform>()))
         {
             p.GetComponent<DragAndDropSurface>().itemInSlot = null;
             foreach(Transform t in p)

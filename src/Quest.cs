@@ -26,7 +26,6 @@ public class Quest
 		foreach (QuestPart part in segment.parts)
 		{
 			part.Segment = segment;
-			part.Parent = this;
 		}
 		questsegments.Add(segment);
 	}
@@ -80,13 +79,11 @@ public class Quest
 	}
 
 	/// <summary>
-	/// The segment the quest is at: the first with a part not yet finished, or, once all are done,
-	/// the last one that has parts.
+	/// The segment the quest is at: the first with a part not yet finished.
 	/// </summary>
 	public QuestSegment GetActiveQuestSegment()
 	{
-		return questsegments.FirstOrDefault(x => x.parts.Any(p => p.Status != QuestStatus.Finished))
-			?? questsegments.LastOrDefault(x => x.parts.Count > 0);
+		return questsegments.FirstOrDefault(x => x.parts.Any(p => p.Status != QuestStatus.Finished));
 	}
 
 	/// <summary>

@@ -189,8 +189,6 @@ public class VictoryView : View {
 			if (xpBar.value >= 1f) {
 				level += 1;
 
-				Singleton<Character>.Instance.AddHealth((int)GameConstants.HealthIncreasePerLevel);
-
 				leveledUp = true;
 				
 				this.levelUpParticles1.Play();
