@@ -17,10 +17,7 @@ public class FightTests : GameTest
 
 	static void NewGame(int level = 1)
 	{
-		CharacterStartSettings.SetCharacter("Mira", true);
-		PersistenceManager.creatingNewGame = true;
-		Load("mainscene");
-		RunUntil(() => GameObject.Find("0.0") != null && !AnimationSequencePlayer.IsPlayingAnimation, 60);
+		GameTest.NewGame();
 		Ch.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(level), true);
 	}
 

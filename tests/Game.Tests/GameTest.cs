@@ -14,11 +14,30 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		Restart();
+	}
+
+	/// <summary>As if the program were started again on the same save folder.</summary>
+	protected void Restart()
+	{
 		Engine.Reset();
 		GameState.Fresh();
 		Application.SetPersistentDataPath(dataPath);
 		Scenes.Register();
 	}
+
+	/// <summary>A new game as character creation hands it on, run until its intro is over and it is saved.</summary>
+	protected static void NewGame()
+	{
+		CharacterStartSettings.SetCharacter("Mira", true);
+		PersistenceManager.creatingNewGame = true;
+		Load("mainscene");
+		RunUntil(() => !AnimationSequencePlayer.IsPlayingAnimation && PersistenceManager.currentProfile != null);
+		Run(1);
+	}
+
+	/// <summary>A tap as the host delivers it, and a moment for the game to answer.</summary>
+	protected static void Tap(string line) { Program.Tap(line); Run(0.1f); }
 
 	protected static void Load(string scene)
 	{

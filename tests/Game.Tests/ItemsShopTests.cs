@@ -9,17 +9,6 @@ using Xunit;
 /// </summary>
 public class ItemsShopTests : GameTest
 {
-	static void NewGame()
-	{
-		CharacterStartSettings.SetCharacter("Mira", true);
-		PersistenceManager.creatingNewGame = true;
-		Load("mainscene");
-		RunUntil(() => !AnimationSequencePlayer.IsPlayingAnimation && PersistenceManager.currentProfile != null);
-		Run(1);
-	}
-
-	static void Tap(string line) { Program.Tap(line); Run(0.1f); }
-
 	static void Drag(string item, string surface)
 	{
 		Tap(item + " OnDragStart");
@@ -344,9 +333,7 @@ public class ItemsShopTests : GameTest
 		Tap("Crafting ToggleCrafting");
 		Brew(2, 119);
 		string profile = PersistenceManager.currentProfile;
-		Engine.Reset();
-		GameState.Fresh();
-		Scenes.Register();
+		Restart();
 		PersistenceManager.currentProfile = profile;
 		Load("mainscene");
 		Run(1);

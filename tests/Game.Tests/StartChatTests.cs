@@ -15,10 +15,7 @@ public class StartChatTests : GameTest
 	static void World()
 	{
 		Load("StartScreen");
-		CharacterStartSettings.SetCharacter("Mira", true);
-		PersistenceManager.creatingNewGame = true;
-		Load("mainscene");
-		RunUntil(() => GameObject.Find("0.0") != null && !AnimationSequencePlayer.IsPlayingAnimation, 60);
+		NewGame();
 	}
 
 	[Fact]
@@ -44,10 +41,7 @@ public class StartChatTests : GameTest
 	public void SavedGameFillsTheFirstSlotAtTheNextStart()
 	{
 		World();
-		Engine.Reset();
-		GameState.Fresh();
-		Application.SetPersistentDataPath(dataPath);
-		Scenes.Register();
+		Restart();
 		Load("StartScreen");
 		var slots = Object.FindObjectOfType<StartScreenController>().profilesGrid.GetComponentsInChildren<GameSlotGUIElenent>();
 		Assert.False(slots[0].isEmpty);

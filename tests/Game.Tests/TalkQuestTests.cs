@@ -41,14 +41,6 @@ public class TalkQuestTests : GameTest
 		}
 	}
 
-	static void NewGame()
-	{
-		CharacterStartSettings.SetCharacter("Mira", true);
-		PersistenceManager.creatingNewGame = true;
-		Load("mainscene");
-		RunUntil(() => GameObject.Find("Arja") != null && !AnimationSequencePlayer.IsPlayingAnimation, 60);
-	}
-
 	/// <summary>Walks up to a talker, taps Interact and waits until the line is typed out.</summary>
 	static void Talk(string who)
 	{
@@ -296,10 +288,7 @@ public class TalkQuestTests : GameTest
 		Talk("Medallion 2");
 		Answer(1);
 		string profile = PersistenceManager.currentProfile;
-		Engine.Reset();
-		GameState.Fresh();
-		Application.SetPersistentDataPath(dataPath);
-		Scenes.Register();
+		Restart();
 		PersistenceManager.currentProfile = profile;
 		Load("mainscene");
 		RunUntil(() => GameObject.Find("Arja") != null, 60);

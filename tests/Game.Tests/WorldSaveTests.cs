@@ -11,24 +11,6 @@ using Xunit;
 /// </summary>
 public class WorldSaveTests : GameTest
 {
-	void Restart()
-	{
-		Engine.Reset();
-		GameState.Fresh();
-		Application.SetPersistentDataPath(dataPath);
-		Scenes.Register();
-	}
-
-	/// <summary>A new game as character creation hands it on, run until its intro is over and it is saved.</summary>
-	static void NewGame()
-	{
-		CharacterStartSettings.SetCharacter("Mira", true);
-		PersistenceManager.creatingNewGame = true;
-		Load("mainscene");
-		RunUntil(() => !AnimationSequencePlayer.IsPlayingAnimation && PersistenceManager.currentProfile != null);
-		Run(1);
-	}
-
 	static string Snapshot()
 	{
 		var d = new PersistenceData();
