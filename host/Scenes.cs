@@ -39,16 +39,18 @@ public static class Scenes
 		void Awake()
 		{
 			foreach (var p in fields)
+			{
 				for (var t = p.Key.GetType(); t != null; t = t.BaseType)
 				{
 					var f = t.GetField(p.Value, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
 					if (f == null) continue;
 					var v = f.GetValue(p.Key);
-					var g = v is Component c ? c.gameObject : v as GameObject;
+					var g = v is Component ? ((Component)v).gameObject : v as GameObject;
 					if (g != null && g.name == p.Value && g.transform.parent == p.Key.transform) DestroyImmediate(g);
 					f.SetValue(p.Key, null);
 					break;
 				}
+			}
 		}
 	}
 
@@ -56,15 +58,18 @@ public static class Scenes
 
 	static void Unset(Component c, params string[] fields)
 	{
-		foreach (var f in fields) unwired.fields.Add(new KeyValuePair<Component, string>(c, f));
+		foreach (var f in fields)
+		{
+			unwired.fields.Add(new KeyValuePair<Component, string>(c, f));
+		}
 	}
 
 	static Action Scene(Action build)
 	{
-		return () => { unwired = Go("Unwired").AddComponent<Unwired>(); build(); };
+		return () => { unwired = NewObject("Unwired").AddComponent<Unwired>(); build(); };
 	}
 
-	static GameObject Go(string name, GameObject parent = null, bool active = true, string tag = null, float x = 0, float y = 0)
+	static GameObject NewObject(string name, GameObject parent = null, bool active = true, string tag = null, float x = 0, float y = 0)
 	{
 		var g = new GameObject(name);
 		if (parent != null) g.transform.SetParent(parent.transform, false);
@@ -74,21 +79,21 @@ public static class Scenes
 		return g;
 	}
 
-	static T C<T>(GameObject parent, string name, bool active = true) where T : Component { return Go(name, parent, active).AddComponent<T>(); }
-	static UILabel L(GameObject parent, string name, bool active = true) { return C<UILabel>(parent, name, active); }
+	static T AddChild<T>(GameObject parent, string name, bool active = true) where T : Component { return NewObject(name, parent, active).AddComponent<T>(); }
+	static UILabel AddLabel(GameObject parent, string name, bool active = true) { return AddChild<UILabel>(parent, name, active); }
 
-	static UIButton B(GameObject parent, string name, bool active = true)
+	static UIButton AddButton(GameObject parent, string name, bool active = true)
 	{
-		var b = C<UISprite>(parent, name, active).gameObject.AddComponent<UIButton>();
-		L(b.gameObject, "Label");
+		var b = AddChild<UISprite>(parent, name, active).gameObject.AddComponent<UIButton>();
+		AddLabel(b.gameObject, "Label");
 		return b;
 	}
 
-	static void On(List<EventDelegate> list, MonoBehaviour target, string method) { list.Add(new EventDelegate(target, method)); }
+	static void AddHandler(List<EventDelegate> list, MonoBehaviour target, string method) { list.Add(new EventDelegate(target, method)); }
 
 	static T Area<T>(GameObject parent, string name, WorldObjectId id, float x, float y, float size = 4f, string tag = "CityInteractable") where T : AreaInteractable
 	{
-		var g = Go(name, parent, true, tag, x, y);
+		var g = NewObject(name, parent, true, tag, x, y);
 		var box = g.AddComponent<BoxCollider2D>();
 		box.isTrigger = true;
 		box.size = new Vector2(size, size);
@@ -100,18 +105,18 @@ public static class Scenes
 
 	static void Common(bool backend)
 	{
-		var ui = Go("BasicUI").AddComponent<BasicUI>();
-		ui.messageWindow = Go("MessageWindow", ui.gameObject, false);
-		ui.messageLabel = L(ui.messageWindow, "MessageLabel");
+		var ui = NewObject("BasicUI").AddComponent<BasicUI>();
+		ui.messageWindow = NewObject("MessageWindow", ui.gameObject, false);
+		ui.messageLabel = AddLabel(ui.messageWindow, "MessageLabel");
 		if (!backend || UnityEngine.Object.FindObjectOfType<Backend>() != null) return;
-		var b = Go("Backend");
+		var b = NewObject("Backend");
 		b.AddComponent<GameSparkBackend>();
 		b.AddComponent<GameSparksManager>();
 	}
 
 	static Camera MainCamera()
 	{
-		return Go("Main Camera", null, true, "MainCamera").AddComponent<Camera>();
+		return NewObject("Main Camera", null, true, "MainCamera").AddComponent<Camera>();
 	}
 
 	static CharacterAppearanceController Rig(GameObject g)
@@ -119,7 +124,7 @@ public static class Scenes
 		g.AddComponent<Animator>();
 		g.AddComponent<GenderMainSwitch>();
 		var c = g.AddComponent<CharacterAppearanceController>();
-		c.meshes = Go("Meshes", g);
+		c.meshes = NewObject("Meshes", g);
 		c.faceCustomizations = Looks<AppearanceFace>(g, "Face");
 		c.hairCustomizations = Looks<AppearanceHair>(g, "Hair");
 		c.leftHand = Hand(g, "LeftHand", HeldInHand.Left);
@@ -129,15 +134,15 @@ public static class Scenes
 
 	static AppearanceCustomization[] Looks<T>(GameObject rig, string name) where T : AppearanceCustomization
 	{
-		var sw = C<GenderChild>(rig, name + "s");
+		var sw = AddChild<GenderChild>(rig, name + "s");
 		var r = new AppearanceCustomization[2];
 		for (int i = 0; i < 2; i++)
 		{
-			r[i] = C<T>(sw.gameObject, (i == 0 ? "Male" : "Female") + name);
+			r[i] = AddChild<T>(sw.gameObject, (i == 0 ? "Male" : "Female") + name);
 			for (int j = 0; j < 3; j++)
 			{
-				var o = C<SpriteRenderer>(r[i].gameObject, name + (j + 1), j == 0).gameObject;
-				C<SpriteRenderer>(o, "Eyes");
+				var o = AddChild<SpriteRenderer>(r[i].gameObject, name + (j + 1), j == 0).gameObject;
+				AddChild<SpriteRenderer>(o, "Eyes");
 			}
 		}
 		sw.maleChild = r[0].gameObject;
@@ -147,48 +152,51 @@ public static class Scenes
 
 	static CharacterHand Hand(GameObject rig, string name, HeldInHand inHand)
 	{
-		var h = C<CharacterHand>(rig, name);
+		var h = AddChild<CharacterHand>(rig, name);
 		Unset(h, "handheldInScene");
 		h.inHand = inHand;
-		h.detachedTransform = Go(name + "Detached", rig).transform;
+		h.detachedTransform = NewObject(name + "Detached", rig).transform;
 		return h;
 	}
 
 	static Color[] Colors(params int[] rgb)
 	{
 		var r = new Color[rgb.Length];
-		for (int i = 0; i < rgb.Length; i++) r[i] = new Color((rgb[i] >> 16) / 255f, (rgb[i] >> 8 & 255) / 255f, (rgb[i] & 255) / 255f);
+		for (int i = 0; i < rgb.Length; i++)
+		{
+			r[i] = new Color((rgb[i] >> 16) / 255f, (rgb[i] >> 8 & 255) / 255f, (rgb[i] & 255) / 255f);
+		}
 		return r;
 	}
 
 	static void StartScreen()
 	{
 		Common(true);
-		Go("Music").AddComponent<PlaylistController>();
-		var g = Go("StartScreen");
+		NewObject("Music").AddComponent<PlaylistController>();
+		var g = NewObject("StartScreen");
 		var c = g.AddComponent<StartScreenController>();
-		c.versionLabel = L(g, "VersionLabel");
-		c.madeByLabel = L(g, "MadeByLabel");
+		c.versionLabel = AddLabel(g, "VersionLabel");
+		c.madeByLabel = AddLabel(g, "MadeByLabel");
 		c.madeByLabel.text = "Made by";
-		var saved = Go("SavedGames", g, false);
+		var saved = NewObject("SavedGames", g, false);
 		c.savedGamesTween = saved.AddComponent<TweenAlpha>();
-		c.profilesGrid = Go("ProfilesGrid", saved);
+		c.profilesGrid = NewObject("ProfilesGrid", saved);
 		c.profilesGrid.AddComponent<UIGrid>();
 		for (int i = 1; i <= c.slots; i++)
 		{
-			var s = C<GameSlotGUIElenent>(c.profilesGrid, "Slot" + i);
+			var s = AddChild<GameSlotGUIElenent>(c.profilesGrid, "Slot" + i);
 			s.backsprite = s.gameObject.AddComponent<UISprite>();
-			s.emptySlotSprite = C<UI2DSprite>(s.gameObject, "EmptySprite");
-			s.profileTexture = C<UITexture>(s.gameObject, "Picture");
-			s.emptySlotLabel = L(s.gameObject, "EmptyLabel");
-			s.nameLabel = L(s.gameObject, "Name");
-			s.lvlLabel = L(s.gameObject, "Level");
+			s.emptySlotSprite = AddChild<UI2DSprite>(s.gameObject, "EmptySprite");
+			s.profileTexture = AddChild<UITexture>(s.gameObject, "Picture");
+			s.emptySlotLabel = AddLabel(s.gameObject, "EmptyLabel");
+			s.nameLabel = AddLabel(s.gameObject, "Name");
+			s.lvlLabel = AddLabel(s.gameObject, "Level");
 		}
 		c.exitingGameColor = Color.white;
 		c.emptyColor = Color.gray;
-		c.introMessage = Go("IntroMessage", g, false);
-		c.getNewVersion = Go("GetNewVersion", g, false);
-		c.creditScreen = Go("CreditScreen", g, false);
+		c.introMessage = NewObject("IntroMessage", g, false);
+		c.getNewVersion = NewObject("GetNewVersion", g, false);
+		c.creditScreen = NewObject("CreditScreen", g, false);
 	}
 
 	static void CharacterCreate()
@@ -196,12 +204,12 @@ public static class Scenes
 		Common(false);
 		var cam = MainCamera();
 		var cc = cam.gameObject.AddComponent<CreateCharacterCamera>();
-		cc.farPosition = Go("FarPosition", null, true, null, 0, 0).transform;
-		cc.nearPosition = Go("NearPosition", null, true, null, 0, 1).transform;
-		var rig = Rig(Go("CharacterRig"));
+		cc.farPosition = NewObject("FarPosition", null, true, null, 0, 0).transform;
+		cc.nearPosition = NewObject("NearPosition", null, true, null, 0, 1).transform;
+		var rig = Rig(NewObject("CharacterRig"));
 		rig.isStartingScene = true;
 		Unset(rig, "leftHandCharacterActions", "rightHandCharacterActions");
-		var g = Go("CharacterCreate");
+		var g = NewObject("CharacterCreate");
 		var c = g.AddComponent<CreateCharacterController>();
 		c.ccCamera = cc;
 		c.characterAppearance = rig;
@@ -210,54 +218,59 @@ public static class Scenes
 		c.skinColors = Colors(0xF1C6A8, 0xD9A47E, 0xA8754F, 0x6B4630);
 		c.hairColors = Colors(0x1C1410, 0x5A3A22, 0xB98A4B, 0xC9C2B8);
 		c.eyeColors = Colors(0x3B6EA5, 0x4E7A3A, 0x5A3A22, 0x8A1C1C);
-		c.all = Go("All", g);
-		c.step1 = Go("Step1", c.all);
-		c.input = C<UIInput>(c.step1, "NameInput");
-		L(c.input.gameObject, "Label");
-		c.isMale = c.maleToggle = C<UIToggle>(c.step1, "MaleToggle");
-		c.isFemale = c.femaleToggle = C<UIToggle>(c.step1, "FemaleToggle");
+		c.all = NewObject("All", g);
+		c.step1 = NewObject("Step1", c.all);
+		c.input = AddChild<UIInput>(c.step1, "NameInput");
+		AddLabel(c.input.gameObject, "Label");
+		c.isMale = c.maleToggle = AddChild<UIToggle>(c.step1, "MaleToggle");
+		c.isFemale = c.femaleToggle = AddChild<UIToggle>(c.step1, "FemaleToggle");
 		c.isMale.group = c.isFemale.group = 1;
-		On(c.isMale.onChange, c, "GenderMaleToggle");
-		On(c.isFemale.onChange, c, "GenderFemaleToggle");
-		c.errorLabel = L(c.step1, "ErrorLabel");
-		c.step2 = Go("Step2", c.all, false);
-		var lineage = Go("Lineage", c.step2);
+		AddHandler(c.isMale.onChange, c, "GenderMaleToggle");
+		AddHandler(c.isFemale.onChange, c, "GenderFemaleToggle");
+		c.errorLabel = AddLabel(c.step1, "ErrorLabel");
+		c.step2 = NewObject("Step2", c.all, false);
+		var lineage = NewObject("Lineage", c.step2);
 		c.lineageSelector = lineage.AddComponent<LineageSelector>();
-		foreach (var n in new[] { "Nosferatu", "Magistrav", "Ranjeni", "Equides" }) Go(n, lineage);
+		foreach (var n in new[] { "Nosferatu", "Magistrav", "Ranjeni", "Equides" })
+		{
+			NewObject(n, lineage);
+		}
 	}
 
 	static void IntroScene()
 	{
 		Common(false);
 		MainCamera();
-		var g = Go("Intro");
+		var g = NewObject("Intro");
 		var c = g.AddComponent<Intro>();
 		c.speed = 0.5f;
-		c.introObject = Go("IntroText", g);
-		c.firstPicture = C<UITexture>(g, "FirstPicture");
-		c.secondPicture = C<UITexture>(g, "SecondPicture");
-		c.thirdPicture = C<UITexture>(g, "ThirdPicture");
-		c.black = C<UISprite>(g, "Black");
-		c.skip = L(g, "SkipLabel");
+		c.introObject = NewObject("IntroText", g);
+		c.firstPicture = AddChild<UITexture>(g, "FirstPicture");
+		c.secondPicture = AddChild<UITexture>(g, "SecondPicture");
+		c.thirdPicture = AddChild<UITexture>(g, "ThirdPicture");
+		c.black = AddChild<UISprite>(g, "Black");
+		c.skip = AddLabel(g, "SkipLabel");
 	}
 
 	static void MainScene()
 	{
 		Common(true);
-		var boot = Go("GameInitilizer");
+		var boot = NewObject("GameInitilizer");
 		boot.AddComponent<GameInitilizer>().asset = Resources.Load<TextAsset>(Catalogue);
 		boot.AddComponent<ActionEnqueuer>(); // it subscribes on the first load only, so it stays with the kept boot object
-		Go("SceneLoader").AddComponent<SceneLoader>();
-		var seq = Go("AnimationSequenceHandler");
+		NewObject("SceneLoader").AddComponent<SceneLoader>();
+		var seq = NewObject("AnimationSequenceHandler");
 		seq.AddComponent<AnimationSequenceHandler>();
-		var intro = C<AnimationSequencePlayer>(seq, "Intro");
+		var intro = AddChild<AnimationSequencePlayer>(seq, "Intro");
 		var thirst = new QuestSequence();
 		thirst.QuestIdToStart = QuestId.Thirst;
 		thirst.preWait = 1f;
 		intro.Sequences.Add(thirst);
 		foreach (var n in new[] { "WakeUpVampire", "WakeUpVampireSeeBlood", "SavaIntro" })
-			C<AnimationSequencePlayer>(seq, n);
-		var scripts = Go("WorldScripts");
+		{
+			AddChild<AnimationSequencePlayer>(seq, n);
+		}
+		var scripts = NewObject("WorldScripts");
 		Unset(scripts.AddComponent<AreaManager>(), "activeInteractable", "activeDynamicInteractable");
 		scripts.AddComponent<AreaInputHandler>();
 		Tutorials(scripts);
@@ -268,35 +281,37 @@ public static class Scenes
 		follow.maxXAndY = new Vector2(1000, 1000);
 		cam.transform.position = new Vector3(0, 0, -10);
 
-		var limits = Go("CityLimitis");
-		var village = Go("Village", limits, true, "WorldPart");
+		var limits = NewObject("CityLimitis");
+		var village = NewObject("Village", limits, true, "WorldPart");
 		var vbox = village.AddComponent<BoxCollider2D>();
 		vbox.isTrigger = true;
 		vbox.size = new Vector2(60, 60);
 		var wpc = village.AddComponent<WorldPartCollision>();
 		wpc.worldPartId = WorldPartId.Vampire;
 		wpc.WorldPartName = "the Village";
-		wpc.deathTravelPoint = Go("DeathTravelPoint", village, true, null, 0, -5);
+		wpc.deathTravelPoint = NewObject("DeathTravelPoint", village, true, null, 0, -5);
 
-		var loader = Go("WorldSceneLoader");
+		var loader = NewObject("WorldSceneLoader");
 		loader.AddComponent<WorldSceneLoader>();
 		for (int x = 0; x < 2; x++)
+		{
 			for (int y = 0; y < 2; y++)
 			{
-				var part = Go(x + "." + y, loader, true, null, x * Part, y * Part);
+				var part = NewObject(x + "." + y, loader, true, null, x * Part, y * Part);
 				part.AddComponent<DrawWorldPart>().Init(x, y);
-				var inBox = Go(part.name + "In", part, true, "WorldPartScene").AddComponent<BoxCollider2D>();
+				var inBox = NewObject(part.name + "In", part, true, "WorldPartScene").AddComponent<BoxCollider2D>();
 				inBox.isTrigger = true;
 				inBox.size = new Vector2(Part + 20, Part + 20);
-				var outBox = Go(part.name + "Out", part, true, "WorldPartSceneOut").AddComponent<BoxCollider2D>();
+				var outBox = NewObject(part.name + "Out", part, true, "WorldPartSceneOut").AddComponent<BoxCollider2D>();
 				outBox.isTrigger = true;
 				outBox.size = new Vector2(Part + 60, Part + 60);
 			}
+		}
 
-		var ui = Go("UI Root");
+		var ui = NewObject("UI Root");
 		var hud = Hud(ui);
 
-		var player = Go("Player", null, true, "Player");
+		var player = NewObject("Player", null, true, "Player");
 		player.AddComponent<Rigidbody2D>();
 		player.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
 		player.AddComponent<CharacterCollisions>();
@@ -306,260 +321,269 @@ public static class Scenes
 		move.runSpeed = 2f;
 		move.runThreshold = 0.7f;
 		move.TravelToPlaces = limits;
-		var model = C<GenderChild>(player, "Model");
-		model.maleChild = C<Animator>(model.gameObject, "Male").gameObject;
-		model.femaleChild = C<Animator>(model.gameObject, "Female").gameObject;
+		var model = AddChild<GenderChild>(player, "Model");
+		model.maleChild = AddChild<Animator>(model.gameObject, "Male").gameObject;
+		model.femaleChild = AddChild<Animator>(model.gameObject, "Female").gameObject;
 		move.genderSwitch3DModel = model;
 		move.characterPicture = model.gameObject;
 
-		var rig = Rig(Go("PlayerWorldRig"));
+		var rig = Rig(NewObject("PlayerWorldRig"));
 		Unset(rig, "leftHandCharacterActions", "rightHandCharacterActions");
 		Views(ui, rig);
 		Messages(ui);
 		Crafting(ui);
 		Chat(ui);
-		var feedback = Go("Feedback", ui);
+		var feedback = NewObject("Feedback", ui);
 		feedback.AddComponent<StomtActivator>();
-		C<Stomt.StomtPopup>(feedback, "StomtPopup");
+		AddChild<Stomt.StomtPopup>(feedback, "StomtPopup");
 	}
 
 	static void Tutorials(GameObject g)
 	{
 		var t = g.AddComponent<TutorialManager>();
-		t.TutorialParent = Go("Tutorials");
+		t.TutorialParent = NewObject("Tutorials");
 		Unset(t, "activeTutorial");
 	}
 
 	static Hud Hud(GameObject ui)
 	{
-		var g = Go("Hud", ui);
+		var g = NewObject("Hud", ui);
 		var h = g.AddComponent<Hud>();
-		h.interactButton = B(g, "InteractButton").gameObject;
+		h.interactButton = AddButton(g, "InteractButton").gameObject;
 		h.interactButton.AddComponent<AreaInteractableFakeButton>();
-		var vampire = B(g, "VampireMenu");
-		On(vampire.onClick, h, "ShowVampireView");
+		var vampire = AddButton(g, "VampireMenu");
+		AddHandler(vampire.onClick, h, "ShowVampireView");
 		h.VampireMenu = vampire.gameObject;
-		h.bottomMeny = Go("BottomMenu", g);
-		On(B(h.bottomMeny, "MapButton").onClick, h, "ShowMap");
-		On(B(h.bottomMeny, "MenuButton").onClick, h, "ShowMenuView");
-		var levelUp = B(g, "LevelUpButton");
-		On(levelUp.onClick, h, "GoToLevelupView");
+		h.bottomMeny = NewObject("BottomMenu", g);
+		AddHandler(AddButton(h.bottomMeny, "MapButton").onClick, h, "ShowMap");
+		AddHandler(AddButton(h.bottomMeny, "MenuButton").onClick, h, "ShowMenuView");
+		var levelUp = AddButton(g, "LevelUpButton");
+		AddHandler(levelUp.onClick, h, "GoToLevelupView");
 		h.levelUpButton = levelUp.gameObject;
-		h.joystick = Go("Joystick", g);
+		h.joystick = NewObject("Joystick", g);
 		var stick = h.joystick.AddComponent<UIJoyStick>();
 		stick.joyStickSprite = h.joystick.AddComponent<UISprite>();
-		stick.thumb = Go("Thumb", h.joystick).transform;
-		h.toManyItems = Go("TooManyItems", g);
-		h.crafting = B(g, "BrewButton").gameObject;
+		stick.thumb = NewObject("Thumb", h.joystick).transform;
+		h.toManyItems = NewObject("TooManyItems", g);
+		h.crafting = AddButton(g, "BrewButton").gameObject;
 		h.crafting.AddComponent<BrewToggleButton>();
-		h.hp = Go("HP", g);
-		h.hpLabel = L(h.hp, "HPLabel");
-		h.coin = Go("Coin", g);
-		h.coinAmount = L(h.coin, "CoinAmount");
-		h.UnlockedBite = C<UISprite>(g, "UnlockedBite").gameObject;
-		h.overLayText = L(g, "OverlayText");
+		h.hp = NewObject("HP", g);
+		h.hpLabel = AddLabel(h.hp, "HPLabel");
+		h.coin = NewObject("Coin", g);
+		h.coinAmount = AddLabel(h.coin, "CoinAmount");
+		h.UnlockedBite = AddChild<UISprite>(g, "UnlockedBite").gameObject;
+		h.overLayText = AddLabel(g, "OverlayText");
 		h.overLayText.text = "";
-		h.overlayTransform = Go("OverlayAnchor", g).transform;
-		h.vampireLabel = L(g, "VampireLabel");
+		h.overlayTransform = NewObject("OverlayAnchor", g).transform;
+		h.vampireLabel = AddLabel(g, "VampireLabel");
 		return h;
 	}
 
 	static void Messages(GameObject ui)
 	{
-		var q = Go("HUDMessageQueue", ui).AddComponent<HUDMessageQueue>();
-		q.label = L(q.gameObject, "MessageLabel");
+		var q = NewObject("HUDMessageQueue", ui).AddComponent<HUDMessageQueue>();
+		q.label = AddLabel(q.gameObject, "MessageLabel");
 		q.label.gameObject.AddComponent<HudMessageButton>();
-		q.GoldLabel = L(C<UISprite>(q.gameObject, "Gold", false).gameObject, "GoldLabel");
-		q.XpLabel = L(C<UISprite>(q.gameObject, "Xp", false).gameObject, "XpLabel");
+		q.GoldLabel = AddLabel(AddChild<UISprite>(q.gameObject, "Gold", false).gameObject, "GoldLabel");
+		q.XpLabel = AddLabel(AddChild<UISprite>(q.gameObject, "Xp", false).gameObject, "XpLabel");
 	}
 
 	static void Crafting(GameObject ui)
 	{
-		var g = Go("Crafting", ui);
+		var g = NewObject("Crafting", ui);
 		var c = g.AddComponent<CraftingManager>();
 		Unset(c, "activeCraftingObject");
-		c.craftingParent = Go("CraftingParent", g, true, null, 0, 300);
+		c.craftingParent = NewObject("CraftingParent", g, true, null, 0, 300);
 		c.crafting = c.craftingParent;
 		for (int i = 0; i < 3; i++)
 		{
-			var slot = C<CraftButton>(c.craftingParent, "BrewSlot" + (i + 1));
+			var slot = AddChild<CraftButton>(c.craftingParent, "BrewSlot" + (i + 1));
 			slot.craftButtonId = i;
 			slot.gameObject.transform.localPosition = new Vector3(0, -100 * i, 0);
-			L(slot.gameObject, "TimeLabel");
-			var done = Go("DoneButtons", slot.gameObject);
-			B(done, "PickUp");
-			B(done, "DrinkNow");
-			C<UITexture>(slot.gameObject, "Sprite");
+			AddLabel(slot.gameObject, "TimeLabel");
+			var done = NewObject("DoneButtons", slot.gameObject);
+			AddButton(done, "PickUp");
+			AddButton(done, "DrinkNow");
+			AddChild<UITexture>(slot.gameObject, "Sprite");
 			c.craftingObjects.Add(slot.gameObject);
 		}
 		c.UnlockableCraftingObject = c.craftingObjects[2];
 		var recipes = new[] { new[] { 33, 60 }, new[] { 118, 300 }, new[] { 119, 900 } };
 		foreach (var r in recipes)
 		{
-			var b = B(c.craftingParent, "Recipe" + r[0]);
+			var b = AddButton(c.craftingParent, "Recipe" + r[0]);
 			var rb = b.gameObject.AddComponent<ChooseRecepitButton>();
 			rb.itemId = r[0];
 			rb.secondsToCraft = r[1];
-			L(b.gameObject, "time");
+			AddLabel(b.gameObject, "time");
 			c.craftingRecepies.Add(b.gameObject);
 		}
-		c.potionTexture = C<UITexture>(g, "PotionTexture");
-		c.exlamationSprite = C<UISprite>(g, "Exclamation");
-		c.notAvaibleLabel = L(g, "NotAvailableLabel");
-		c.craftPrefab = C<UITexture>(Go("Prefabs", g, false), "Potion").gameObject;
+		c.potionTexture = AddChild<UITexture>(g, "PotionTexture");
+		c.exlamationSprite = AddChild<UISprite>(g, "Exclamation");
+		c.notAvaibleLabel = AddLabel(g, "NotAvailableLabel");
+		c.craftPrefab = AddChild<UITexture>(NewObject("Prefabs", g, false), "Potion").gameObject;
 	}
 
 	static void Chat(GameObject ui)
 	{
-		var g = Go("Chat", ui);
+		var g = NewObject("Chat", ui);
 		var c = g.AddComponent<ChatManager>();
-		var inner = Go("ChatInner", g, false);
-		c.chatConditions = Go("ChatConditions", g, false);
-		c.newMessagesNotif = Go("NewMessages", g, false);
-		c.playerMPName = L(inner, "MPName");
-		c.chatInput = C<UIInput>(inner, "ChatInput");
-		c.chatInputLabel = L(c.chatInput.gameObject, "Label");
-		c.scrollView = C<UIScrollView>(inner, "ScrollView");
-		c.chatMessagesTable = C<UITable>(c.scrollView.gameObject, "Messages");
-		c.scrollBar = C<UIScrollBar>(inner, "ScrollBar");
-		var n = c.changeNameUI = Go("ChangeName", g).AddComponent<ChangeNameUI>();
-		n.innerWindow = Go("NameWindow", n.gameObject, false);
+		var inner = NewObject("ChatInner", g, false);
+		c.chatConditions = NewObject("ChatConditions", g, false);
+		c.newMessagesNotif = NewObject("NewMessages", g, false);
+		c.playerMPName = AddLabel(inner, "MPName");
+		c.chatInput = AddChild<UIInput>(inner, "ChatInput");
+		c.chatInputLabel = AddLabel(c.chatInput.gameObject, "Label");
+		c.scrollView = AddChild<UIScrollView>(inner, "ScrollView");
+		c.chatMessagesTable = AddChild<UITable>(c.scrollView.gameObject, "Messages");
+		c.scrollBar = AddChild<UIScrollBar>(inner, "ScrollBar");
+		var n = c.changeNameUI = NewObject("ChangeName", g).AddComponent<ChangeNameUI>();
+		n.innerWindow = NewObject("NameWindow", n.gameObject, false);
 		n.windowTween = n.innerWindow.AddComponent<TweenScale>();
-		n.nameInput = L(C<UIInput>(n.innerWindow, "MPNameInput").gameObject, "Label");
-		n.windowTitle = L(n.innerWindow, "Title");
-		n.windowMessage = L(n.innerWindow, "Message");
+		n.nameInput = AddLabel(AddChild<UIInput>(n.innerWindow, "MPNameInput").gameObject, "Label");
+		n.windowTitle = AddLabel(n.innerWindow, "Title");
+		n.windowMessage = AddLabel(n.innerWindow, "Message");
 		n.windowMessageTween = n.windowMessage.gameObject.AddComponent<TweenAlpha>();
-		var row = C<ChatEntryRow>(Go("Prefabs", g, false), "ChatEntryRow");
+		var row = AddChild<ChatEntryRow>(NewObject("Prefabs", g, false), "ChatEntryRow");
 		c.ChatEntryRowPrefab = row.gameObject;
 	}
 
 	static void Views(GameObject ui, CharacterAppearanceController rig)
 	{
-		var g = Go("Views", ui);
+		var g = NewObject("Views", ui);
 		var vm = g.AddComponent<ViewManager>();
-		var prefabs = Go("Prefabs", g, false);
+		var prefabs = NewObject("Prefabs", g, false);
 
-		var shop = Go("Shop", g, false);
+		var shop = NewObject("Shop", g, false);
 		var sv = vm.shopView = shop.AddComponent<ShopView>();
-		sv.scrollview = C<UIScrollView>(shop, "ScrollView");
-		sv.grid = C<UIGrid>(sv.scrollview.gameObject, "Grid");
-		var shopItem = Go("ShopItem", prefabs);
+		sv.scrollview = AddChild<UIScrollView>(shop, "ScrollView");
+		sv.grid = AddChild<UIGrid>(sv.scrollview.gameObject, "Grid");
+		var shopItem = NewObject("ShopItem", prefabs);
 		shopItem.AddComponent<StoreButton>();
-		L(shopItem, "CostLabel");
-		L(shopItem, "Name");
-		C<UITexture>(shopItem, "PicObject");
+		AddLabel(shopItem, "CostLabel");
+		AddLabel(shopItem, "Name");
+		AddChild<UITexture>(shopItem, "PicObject");
 		sv.shopItemPrefab = shopItem;
-		sv.BuyButton = B(shop, "BuyButton").gameObject;
-		sv.SellButton = B(shop, "SellButton").gameObject;
-		sv.CloseButton = B(shop, "CloseButton").gameObject;
-		sv.SellCategoryButton = B(shop, "SellCategory").gameObject;
-		sv.BuyCategoryButton = B(shop, "BuyCategory").gameObject;
-		sv.ActiveItem = Go("ActiveItem", shop);
-		L(sv.ActiveItem, "Info");
-		C<UITexture>(L(sv.ActiveItem, "Name").gameObject, "PicObject");
-		sv.coinLabel = L(shop, "CoinLabel");
-		sv.dpsLabel = L(shop, "DpsLabel");
-		sv.costLabel = Go("Cost", shop);
-		sv.buyLabel = L(sv.costLabel, "BuyLabel");
-		sv.sellLabel = L(sv.costLabel, "SellLabel");
-		sv.weaponFilter = B(shop, "WeaponFilter");
-		sv.armorFilter = B(shop, "ArmorFilter");
-		sv.potionFilter = B(shop, "PotionFilter");
-		sv.jewleryFilter = B(shop, "JewelryFilter");
-		sv.weight = L(Go("Weight", shop), "WeightLabel");
-		sv.itemRarity = L(shop, "Rarity");
-		sv.compareButton = B(shop, "CompareButton");
+		sv.BuyButton = AddButton(shop, "BuyButton").gameObject;
+		sv.SellButton = AddButton(shop, "SellButton").gameObject;
+		sv.CloseButton = AddButton(shop, "CloseButton").gameObject;
+		sv.SellCategoryButton = AddButton(shop, "SellCategory").gameObject;
+		sv.BuyCategoryButton = AddButton(shop, "BuyCategory").gameObject;
+		sv.ActiveItem = NewObject("ActiveItem", shop);
+		AddLabel(sv.ActiveItem, "Info");
+		AddChild<UITexture>(AddLabel(sv.ActiveItem, "Name").gameObject, "PicObject");
+		sv.coinLabel = AddLabel(shop, "CoinLabel");
+		sv.dpsLabel = AddLabel(shop, "DpsLabel");
+		sv.costLabel = NewObject("Cost", shop);
+		sv.buyLabel = AddLabel(sv.costLabel, "BuyLabel");
+		sv.sellLabel = AddLabel(sv.costLabel, "SellLabel");
+		sv.weaponFilter = AddButton(shop, "WeaponFilter");
+		sv.armorFilter = AddButton(shop, "ArmorFilter");
+		sv.potionFilter = AddButton(shop, "PotionFilter");
+		sv.jewleryFilter = AddButton(shop, "JewelryFilter");
+		sv.weight = AddLabel(NewObject("Weight", shop), "WeightLabel");
+		sv.itemRarity = AddLabel(shop, "Rarity");
+		sv.compareButton = AddButton(shop, "CompareButton");
 
-		var dialog = Go("Dialog", g, false);
+		var dialog = NewObject("Dialog", g, false);
 		vm.dialogView = dialog.AddComponent<DialogView>();
 		dialog.AddComponent<UIWidget>();
-		var text = Go("questText", dialog);
+		var text = NewObject("questText", dialog);
 		text.AddComponent<UILabel>();
-		On(text.AddComponent<TypewriterEffect>().onFinished, vm.dialogView, "TypeWriterFinsihed");
-		for (int i = 1; i <= 4; i++) B(dialog, "Option" + i).gameObject.AddComponent<DialogButton>().Id = i - 1;
-		L(Go("Sprite", dialog), "Name");
-		On(B(dialog, "CloseButton").onClick, vm.dialogView, "Close");
-		On(B(dialog, "NextButton").onClick, vm.dialogView, "ShowNext");
+		AddHandler(text.AddComponent<TypewriterEffect>().onFinished, vm.dialogView, "TypeWriterFinsihed");
+		for (int i = 1; i <= 4; i++)
+		{
+			AddButton(dialog, "Option" + i).gameObject.AddComponent<DialogButton>().Id = i - 1;
+		}
+		AddLabel(NewObject("Sprite", dialog), "Name");
+		AddHandler(AddButton(dialog, "CloseButton").onClick, vm.dialogView, "Close");
+		AddHandler(AddButton(dialog, "NextButton").onClick, vm.dialogView, "ShowNext");
 
-		var map = Go("Map", g, false);
+		var map = NewObject("Map", g, false);
 		var mv = vm.mapView = map.AddComponent<MapView>();
-		mv.zoomCamera = C<Camera>(map, "MapCamera");
-		mv.scrollView = C<UIScrollView>(map, "ScrollView");
+		mv.zoomCamera = AddChild<Camera>(map, "MapCamera");
+		mv.scrollView = AddChild<UIScrollView>(map, "ScrollView");
 		mv.scrollpanel = mv.scrollView.gameObject.AddComponent<UIPanel>();
-		mv.locations = Go("Locations", mv.scrollView.gameObject);
+		mv.locations = NewObject("Locations", mv.scrollView.gameObject);
 		foreach (var id in new[] { WorldPartId.Vampire, WorldPartId.Avan })
 		{
-			var loc = C<Location>(mv.locations, id.ToString());
+			var loc = AddChild<Location>(mv.locations, id.ToString());
 			loc.worldPartId = id;
-			Go("notvisited", loc.gameObject);
-			Go("visited", loc.gameObject, false);
+			NewObject("notvisited", loc.gameObject);
+			NewObject("visited", loc.gameObject, false);
 		}
-		mv.character = Go("CharacterMarker", mv.scrollView.gameObject);
-		B(map, "MapClose").gameObject.AddComponent<GUICloseButton>();
+		mv.character = NewObject("CharacterMarker", mv.scrollView.gameObject);
+		AddButton(map, "MapClose").gameObject.AddComponent<GUICloseButton>();
 
 		Vampire(vm, g, prefabs, rig);
 		Victory(vm, g, prefabs);
 
-		var compare = Go("CompareItems", g, false);
+		var compare = NewObject("CompareItems", g, false);
 		var cv = vm.compareItemView = compare.AddComponent<CompareItemsView>();
-		cv.popUpLeft = Go("PopUpLeft", compare);
-		cv.popUpRight = Go("PopUpRight", compare);
-		cv.drinkButton = B(compare, "DrinkButton").gameObject;
-		cv.compareLeft = B(compare, "CompareLeft");
-		cv.compareRight = B(compare, "CompareRight");
-		cv.picObject = C<UITexture>(cv.popUpLeft, "PicObject").transform;
-		cv.picObjectCompare = C<UITexture>(cv.popUpRight, "PicObject").transform;
+		cv.popUpLeft = NewObject("PopUpLeft", compare);
+		cv.popUpRight = NewObject("PopUpRight", compare);
+		cv.drinkButton = AddButton(compare, "DrinkButton").gameObject;
+		cv.compareLeft = AddButton(compare, "CompareLeft");
+		cv.compareRight = AddButton(compare, "CompareRight");
+		cv.picObject = AddChild<UITexture>(cv.popUpLeft, "PicObject").transform;
+		cv.picObjectCompare = AddChild<UITexture>(cv.popUpRight, "PicObject").transform;
 
-		var confirm = Go("ConfirmPopUp", g, false);
+		var confirm = NewObject("ConfirmPopUp", g, false);
 		var pv = vm.confirmPopUpView = confirm.AddComponent<ConfirmPopUpView>();
-		pv.label = L(confirm, "Label");
-		pv.ConfirmButton = B(confirm, "ConfirmButton");
-		pv.DeclineButton = B(confirm, "DeclineButton");
-		pv.OkButton = B(confirm, "OkButton");
-		On(pv.ConfirmButton.onClick, pv, "PressYes");
-		On(pv.OkButton.onClick, pv, "PressYes");
-		On(pv.DeclineButton.onClick, pv, "PressNo");
+		pv.label = AddLabel(confirm, "Label");
+		pv.ConfirmButton = AddButton(confirm, "ConfirmButton");
+		pv.DeclineButton = AddButton(confirm, "DeclineButton");
+		pv.OkButton = AddButton(confirm, "OkButton");
+		AddHandler(pv.ConfirmButton.onClick, pv, "PressYes");
+		AddHandler(pv.OkButton.onClick, pv, "PressYes");
+		AddHandler(pv.DeclineButton.onClick, pv, "PressNo");
 
-		var menu = Go("Menu", g, false);
+		var menu = NewObject("Menu", g, false);
 		var mn = vm.menuView = menu.AddComponent<MenuView>();
-		mn.FxToogle = C<UIToggle>(menu, "FxToggle");
-		mn.MusicToggle = C<UIToggle>(menu, "MusicToggle");
-		mn.ChatGlobalToggle = C<UIToggle>(menu, "ChatGlobalToggle");
-		mn.ChatMentionToggle = C<UIToggle>(menu, "ChatMentionToggle");
-		On(mn.FxToogle.onChange, mn, "ToogleFx");
-		On(mn.MusicToggle.onChange, mn, "ToogleMusic");
-		On(mn.ChatGlobalToggle.onChange, mn, "ToogleChatGlobalNotifs");
-		On(mn.ChatMentionToggle.onChange, mn, "ToogleChatMentionNotifs");
-		mn.AdminButton = B(menu, "AdminButton").gameObject;
+		mn.FxToogle = AddChild<UIToggle>(menu, "FxToggle");
+		mn.MusicToggle = AddChild<UIToggle>(menu, "MusicToggle");
+		mn.ChatGlobalToggle = AddChild<UIToggle>(menu, "ChatGlobalToggle");
+		mn.ChatMentionToggle = AddChild<UIToggle>(menu, "ChatMentionToggle");
+		AddHandler(mn.FxToogle.onChange, mn, "ToogleFx");
+		AddHandler(mn.MusicToggle.onChange, mn, "ToogleMusic");
+		AddHandler(mn.ChatGlobalToggle.onChange, mn, "ToogleChatGlobalNotifs");
+		AddHandler(mn.ChatMentionToggle.onChange, mn, "ToogleChatMentionNotifs");
+		mn.AdminButton = AddButton(menu, "AdminButton").gameObject;
 	}
 
 	static void Vampire(ViewManager vm, GameObject views, GameObject prefabs, CharacterAppearanceController rig)
 	{
-		var g = Go("Vampire", views, false);
+		var g = NewObject("Vampire", views, false);
 		var v = vm.vampireView = g.AddComponent<VampireView>();
 		v.characterAppearanceController = rig;
-		v.menyButtons = Go("MenuButtons", g);
-		v.inventory = B(v.menyButtons, "InventoryTab");
-		v.character = B(v.menyButtons, "CharacterTab");
-		On(v.character.onClick, v, "ClickCharacter");
-		v.bloodlines = B(v.menyButtons, "SkillsTab");
-		v.abilites = B(v.menyButtons, "AbilitiesTab");
-		v.quests = B(v.menyButtons, "QuestsTab");
-		On(v.quests.onClick, v, "ClickQuest");
-		v.closeButton = B(g, "CloseButton").gameObject;
-		v.overFlowSlots = Go("OverflowSlots", g, false);
+		v.menyButtons = NewObject("MenuButtons", g);
+		v.inventory = AddButton(v.menyButtons, "InventoryTab");
+		v.character = AddButton(v.menyButtons, "CharacterTab");
+		AddHandler(v.character.onClick, v, "ClickCharacter");
+		v.bloodlines = AddButton(v.menyButtons, "SkillsTab");
+		v.abilites = AddButton(v.menyButtons, "AbilitiesTab");
+		v.quests = AddButton(v.menyButtons, "QuestsTab");
+		AddHandler(v.quests.onClick, v, "ClickQuest");
+		v.closeButton = AddButton(g, "CloseButton").gameObject;
+		v.overFlowSlots = NewObject("OverflowSlots", g, false);
 
-		var inv = v.inventoryPartView = C<InventoryPartView>(g, "Inventory", false);
-		var item = Go("GUIItem", prefabs);
+		var inv = v.inventoryPartView = AddChild<InventoryPartView>(g, "Inventory", false);
+		var item = NewObject("GUIItem", prefabs);
 		Unset(item.AddComponent<GUIItem>(), "original");
 		item.AddComponent<BoxCollider>();
-		C<UITexture>(item, "PicObject");
+		AddChild<UITexture>(item, "PicObject");
 		inv.guiItemPrefab = item;
-		inv.itemGrid = Go("ItemGrid", inv.gameObject);
-		for (int i = 1; i <= 20; i++) Surface(inv.itemGrid, "Backpack" + i, PrimaryType.None, ItemSlotType.None);
-		inv.overFlowGrid = Go("OverflowGrid", v.overFlowSlots);
-		for (int i = 1; i <= 10; i++) Surface(inv.overFlowGrid, "Overflow" + i, PrimaryType.None, ItemSlotType.None);
-		var equip = Go("Equipment", inv.gameObject);
+		inv.itemGrid = NewObject("ItemGrid", inv.gameObject);
+		for (int i = 1; i <= 20; i++)
+		{
+			Surface(inv.itemGrid, "Backpack" + i, PrimaryType.None, ItemSlotType.None);
+		}
+		inv.overFlowGrid = NewObject("OverflowGrid", v.overFlowSlots);
+		for (int i = 1; i <= 10; i++)
+		{
+			Surface(inv.overFlowGrid, "Overflow" + i, PrimaryType.None, ItemSlotType.None);
+		}
+		var equip = NewObject("Equipment", inv.gameObject);
 		inv.equipAreaBody = Equip(inv, equip, "Body", PrimaryType.ChestArmor, ItemSlotType.Body);
 		inv.equipAreaAmulet = Equip(inv, equip, "Neck", PrimaryType.Necklace, ItemSlotType.Neck);
 		inv.equipAreaLegs = Equip(inv, equip, "Legs", PrimaryType.LegArmor, ItemSlotType.Legs);
@@ -577,67 +601,67 @@ public static class Scenes
 		inv.equipAreaUsableItems4 = Equip(inv, equip, "Potion4", PrimaryType.UsableItem, ItemSlotType.UsableItem4);
 		inv.equipAreaUsableItems5 = Equip(inv, equip, "Potion5", PrimaryType.UsableItem, ItemSlotType.UsableItem5);
 		inv.resetAbleSlots.Add(Surface(v.overFlowSlots, "Delete", PrimaryType.None, ItemSlotType.Delete));
-		inv.potionlock = C<UISprite>(equip, "PotionLock");
-		inv.characterStatsLabel = L(inv.gameObject, "StatsLabel");
-		inv.selectedSprite = C<UISprite>(inv.gameObject, "Selected");
-		inv.healthLabel = L(inv.gameObject, "HealthLabel");
-		inv.healthBar = C<UISlider>(inv.gameObject, "HealthBar");
-		inv.weightPeneltyLabel = L(inv.gameObject, "WeightPenalty");
-		inv.weightSprite = C<UISprite>(inv.gameObject, "WeightSprite");
-		inv.weightLabel = L(inv.gameObject, "WeightLabel");
+		inv.potionlock = AddChild<UISprite>(equip, "PotionLock");
+		inv.characterStatsLabel = AddLabel(inv.gameObject, "StatsLabel");
+		inv.selectedSprite = AddChild<UISprite>(inv.gameObject, "Selected");
+		inv.healthLabel = AddLabel(inv.gameObject, "HealthLabel");
+		inv.healthBar = AddChild<UISlider>(inv.gameObject, "HealthBar");
+		inv.weightPeneltyLabel = AddLabel(inv.gameObject, "WeightPenalty");
+		inv.weightSprite = AddChild<UISprite>(inv.gameObject, "WeightSprite");
+		inv.weightLabel = AddLabel(inv.gameObject, "WeightLabel");
 
-		var ch = v.characterPartView = C<CharacterPartView>(g, "Character", false);
-		ch.achivments = Go("Achievements", ch.gameObject);
+		var ch = v.characterPartView = AddChild<CharacterPartView>(g, "Character", false);
+		ch.achivments = NewObject("Achievements", ch.gameObject);
 		for (int i = 1; i <= 3; i++)
 		{
-			var a = C<AchivementButton>(ch.achivments, "Achievement" + i);
+			var a = AddChild<AchivementButton>(ch.achivments, "Achievement" + i);
 			a.id = i;
-			Go("Locked", a.gameObject);
-			Go("Unlocked", a.gameObject, false);
+			NewObject("Locked", a.gameObject);
+			NewObject("Unlocked", a.gameObject, false);
 		}
 
-		var q = v.questPartView = C<QuestPartView>(g, "Quests", false);
+		var q = v.questPartView = AddChild<QuestPartView>(g, "Quests", false);
 		Unset(q, "activeQuestButton");
-		q.questGrid = C<UIGrid>(q.gameObject, "QuestGrid");
-		var qp = Go("QuestRow", prefabs);
-		L(qp, "Title");
-		var qb = B(qp, "Button").gameObject;
+		q.questGrid = AddChild<UIGrid>(q.gameObject, "QuestGrid");
+		var qp = NewObject("QuestRow", prefabs);
+		AddLabel(qp, "Title");
+		var qb = AddButton(qp, "Button").gameObject;
 		qb.AddComponent<QuestButton>();
-		Go("Things", qp, false);
+		NewObject("Things", qp, false);
 		q.questPrefab = qp;
-		q.activeButton = B(q.gameObject, "ActiveButton");
-		On(q.activeButton.onClick, q, "PressActivate");
-		q.doneButton = B(q.gameObject, "DoneButton");
-		On(q.doneButton.onClick, q, "PressDone");
+		q.activeButton = AddButton(q.gameObject, "ActiveButton");
+		AddHandler(q.activeButton.onClick, q, "PressActivate");
+		q.doneButton = AddButton(q.gameObject, "DoneButton");
+		AddHandler(q.doneButton.onClick, q, "PressDone");
 
-		var s = v.skillPartView = C<SkillPartView>(g, "Skills", false);
+		var s = v.skillPartView = AddChild<SkillPartView>(g, "Skills", false);
 		s.SkillTreeAnger = SkillTree(s.gameObject, "AngerTree", SkillCategory.Anger);
 		s.SkillTreeVitality = SkillTree(s.gameObject, "VitalityTree", SkillCategory.Vitality);
 		s.SkillTreeDeciet = SkillTree(s.gameObject, "DeceitTree", SkillCategory.Deceit);
-		s.weaponCategoryButton = B(s.gameObject, "AngerButton");
-		s.darknessCategoryButton = B(s.gameObject, "VitalityButton");
-		s.bloodCategoryButton = B(s.gameObject, "DeceitButton");
-		s.upgradeButton = B(s.gameObject, "UpgradeSkillButton");
-		On(s.upgradeButton.onClick, s, "UpgradeSkill");
-		s.pointsDataSkills = Go("SkillPoints", s.gameObject);
-		L(s.pointsDataSkills, "Label");
+		s.weaponCategoryButton = AddButton(s.gameObject, "AngerButton");
+		s.darknessCategoryButton = AddButton(s.gameObject, "VitalityButton");
+		s.bloodCategoryButton = AddButton(s.gameObject, "DeceitButton");
+		s.upgradeButton = AddButton(s.gameObject, "UpgradeSkillButton");
+		AddHandler(s.upgradeButton.onClick, s, "UpgradeSkill");
+		s.pointsDataSkills = NewObject("SkillPoints", s.gameObject);
+		AddLabel(s.pointsDataSkills, "Label");
 
-		var ab = v.abilityPartView = C<AbilityPartView>(g, "Abilities", false);
+		var ab = v.abilityPartView = AddChild<AbilityPartView>(g, "Abilities", false);
 		ab.InstinctButtonsButtons = AbilityTree(ab.gameObject, "InstinctTree", AbilityId.Prepare, AbilityId.Fracture, AbilityId.Sharpen, AbilityId.Bite);
 		ab.InspireButtonsButtons = AbilityTree(ab.gameObject, "InspireTree", AbilityId.Backstab, AbilityId.Sacrifice, AbilityId.Terrify, AbilityId.Conjure, AbilityId.BatSwarm);
 		ab.MightButton = AbilityTree(ab.gameObject, "MightTree", AbilityId.Revitalize, AbilityId.Clarity, AbilityId.Vigour, AbilityId.Daemon, AbilityId.Greed, AbilityId.Chaos);
-		ab.instinctCategoryButton = B(ab.gameObject, "InstinctButton");
-		ab.influenceCategoryButton = B(ab.gameObject, "InspireButton");
-		ab.mightCategoryButton = B(ab.gameObject, "MightButton");
-		ab.upgradeButton = B(ab.gameObject, "UpgradeAbilityButton");
-		On(ab.upgradeButton.onClick, ab, "UpgradeAbility");
-		ab.pointsDataAbility = Go("AbilityPoints", ab.gameObject);
-		L(ab.pointsDataAbility, "Label");
+		ab.instinctCategoryButton = AddButton(ab.gameObject, "InstinctButton");
+		ab.influenceCategoryButton = AddButton(ab.gameObject, "InspireButton");
+		ab.mightCategoryButton = AddButton(ab.gameObject, "MightButton");
+		ab.upgradeButton = AddButton(ab.gameObject, "UpgradeAbilityButton");
+		AddHandler(ab.upgradeButton.onClick, ab, "UpgradeAbility");
+		ab.pointsDataAbility = NewObject("AbilityPoints", ab.gameObject);
+		AddLabel(ab.pointsDataAbility, "Label");
 	}
 
 	static DragAndDropSurface Surface(GameObject parent, string name, PrimaryType type, ItemSlotType slot)
 	{
-		var d = C<UISprite>(parent, name).gameObject.AddComponent<DragAndDropSurface>();
+		var d = AddChild<UISprite>(parent, name).gameObject.AddComponent<DragAndDropSurface>();
 		d.itemSurfaceType = type;
 		d.itemSlotType = slot;
 		d.gameObject.AddComponent<BoxCollider>();
@@ -647,7 +671,7 @@ public static class Scenes
 
 	static UISprite Equip(InventoryPartView inv, GameObject parent, string name, PrimaryType type, ItemSlotType slot)
 	{
-		var area = C<UISprite>(parent, "Equip" + name);
+		var area = AddChild<UISprite>(parent, "Equip" + name);
 		inv.resetAbleSlots.Add(Surface(area.gameObject, name + "Slot", type, slot));
 		return area;
 	}
@@ -661,63 +685,63 @@ public static class Scenes
 
 	static GameObject SkillTree(GameObject parent, string name, SkillCategory category)
 	{
-		var t = Go(name, parent, false);
-		var buttons = Go("Buttons", t);
-		Go("Lines", t);
+		var t = NewObject(name, parent, false);
+		var buttons = NewObject("Buttons", t);
+		NewObject("Lines", t);
 		foreach (var id in skillTrees[category])
 		{
-			var b = B(buttons, id.ToString());
+			var b = AddButton(buttons, id.ToString());
 			b.normalSprite = id.ToString().ToLowerInvariant();
 			b.gameObject.AddComponent<SkillButton>().skillId = id;
-			L(b.gameObject, "SkillRank");
-			L(b.gameObject, "LevelReq");
+			AddLabel(b.gameObject, "SkillRank");
+			AddLabel(b.gameObject, "LevelReq");
 		}
 		return t;
 	}
 
 	static GameObject AbilityTree(GameObject parent, string name, params AbilityId[] ids)
 	{
-		var t = Go(name, parent, false);
+		var t = NewObject(name, parent, false);
 		foreach (var id in ids)
 		{
-			var b = B(t, id.ToString());
+			var b = AddButton(t, id.ToString());
 			b.gameObject.AddComponent<AbilityButton>().AbilityId = id;
-			L(b.gameObject, "Name");
-			L(b.gameObject, "ReqLevel");
-			L(b.gameObject, "Points");
-			Go("Lock", b.gameObject);
-			Go("TextureUnlocked", b.gameObject);
-			Go("TextureLocked", b.gameObject);
+			AddLabel(b.gameObject, "Name");
+			AddLabel(b.gameObject, "ReqLevel");
+			AddLabel(b.gameObject, "Points");
+			NewObject("Lock", b.gameObject);
+			NewObject("TextureUnlocked", b.gameObject);
+			NewObject("TextureLocked", b.gameObject);
 		}
 		return t;
 	}
 
 	static void Victory(ViewManager vm, GameObject views, GameObject prefabs)
 	{
-		var g = Go("Victory", views, false);
+		var g = NewObject("Victory", views, false);
 		var v = vm.victoryView = g.AddComponent<VictoryView>();
-		v.coinPrefab = C<CoinMovement>(prefabs, "Coin").gameObject;
-		v.coinHolder = Go("CoinHolder", g);
-		v.NoLootLabel = Go("NoLootLabel", g);
-		v.darkScreen = C<UISprite>(g, "DarkScreen");
-		v.xpBar = C<UISlider>(g, "XpBar");
-		v.coin = C<UISprite>(g, "CoinSprite");
-		v.coinTotal = C<UISprite>(g, "CoinTotal");
-		v.newAbilitySprite = C<UISprite>(g, "NewAbilitySprite");
-		v.newAbility = Go("NewAbility", g);
+		v.coinPrefab = AddChild<CoinMovement>(prefabs, "Coin").gameObject;
+		v.coinHolder = NewObject("CoinHolder", g);
+		v.NoLootLabel = NewObject("NoLootLabel", g);
+		v.darkScreen = AddChild<UISprite>(g, "DarkScreen");
+		v.xpBar = AddChild<UISlider>(g, "XpBar");
+		v.coin = AddChild<UISprite>(g, "CoinSprite");
+		v.coinTotal = AddChild<UISprite>(g, "CoinTotal");
+		v.newAbilitySprite = AddChild<UISprite>(g, "NewAbilitySprite");
+		v.newAbility = NewObject("NewAbility", g);
 		v.item1 = LootItem(g, "1");
 		v.item2 = LootItem(g, "2");
 		v.item3 = LootItem(g, "3");
-		v.CloseButton = B(g, "CloseButton").gameObject;
-		v.SpeedUpButton = B(g, "SpeedUpButton").gameObject;
+		v.CloseButton = AddButton(g, "CloseButton").gameObject;
+		v.SpeedUpButton = AddButton(g, "SpeedUpButton").gameObject;
 	}
 
 	static GameObject LootItem(GameObject parent, string name)
 	{
-		var g = Go(name, parent);
-		C<UITexture>(B(g, "ViewButton").gameObject, "PicObject");
-		B(g, "Button");
-		L(g, "Label");
+		var g = NewObject(name, parent);
+		AddChild<UITexture>(AddButton(g, "ViewButton").gameObject, "PicObject");
+		AddButton(g, "Button");
+		AddLabel(g, "Label");
 		return g;
 	}
 
@@ -725,76 +749,76 @@ public static class Scenes
 	{
 		Common(false);
 		MainCamera();
-		var scripts = Go("WorldScripts");
+		var scripts = NewObject("WorldScripts");
 		var bc = scripts.AddComponent<BattleController>();
 		bc.oteManager = scripts.AddComponent<OverTurnsEffectManager>();
 		bc.owaeManager = scripts.AddComponent<OverWeaponActionsEffectManager>();
 		Tutorials(scripts);
-		bc.follow2DEnemy = Go("EnemyCamera").AddComponent<Follow2D>();
-		bc.enemyContainerTransform = Go("Enemies").transform;
-		bc.cheatMenu = Go("CheatMenu", null, false);
-		bc.itemsMenu = Go("ItemsMenu", null, false);
+		bc.follow2DEnemy = NewObject("EnemyCamera").AddComponent<Follow2D>();
+		bc.enemyContainerTransform = NewObject("Enemies").transform;
+		bc.cheatMenu = NewObject("CheatMenu", null, false);
+		bc.itemsMenu = NewObject("ItemsMenu", null, false);
 
-		var anchors = Go("Anchors").AddComponent<AnchorManager>();
-		anchors.playerStartPosition = Go("PlayerStart", anchors.gameObject, true, null, -4, 0).transform;
-		anchors.playerFrontPosition = Go("PlayerFront", anchors.gameObject, true, null, -1, 0).transform;
-		anchors.enemyStartPosition = Go("EnemyStart", anchors.gameObject, true, null, 4, 0).transform;
-		anchors.enemyFrontPosition = Go("EnemyFront", anchors.gameObject, true, null, 1, 0).transform;
-		anchors.enemyBackPosition = Go("EnemyBack", anchors.gameObject, true, null, 5, 0).transform;
-		Go("FXManager").AddComponent<FXManager>();
-		Go("InBattleText").AddComponent<InBattleText>();
-		Go("BattleBackground").AddComponent<BattleBackgroundManager>();
+		var anchors = NewObject("Anchors").AddComponent<AnchorManager>();
+		anchors.playerStartPosition = NewObject("PlayerStart", anchors.gameObject, true, null, -4, 0).transform;
+		anchors.playerFrontPosition = NewObject("PlayerFront", anchors.gameObject, true, null, -1, 0).transform;
+		anchors.enemyStartPosition = NewObject("EnemyStart", anchors.gameObject, true, null, 4, 0).transform;
+		anchors.enemyFrontPosition = NewObject("EnemyFront", anchors.gameObject, true, null, 1, 0).transform;
+		anchors.enemyBackPosition = NewObject("EnemyBack", anchors.gameObject, true, null, 5, 0).transform;
+		NewObject("FXManager").AddComponent<FXManager>();
+		NewObject("InBattleText").AddComponent<InBattleText>();
+		NewObject("BattleBackground").AddComponent<BattleBackgroundManager>();
 
-		var ui = Go("UI Root");
-		var gui = bc.gui = Go("BattleGui", ui).AddComponent<BattleGui>();
+		var ui = NewObject("UI Root");
+		var gui = bc.gui = NewObject("BattleGui", ui).AddComponent<BattleGui>();
 		var g = gui.gameObject;
-		gui.bleedMeterGameObject = Go("BleedMeter", g, false);
-		gui.bleedFilling = C<UISprite>(gui.bleedMeterGameObject, "Filling");
-		gui.poisonMeterGameObject = Go("PoisonMeter", g, false);
-		gui.poisonFilling = C<UISprite>(gui.poisonMeterGameObject, "Filling");
-		gui.battleActsTable = C<UIGrid>(g, "ActQueue");
-		gui.BattleActButtonPrefab = B(Go("Prefabs", g, false), "QueuedAct").gameObject;
+		gui.bleedMeterGameObject = NewObject("BleedMeter", g, false);
+		gui.bleedFilling = AddChild<UISprite>(gui.bleedMeterGameObject, "Filling");
+		gui.poisonMeterGameObject = NewObject("PoisonMeter", g, false);
+		gui.poisonFilling = AddChild<UISprite>(gui.poisonMeterGameObject, "Filling");
+		gui.battleActsTable = AddChild<UIGrid>(g, "ActQueue");
+		gui.BattleActButtonPrefab = AddButton(NewObject("Prefabs", g, false), "QueuedAct").gameObject;
 		gui.playerHealthSlider = Bar(g, "PlayerHealth");
 		gui.opponentHealthSlider = Bar(g, "OpponentHealth");
-		gui.playerHealthSliderLabel = L(g, "PlayerHealthLabel");
-		gui.opponentHealthSliderLabel = L(g, "OpponentHealthLabel");
-		gui.playerNameLabel = L(g, "PlayerName");
-		gui.opponentNameLabel = L(g, "OpponentName");
-		gui.playerFocusLabel = L(g, "FocusLabel");
-		gui.playerStaminaLabel = L(g, "StaminaLabel");
+		gui.playerHealthSliderLabel = AddLabel(g, "PlayerHealthLabel");
+		gui.opponentHealthSliderLabel = AddLabel(g, "OpponentHealthLabel");
+		gui.playerNameLabel = AddLabel(g, "PlayerName");
+		gui.opponentNameLabel = AddLabel(g, "OpponentName");
+		gui.playerFocusLabel = AddLabel(g, "FocusLabel");
+		gui.playerStaminaLabel = AddLabel(g, "StaminaLabel");
 		gui.playerFocusSlider = Bar(g, "Focus");
 		gui.playerStaminaSlider = Bar(g, "Stamina");
 		gui.playerStaminaPreviewSlider = Bar(g, "StaminaPreview");
 		gui.playerFocusPreviewSlider = Bar(g, "FocusPreview");
-		gui.actButtons = Go("ActButtons", g);
-		gui.goSkipButton = B(gui.actButtons, "GoSkipButton");
+		gui.actButtons = NewObject("ActButtons", g);
+		gui.goSkipButton = AddButton(gui.actButtons, "GoSkipButton");
 		gui.goSkipButtonLabel = gui.goSkipButton.GetComponentInChildren<UILabel>();
-		On(gui.goSkipButton.onClick, bc, "PlayerActQueue");
-		gui.weaponActionsMenu = Go("WeaponActions", gui.actButtons);
-		gui.weaponButton = B(gui.actButtons, "WeaponTab");
-		var abilityTab = B(gui.actButtons, "AbilityTab");
-		var abilities = Go("AbilityActs", gui.actButtons, false);
+		AddHandler(gui.goSkipButton.onClick, bc, "PlayerActQueue");
+		gui.weaponActionsMenu = NewObject("WeaponActions", gui.actButtons);
+		gui.weaponButton = AddButton(gui.actButtons, "WeaponTab");
+		var abilityTab = AddButton(gui.actButtons, "AbilityTab");
+		var abilities = NewObject("AbilityActs", gui.actButtons, false);
 		foreach (var a in new[] { typeof(Prepare), typeof(Fracture), typeof(Sharpen), typeof(Bite), typeof(Backstab), typeof(Sacrifice), typeof(Terrify), typeof(BatSwarm) })
 		{
-			var b = B(abilities, a.Name);
+			var b = AddButton(abilities, a.Name);
 			b.gameObject.AddComponent(a);
-			L(b.gameObject, "Cost");
+			AddLabel(b.gameObject, "Cost");
 		}
 		gui.skillsbuttons = new[]
 		{
 			new SkillsButton { button = gui.weaponButton, childButtons = gui.weaponActionsMenu, label = gui.weaponButton.GetComponentInChildren<UILabel>() },
 			new SkillsButton { button = abilityTab, childButtons = abilities, label = abilityTab.GetComponentInChildren<UILabel>() },
 		};
-		gui.comboLabelGameObject = L(g, "ComboLabel", false).gameObject;
-		gui.bigMessageLabelGameObject = L(g, "BigMessageLabel", false).gameObject;
-		gui.Settings = Go("Settings", g, false);
+		gui.comboLabelGameObject = AddLabel(g, "ComboLabel", false).gameObject;
+		gui.bigMessageLabelGameObject = AddLabel(g, "BigMessageLabel", false).gameObject;
+		gui.Settings = NewObject("Settings", g, false);
 		var mn = gui.Settings.AddComponent<MenuView>();
-		mn.MusicToggle = C<UIToggle>(gui.Settings, "MusicToggle");
-		On(mn.MusicToggle.onChange, mn, "ToogleMusic");
+		mn.MusicToggle = AddChild<UIToggle>(gui.Settings, "MusicToggle");
+		AddHandler(mn.MusicToggle.onChange, mn, "ToogleMusic");
 		gui.leftHandGUI = HandGui(gui.weaponActionsMenu, "LeftHand", HeldInHand.Left, bc);
 		gui.rightHandGUI = HandGui(gui.weaponActionsMenu, "RightHand", HeldInHand.Right, bc);
 
-		var player = Go("Player", null, true, null, -4, 0);
+		var player = NewObject("Player", null, true, null, -4, 0);
 		var pc = bc.playerCharacter = player.AddComponent<PlayerController>();
 		var rig = Rig(player);
 		player.AddComponent<Puppet2D_GlobalControl>();
@@ -804,38 +828,38 @@ public static class Scenes
 		anim.leftHandCharacterActions = rig.leftHandCharacterActions = gui.leftHandGUI;
 		anim.rightHandCharacterActions = rig.rightHandCharacterActions = gui.rightHandGUI;
 		anim.characterHands = new[] { rig.leftHand, rig.rightHand };
-		bc.playerSpine = Go("Spine", player).transform;
+		bc.playerSpine = NewObject("Spine", player).transform;
 	}
 
 	static UISlider Bar(GameObject parent, string name)
 	{
-		var s = C<UISlider>(parent, name);
-		C<UISprite>(s.gameObject, "healthbar");
+		var s = AddChild<UISlider>(parent, name);
+		AddChild<UISprite>(s.gameObject, "healthbar");
 		return s;
 	}
 
 	static HandHeldGUIElements HandGui(GameObject parent, string name, HeldInHand hand, BattleController bc)
 	{
-		var g = Go(name, parent);
+		var g = NewObject(name, parent);
 		var h = g.AddComponent<HandHeldGUIElements>();
 		h.inHand = hand;
 		h.battleController = bc;
-		h.attackButton = B(g, name + "Attack");
-		h.attackLabelDamage = L(h.attackButton.gameObject, "Damage");
-		h.primarySprite = C<UITexture>(h.attackButton.gameObject, "Primary");
-		h.secondarySprite = C<UITexture>(h.attackButton.gameObject, "Secondary");
-		h.costLabel = L(h.attackButton.gameObject, "Cost");
+		h.attackButton = AddButton(g, name + "Attack");
+		h.attackLabelDamage = AddLabel(h.attackButton.gameObject, "Damage");
+		h.primarySprite = AddChild<UITexture>(h.attackButton.gameObject, "Primary");
+		h.secondarySprite = AddChild<UITexture>(h.attackButton.gameObject, "Secondary");
+		h.costLabel = AddLabel(h.attackButton.gameObject, "Cost");
 		h.GUIElements = new HandHeldGUIElements.HandHeldGUIElement[2];
 		for (int i = 0; i < 2; i++)
 		{
-			var b = B(g, name + "Action" + (i + 1));
+			var b = AddButton(g, name + "Action" + (i + 1));
 			h.GUIElements[i] = new HandHeldGUIElements.HandHeldGUIElement
 			{
 				handHeldActionButton = b,
 				handHeldActionNameLabel = b.GetComponentInChildren<UILabel>(),
-				handHeldActionDamageLabel = L(b.gameObject, "Damage"),
-				handHeldActionCostLabel = L(b.gameObject, "Cost"),
-				handheldActionSprite = C<UISprite>(b.gameObject, "Type"),
+				handHeldActionDamageLabel = AddLabel(b.gameObject, "Damage"),
+				handHeldActionCostLabel = AddLabel(b.gameObject, "Cost"),
+				handheldActionSprite = AddChild<UISprite>(b.gameObject, "Type"),
 			};
 		}
 		return h;
@@ -844,7 +868,7 @@ public static class Scenes
 	static GameObject PartRoot(string name)
 	{
 		var p = name.Split('.');
-		return Go(name, null, true, "WorldPartRoot", int.Parse(p[0]) * Part, int.Parse(p[1]) * Part);
+		return NewObject(name, null, true, "WorldPartRoot", int.Parse(p[0]) * Part, int.Parse(p[1]) * Part);
 	}
 
 	static void Village()
@@ -931,7 +955,9 @@ public static class Scenes
 		shop.refreshAmount = 2;
 		shop.criterias = new ShopItemsAmountAndType[types.Length];
 		for (int i = 0; i < types.Length; i++)
+		{
 			shop.criterias[i] = new ShopItemsAmountAndType { Amount = max / types.Length, TierMin = 0, TierMax = 10, PrimaryType = types[i], WeaponType = WeaponType.None };
+		}
 	}
 
 	static void Forest()
@@ -948,15 +974,15 @@ public static class Scenes
 		var root = PartRoot("0.1");
 		var hidden = Area<HiddenPillarArea>(root, "Pillar of Might", WorldObjectId.Pillar1, 0, 0, 8f);
 		hidden.pillarWorldEvent = WorldEventId.ShowPillar1;
-		hidden.system = C<ParticleSystem>(hidden.gameObject, "Smoke");
-		hidden.system2 = C<ParticleSystem>(hidden.gameObject, "Sparks");
+		hidden.system = AddChild<ParticleSystem>(hidden.gameObject, "Smoke");
+		hidden.system2 = AddChild<ParticleSystem>(hidden.gameObject, "Sparks");
 		hidden.pillar = Area<PillarArea>(hidden.gameObject, "Pillar", WorldObjectId.NoneImportant, 0, 0).gameObject;
 		var walk = Area<WorldEventArea>(root, "Soil Walk", WorldObjectId.NoneImportant, 0, -40, 4f, "DynamicInteractable");
 		walk.WorldEventIdToGet = WorldEventId.WalkedSoilWalk1;
 		walk.WorldEventStatus = WorldEventStatus.Yes;
-		var trail = Go("Soil Trail", root, true, null, 0, -30).AddComponent<WorldObjectHider>();
+		var trail = NewObject("Soil Trail", root, true, null, 0, -30).AddComponent<WorldObjectHider>();
 		trail.reqWorldEventId = WorldEventId.WalkedSoilWalk1;
-		trail.gameObjectToSet = Go("Footprints", trail.gameObject);
+		trail.gameObjectToSet = NewObject("Footprints", trail.gameObject);
 	}
 
 	static void Road()
@@ -971,19 +997,19 @@ public static class Scenes
 	static void LootTests()
 	{
 		Common(true);
-		Go("GameInitilizer").AddComponent<GameInitilizer>().asset = Resources.Load<TextAsset>(Catalogue);
-		Go("Tests").AddComponent<Tests>();
+		NewObject("GameInitilizer").AddComponent<GameInitilizer>().asset = Resources.Load<TextAsset>(Catalogue);
+		NewObject("Tests").AddComponent<Tests>();
 	}
 
 	static void GearTest()
 	{
 		Common(true);
 		MainCamera();
-		Go("GameInitilizer").AddComponent<GameInitilizer>().asset = Resources.Load<TextAsset>(Catalogue);
-		var player = Go("Player");
+		NewObject("GameInitilizer").AddComponent<GameInitilizer>().asset = Resources.Load<TextAsset>(Catalogue);
+		var player = NewObject("Player");
 		var rig = Rig(player);
 		Unset(rig, "leftHandCharacterActions", "rightHandCharacterActions");
-		var c = Go("GearTest").AddComponent<GearTestController>();
+		var c = NewObject("GearTest").AddComponent<GearTestController>();
 		c.characterAppearance = rig;
 		c.characterAnimationController = player.AddComponent<CharacterAnimationController>();
 		Unset(c.characterAnimationController, "battleController", "leftHandCharacterActions", "rightHandCharacterActions");
@@ -1002,16 +1028,16 @@ public static class Scenes
 
 	static UIToggle Toggle(MonoBehaviour target, string name, string method, bool on, int group = 0)
 	{
-		var t = C<UIToggle>(target.gameObject, name);
+		var t = AddChild<UIToggle>(target.gameObject, name);
 		t.startsActive = on;
 		t.group = group;
-		On(t.onChange, target, method);
+		AddHandler(t.onChange, target, method);
 		return t;
 	}
 
 	static void Screenshot()
 	{
-		var cam = Go("ScreenshotCamera");
+		var cam = NewObject("ScreenshotCamera");
 		cam.AddComponent<Camera>();
 		cam.AddComponent<ScreenRecorder>().format = ScreenRecorder.Format.PNG;
 		cam.AddComponent<CameraScreenshot>();

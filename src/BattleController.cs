@@ -310,8 +310,8 @@ public class BattleController : MonoBehaviour {
                 // second time.
                 if(actsQueue.Any(x => (x.act is HandHeldAct)
                  && x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw))) {
-                    if(actsQueue.First(x => (x.act is HandHeldAct) && x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw)).act
-                      .handHeld.ID.Equals(battleAct.handHeld?.ID)) {
+                    if(battleAct.handHeld != null && actsQueue.First(x => (x.act is HandHeldAct) && x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw)).act
+                      .handHeld.ID.Equals(battleAct.handHeld.ID)) {
                         gui.playBigMessageLabelTweens(BattleGui.TEXT_CANNOT_DO_THAT);
                         return;
                     }
