@@ -15,6 +15,7 @@ public static class Scenes
 	public const string First = "StartScreen";
 	public const string Catalogue = "Items";
 	const float Part = 150f;
+	const float MapScale = 2f;
 
 	public static void Register()
 	{
@@ -108,6 +109,7 @@ public static class Scenes
 		var ui = NewObject("BasicUI").AddComponent<BasicUI>();
 		ui.messageWindow = NewObject("MessageWindow", ui.gameObject, false);
 		ui.messageLabel = AddLabel(ui.messageWindow, "MessageLabel");
+		ui.inputBlocker = NewObject("InputBlocker", ui.gameObject, false);
 		if (!backend || UnityEngine.Object.FindObjectOfType<Backend>() != null) return;
 		var b = NewObject("Backend");
 		b.AddComponent<GameSparkBackend>();
@@ -266,10 +268,22 @@ public static class Scenes
 		thirst.QuestIdToStart = QuestId.Thirst;
 		thirst.preWait = 1f;
 		intro.Sequences.Add(thirst);
-		foreach (var n in new[] { "WakeUpVampire", "WakeUpVampireSeeBlood", "SavaIntro" })
-		{
-			AddChild<AnimationSequencePlayer>(seq, n);
-		}
+		Monologue(AddChild<AnimationSequencePlayer>(seq, "WakeUpVampire"), "You wake in the dirt, alone. Your throat burns with a thirst you have never known.");
+		Monologue(AddChild<AnimationSequencePlayer>(seq, "WakeUpVampireSeeBlood"), "The water does nothing for the thirst. Then you smell it: blood, somewhere close.");
+		var savaIntro = new DialogSequence();
+		savaIntro.preWait = 0.5f;
+		savaIntro.talkerName = "Sava Savanovic";
+		savaIntro.talkerId = WorldObjectId.FirstSava;
+		savaIntro.Text = "I am Sava. I keep the wounded of this village alive, and the night keeps me alive. Will you let me drink from you?";
+		savaIntro.answer1 = new DialogAnswer { type = DialogType.WorldEventAccept, data = (int)WorldEventId.BiteSavaWillingly };
+		savaIntro.answer2 = new DialogAnswer { type = DialogType.WorldEventDecline, data = (int)WorldEventId.BiteSavaWillingly };
+		savaIntro.answer3 = new DialogAnswer { buttonAnswer = "Maybe later", type = DialogType.WorldEventMaybe, data = (int)WorldEventId.BiteSavaWillingly };
+		savaIntro.answer4 = new DialogAnswer { type = DialogType.NoAnswer };
+		var vampireLabel = new CallMethodSequence();
+		vampireLabel.methodToCall = CallMethodTypes.ChangeHudVampireLabel;
+		var sava = AddChild<AnimationSequencePlayer>(seq, "SavaIntro");
+		sava.Sequences.Add(savaIntro);
+		sava.Sequences.Add(vampireLabel);
 		var scripts = NewObject("WorldScripts");
 		Unset(scripts.AddComponent<AreaManager>(), "activeInteractable", "activeDynamicInteractable");
 		scripts.AddComponent<AreaInputHandler>();
@@ -290,6 +304,13 @@ public static class Scenes
 		wpc.worldPartId = WorldPartId.Vampire;
 		wpc.WorldPartName = "the Village";
 		wpc.deathTravelPoint = NewObject("DeathTravelPoint", village, true, null, 0, -5);
+		var avan = NewObject("AvanLimits", limits, true, "WorldPart", Part, Part);
+		var avanBox = avan.AddComponent<BoxCollider2D>();
+		avanBox.isTrigger = true;
+		avanBox.size = new Vector2(60, 60);
+		var avanPart = avan.AddComponent<WorldPartCollision>();
+		avanPart.worldPartId = WorldPartId.Avan;
+		avanPart.WorldPartName = "Avan";
 
 		var loader = NewObject("WorldSceneLoader");
 		loader.AddComponent<WorldSceneLoader>();
@@ -338,11 +359,36 @@ public static class Scenes
 		AddChild<Stomt.StomtPopup>(feedback, "StomtPopup");
 	}
 
+	/// <summary>A cutscene of one line that the player thinks to themself.</summary>
+	static void Monologue(AnimationSequencePlayer player, string text)
+	{
+		var line = new DialogSequence();
+		line.preWait = 0.5f;
+		line.isMonologue = true;
+		line.talkerName = "@";
+		line.Text = text;
+		line.answer2 = line.answer3 = line.answer4 = new DialogAnswer { type = DialogType.NoAnswer };
+		player.Sequences.Add(line);
+	}
+
 	static void Tutorials(GameObject g)
 	{
 		var t = g.AddComponent<TutorialManager>();
 		t.TutorialParent = NewObject("Tutorials");
 		Unset(t, "activeTutorial");
+		var prefabs = NewObject("TutorialPrefabs", g, false);
+		t.PotionTutorialPrefab = Tutorial(prefabs, "PotionTutorialPrefab", "Drag healing potions into your potion slots, then drink them in a fight.");
+		t.ComboTutorialPrefab = Tutorial(prefabs, "ComboTutorialPrefab", "A combo turn: queue several acts, then tap Go to perform them all.");
+		t.BetaTutorialPrefab = Tutorial(prefabs, "BetaTutorialPrefab", "This is where the beta ends. Thank you for playing!");
+		t.BattleTutorialPrefab = Tutorial(prefabs, "BattleTutorialPrefab", "Tap a weapon to strike. Every act costs stamina, and the enemy strikes back.");
+	}
+
+	static GameObject Tutorial(GameObject parent, string name, string text)
+	{
+		var g = AddChild<UISprite>(parent, name).gameObject;
+		AddLabel(g, "TutorialText").text = text;
+		AddButton(g, "CloseTutorialButton").gameObject.AddComponent<CloseTutorialButton>();
+		return g;
 	}
 
 	static Hud Hud(GameObject ui)
@@ -505,9 +551,14 @@ public static class Scenes
 		mv.scrollView = AddChild<UIScrollView>(map, "ScrollView");
 		mv.scrollpanel = mv.scrollView.gameObject.AddComponent<UIPanel>();
 		mv.locations = NewObject("Locations", mv.scrollView.gameObject);
+		// The map shows the world at MapScale map units to a world unit, and pans the other way.
+		mv.offsetX = mv.offsetY = MapScale;
+		mv.offsetXPanning = mv.offsetYPanning = -MapScale;
 		foreach (var id in new[] { WorldPartId.Vampire, WorldPartId.Avan })
 		{
+			float at = id == WorldPartId.Avan ? Part * MapScale : 0;
 			var loc = AddChild<Location>(mv.locations, id.ToString());
+			loc.transform.localPosition = new Vector3(at, at, 0);
 			loc.worldPartId = id;
 			NewObject("notvisited", loc.gameObject);
 			NewObject("visited", loc.gameObject, false);
@@ -678,9 +729,9 @@ public static class Scenes
 
 	static readonly Dictionary<SkillCategory, SkillId[]> skillTrees = new Dictionary<SkillCategory, SkillId[]>
 	{
-		{ SkillCategory.Anger, new[] { SkillId.HardHitter, SkillId.PreciseHitter, SkillId.HardPreciseHitter, SkillId.StunningStrike, SkillId.BluntExpert, SkillId.SlashExpert, SkillId.PiercingExpert } },
+		{ SkillCategory.Anger, new[] { SkillId.HardHitter, SkillId.PreciseHitter, SkillId.HardPreciseHitter, SkillId.StunningStrike, SkillId.BluntExpert, SkillId.SlashExpert, SkillId.PiercingExpert, SkillId.HarderHitter, SkillId.Berserker } },
 		{ SkillCategory.Vitality, new[] { SkillId.LesserHealth, SkillId.MinorHealth, SkillId.MajorHealth, SkillId.GreaterHelath, SkillId.RefreshingCombo, SkillId.HealthyCombo, SkillId.ExtraCombo, SkillId.MaxFocus, SkillId.FocusRegen, SkillId.FocusedMind, SkillId.VampiricTouch } },
-		{ SkillCategory.Deceit, new[] { SkillId.ExtraPocket, SkillId.Backpacker } },
+		{ SkillCategory.Deceit, new[] { SkillId.LesserDodge, SkillId.RefreshingDodge, SkillId.GreaterDodge, SkillId.DodgingDeath, SkillId.GoldFever, SkillId.ExperienceFever, SkillId.StrongBack, SkillId.ExtraPocket, SkillId.Backpacker } },
 	};
 
 	static GameObject SkillTree(GameObject parent, string name, SkillCategory category)
@@ -748,7 +799,7 @@ public static class Scenes
 	static void BattleScene()
 	{
 		Common(false);
-		MainCamera();
+		MainCamera().gameObject.AddComponent<CameraShake>();
 		var scripts = NewObject("WorldScripts");
 		var bc = scripts.AddComponent<BattleController>();
 		bc.oteManager = scripts.AddComponent<OverTurnsEffectManager>();
@@ -790,6 +841,12 @@ public static class Scenes
 		gui.playerStaminaSlider = Bar(g, "Stamina");
 		gui.playerStaminaPreviewSlider = Bar(g, "StaminaPreview");
 		gui.playerFocusPreviewSlider = Bar(g, "FocusPreview");
+		var comboTurnLabel = AddLabel(g, "ComboTurnLabel", false);
+		comboTurnLabel.text = "Combo Turn";
+		var directTurnLabel = AddLabel(g, "DirectTurnLabel", false);
+		directTurnLabel.text = "Direct Turn";
+		gui.queueTurnItems = new[] { gui.battleActsTable.gameObject, comboTurnLabel.gameObject };
+		gui.directTurnItems = new[] { directTurnLabel.gameObject };
 		gui.actButtons = NewObject("ActButtons", g);
 		gui.goSkipButton = AddButton(gui.actButtons, "GoSkipButton");
 		gui.goSkipButtonLabel = gui.goSkipButton.GetComponentInChildren<UILabel>();
@@ -886,6 +943,7 @@ public static class Scenes
 				new DialogAnswer { buttonAnswer = "Reporting for duty", type = DialogType.TalkInteraction },
 				new DialogAnswer { buttonAnswer = "Let's fight", type = DialogType.Fight, enemy = EnemyEnum.STARTINGRAT },
 				new DialogAnswer { buttonAnswer = "See wares", type = DialogType.EnterShop, answerToGet = "Take what you need, recruit." },
+				new DialogAnswer { buttonAnswer = "Check my gear", type = DialogType.OpenInventory, answerToGet = "A recruit fights with a weapon in the right hand.", requirement = new DialogRequirement { RequiredActiveQuest = QuestId.Thirst, ReqActivePartId = 101 } },
 			}
 		});
 		angmar.postFightDialog = new Dialog
@@ -904,7 +962,28 @@ public static class Scenes
 		sava.dialogs.Add(new Dialog
 		{
 			text = "You look pale, child. Let me tend to your wounds.",
-			answers = new List<DialogAnswer> { new DialogAnswer { buttonAnswer = "Heal", type = DialogType.Heal }, new DialogAnswer { type = DialogType.TalkInteraction } }
+			answers = new List<DialogAnswer>
+			{
+				new DialogAnswer { buttonAnswer = "Heal", type = DialogType.Heal },
+				new DialogAnswer { type = DialogType.TalkInteraction },
+				new DialogAnswer { buttonAnswer = "Who are you?", type = DialogType.StartAnimation, stringdata = "SavaIntro" },
+			}
+		});
+		var well = Area<TalkArea>(root, "Well", WorldObjectId.BecomeVampireWell, 12, -20);
+		well.isMonologue = true;
+		well.dialogs.Add(new Dialog
+		{
+			text = "The old village well.",
+			requirement = new DialogRequirement { RequiredActiveQuest = QuestId.Thirst, ReqActivePartId = 110 },
+			answers = new List<DialogAnswer> { new DialogAnswer { buttonAnswer = "Drink", type = DialogType.TalkInteraction, type2 = DialogType.StartAnimation, stringdata = "WakeUpVampireSeeBlood" } }
+		});
+		var body = Area<TalkArea>(root, "Body", WorldObjectId.FirstBloodBody, -20, -20);
+		body.isMonologue = true;
+		body.dialogs.Add(new Dialog
+		{
+			text = "A traveller lies dead in the grass. The scent of blood is overwhelming.",
+			requirement = new DialogRequirement { RequiredActiveQuest = QuestId.Thirst, ReqActivePartId = 111 },
+			answers = new List<DialogAnswer> { new DialogAnswer { buttonAnswer = "Drink", type = DialogType.TalkInteraction } }
 		});
 		var mushrooms = Area<FightArea>(root, "Mushrooms", WorldObjectId.NoneImportant, -25, 0);
 		mushrooms.monsters.Add(new MonsterContainer { id = EnemyEnum.BEAST_SAVAQUEST, chanceToFight = 1 });
@@ -972,7 +1051,7 @@ public static class Scenes
 	static void Hills()
 	{
 		var root = PartRoot("0.1");
-		var hidden = Area<HiddenPillarArea>(root, "Pillar of Might", WorldObjectId.Pillar1, 0, 0, 8f);
+		var hidden = Area<HiddenPillarArea>(root, "Pillar of Might", WorldObjectId.Pillar1, 0, 0, 8f, "DynamicInteractable");
 		hidden.pillarWorldEvent = WorldEventId.ShowPillar1;
 		hidden.system = AddChild<ParticleSystem>(hidden.gameObject, "Smoke");
 		hidden.system2 = AddChild<ParticleSystem>(hidden.gameObject, "Sparks");
@@ -983,13 +1062,48 @@ public static class Scenes
 		var trail = NewObject("Soil Trail", root, true, null, 0, -30).AddComponent<WorldObjectHider>();
 		trail.reqWorldEventId = WorldEventId.WalkedSoilWalk1;
 		trail.gameObjectToSet = NewObject("Footprints", trail.gameObject);
+		var stone = Area<TalkArea>(root, "Walker's Stone", WorldObjectId.NoneImportant, 0, -55);
+		stone.isMonologue = true;
+		stone.dialogs.Add(new Dialog
+		{
+			text = "Footprints of soil lead up the mountain, for whoever would walk them to the end.",
+			answers = new List<DialogAnswer>
+			{
+				new DialogAnswer { buttonAnswer = "Walk the path", type = DialogType.StartQuest, questId = QuestId.WalkerOfSoil1, requirement = new DialogRequirement { DisquActiveOrFinishedeQuest = QuestId.WalkerOfSoil1 } },
+				new DialogAnswer { type = DialogType.ExitDialog },
+			}
+		});
 	}
 
 	static void Road()
 	{
 		var root = PartRoot("1.1");
 		var hunter = Area<TalkArea>(root, "Hunter", WorldObjectId.HunterNeedingLunch, 0, 0);
+		hunter.talkerName = "Lado";
+		hunter.ShowQuestionMarkIfStartDialogIsPresent = true;
 		hunter.defaultDialog.Add("Fine weather for a hunt.");
+		hunter.dialogs.Add(new Dialog
+		{
+			text = "Three days in the woods and my lunch is long gone. Would you bring me something? A healing potion would do.",
+			requirement = new DialogRequirement { DisquActiveOrFinishedeQuest = QuestId.HuntersLunch, DisquActiveOrFinishJump = 2 },
+			answers = new List<DialogAnswer>
+			{
+				new DialogAnswer { type = DialogType.StartQuest, type2 = DialogType.OpenQuestLog, questId = QuestId.HuntersLunch, answerToGet = "Thank you, stranger. I will be here." },
+				new DialogAnswer { type = DialogType.ExitDialog },
+			}
+		});
+		hunter.dialogs.Add(new Dialog
+		{
+			text = "Did you bring my lunch?",
+			requirement = new DialogRequirement { RequiredActiveQuest = QuestId.HuntersLunch },
+			answers = new List<DialogAnswer>
+			{
+				new DialogAnswer { buttonAnswer = "Here it is", type = DialogType.RequireItem, type2 = DialogType.TalkInteraction, data = 33, data2 = 1, answerToGet = "You saved my hunt!" },
+				new DialogAnswer { buttonAnswer = "Not yet", type = DialogType.ExitDialog },
+			}
+		});
+		var seals = Area<FightArea>(root, "Seals of Gont", WorldObjectId.NoneImportant, 20, 0);
+		seals.monsters.Add(new MonsterContainer { id = EnemyEnum.SPIRIT_4SEALS_1, chanceToFight = 1 });
 	}
 
 	// Developer scenes: the loot statistics, the gear test screen, and the screenshot camera that is loaded over

@@ -115,10 +115,16 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void FollowUpFightsBringInEachNextEnemyAndCountEveryWin()
+	public void TheSealsOfGontBringInEachNextSpiritCountEveryWinAndUnlockTheAchievement()
 	{
 		NewGame();
-		Fight(EnemyEnum.SPIRIT_4SEALS_1);
+		var player = GameObject.Find("Player");
+		player.transform.position = new Vector3(150, 150, 0);
+		RunUntil(() => GameObject.Find("Seals of Gont") != null, 30);
+		player.transform.position = GameObject.Find("Seals of Gont").transform.position;
+		Run(0.5f);
+		Program.Tap("InteractButton OnPress false");
+		InBattleWaiting();
 		var names = new List<string>();
 		while (InBattle)
 		{
@@ -129,6 +135,10 @@ public class FightTests : GameTest
 		Assert.Equal(new[] { EnemyEnum.SPIRIT_4SEALS_1, EnemyEnum.SPIRIT_4SEALS_2, EnemyEnum.SPIRIT_4SEALS_3, EnemyEnum.SPIRIT_4SEALS_4 }.Select(x => (int)x), Beaten);
 		CloseVictory();
 		Assert.Equal(7 * (5 + 5 + 6 + 7), (int)Ch.Xp);
+		Program.Tap("VampireMenu OnClick");
+		Program.Tap("CharacterTab OnClick");
+		Run(0.1f);
+		Assert.True(GameObject.Find("Achievement2").transform.Find("Unlocked").gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -61,13 +61,6 @@ public class TalkQuestTests : GameTest
 		Run(0.5f);
 	}
 
-	static void Open(Dialog dialog, Action<DialogAnswer> closed = null)
-	{
-		var view = (DialogView)Views.ActivateView(ViewType.Dialog);
-		view.SetText(dialog.text, new List<Dialog> { dialog }, 0, "Sava", false, true, TalkSpeedType.VeryFast, closed);
-		Typed();
-	}
-
 	static void FindMedallions()
 	{
 		Talk("Arja");
@@ -128,7 +121,7 @@ public class TalkQuestTests : GameTest
 
 		Assert.True(Ch.Health < Ch.MaxHealth);
 		Talk("Sava Savanovic");
-		Assert.Equal(new[] { "Heal", "Ok" }, Options);
+		Assert.Equal(new[] { "Heal", "Ok", "Who are you?" }, Options);
 		Answer(1);
 		Assert.Equal(Ch.MaxHealth, (int)Ch.Health);
 		Talk("Sava Savanovic");
@@ -235,46 +228,97 @@ public class TalkQuestTests : GameTest
 	public void LeavingATalkClosesTheDialogOnce()
 	{
 		NewGame();
-		int closed = 0;
-		Open(new Dialog { text = "Stay a while.", answers = { new DialogAnswer { type = DialogType.ExitDialog } } }, a => closed++);
-		Answer(1);
-		Assert.Equal(1, closed);
+		Talk("Arja");
+		Assert.DoesNotContain("Trying to close view", Logged(() => Answer(2)));
 		Assert.Equal(0, Views.ViewCount());
 	}
 
 	[Fact]
-	public void AWorldEventAnswerIsRecordedAndThenNoLongerOffered()
+	public void SavaTellsWhoHeIsAndAsksToDrinkUntilAnswered()
 	{
 		NewGame();
-		var bite = new Dialog { text = "Will you let me drink?", answers =
-		{
-			new DialogAnswer { type = DialogType.WorldEventAccept, data = (int)WorldEventId.BiteSavaWillingly },
-			new DialogAnswer { type = DialogType.WorldEventDecline, data = (int)WorldEventId.BiteSavaWillingly },
-			new DialogAnswer(),
-		} };
-		Open(bite);
-		Assert.Equal(new[] { "Yes", "No", "I see" }, Options);
-		Answer(2);
-		Assert.Equal(WorldEventStatus.No, Ch.GetWorldEventStatus(WorldEventId.BiteSavaWillingly));
-		Open(bite);
-		Assert.Equal(new[] { "I see" }, Options);
+		Talk("Sava Savanovic");
+		Answer(3);
+		Typed();
+		Assert.StartsWith("\"I am Sava.", Said);
+		Assert.Equal(new[] { "Yes", "No", "Maybe later" }, Options);
+		Answer(1);
+		RunUntil(() => !AnimationSequencePlayer.IsPlayingAnimation, 10);
+		Assert.Equal(WorldEventStatus.Yes, Ch.GetWorldEventStatus(WorldEventId.BiteSavaWillingly));
+		Assert.Equal("Vampire", MonoSingleton<Hud>.Instance.vampireLabel.text);
+		Talk("Sava Savanovic");
+		Answer(3);
+		Typed();
+		Assert.Equal(new[] { "Maybe later" }, Options);
 	}
 
 	[Fact]
-	public void AnItemAnswerIsOfferedOnlyWithTheItemsAndTakesThem()
+	public void TheHunterAsksForLunchAndTakesItOnlyWhenItIsBrought()
 	{
 		NewGame();
-		var ask = new Dialog { text = "Bring me two potions.", answers = { new DialogAnswer { buttonAnswer = "Here", type = DialogType.RequireItem, data = 33, data2 = 2 } } };
-		Open(ask);
-		Assert.Empty(Options);
+		GameObject.Find("Player").transform.position = new Vector3(150, 150, 0);
+		RunUntil(() => GameObject.Find("Hunter") != null, 30);
+		Talk("Hunter");
+		Answer(1);
+		var quest = Quests.GetQuest(QuestId.HuntersLunch);
+		Assert.True(quest.IsActive());
+		Assert.True(Shown("Quests"));
+		Program.Tap("Vampire ClickClose");
 		CloseDialog();
-		for (int i = 0; i < 3; i++) Singleton<CharacterInventory>.Instance.TryAddItem(Singleton<ItemRepository>.Instance.GetItem(33));
-		Open(ask);
-		Assert.Equal(new[] { "Here" }, Options);
+		Talk("Hunter");
+		Assert.Equal(new[] { "Not yet" }, Options);
 		Answer(1);
-		Assert.True(Singleton<CharacterInventory>.Instance.HasItemType(33, 1));
-		Assert.False(Singleton<CharacterInventory>.Instance.HasItemType(33, 2));
-		Assert.Equal(0, Views.ViewCount());
+		Singleton<CharacterInventory>.Instance.TryAddItem(Singleton<ItemRepository>.Instance.GetItem(33));
+		Talk("Hunter");
+		Assert.Equal(new[] { "Here it is", "Not yet" }, Options);
+		Answer(1);
+		Assert.False(Singleton<CharacterInventory>.Instance.HasItemType(33, 1));
+		Assert.True(quest.IsFinished());
+		Assert.Equal(30, (int)Ch.Xp);
+	}
+
+	[Fact]
+	public void TheFirstRecruitDrinksAtTheWellFindsTheBodyAndTravelsToAvan()
+	{
+		NewGame();
+		var thirst = Quests.GetQuest(QuestId.Thirst);
+		foreach (var part in thirst.GetQuestSegments().SelectMany(g => g.parts))
+		{
+			part.SetQuestStatus(part.Id < 110 ? QuestStatus.Finished : part.Id == 110 ? QuestStatus.Active : QuestStatus.NotStarted);
+		}
+		Talk("Well");
+		Answer(1);
+		Assert.True(thirst.IsQuestPartActive(111));
+		Typed();
+		Assert.StartsWith("\"The water does nothing", Said);
+		Answer(1);
+		RunUntil(() => !AnimationSequencePlayer.IsPlayingAnimation, 10);
+		Talk("Body");
+		Answer(1);
+		Assert.True(thirst.IsQuestPartActive(112));
+		GameObject.Find("Player").transform.position = new Vector3(150, 110, 0);
+		Program.Tap("Joystick OnPress true");
+		Program.Tap("Joystick OnDrag 0,100");
+		RunUntil(() => thirst.IsQuestPartActive(113), 30);
+		Program.Tap("Joystick OnPress false");
+		Program.Tap("MapButton OnClick");
+		Run(0.1f);
+		Assert.True(GameObject.Find("Avan").transform.Find("visited").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheWalkerOfSoilIsDoneByWalkingThePathAfterTheStone()
+	{
+		NewGame();
+		GameObject.Find("Player").transform.position = new Vector3(0, 80, 0);
+		RunUntil(() => GameObject.Find("Walker's Stone") != null, 30);
+		Talk("Walker's Stone");
+		Answer(1);
+		var walk = Quests.GetQuest(QuestId.WalkerOfSoil1);
+		Assert.True(walk.IsActive());
+		GameObject.Find("Player").transform.position = GameObject.Find("Soil Walk").transform.position;
+		RunUntil(() => walk.IsFinished(), 10);
+		Assert.Equal(400, (int)Ch.Xp);
 	}
 
 	[Fact]

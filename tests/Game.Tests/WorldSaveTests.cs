@@ -182,16 +182,42 @@ public class WorldSaveTests : GameTest
 	}
 
 	[Fact]
-	public void TutorialShowsOncePerCharacterAndCloses()
+	public void ATutorialShowsItsTextOncePerCharacterAndClosesOnItsButton()
 	{
 		NewGame();
-		var tutorials = MonoSingleton<TutorialManager>.Instance;
-		tutorials.DoBetaTutorial();
-		tutorials.DoBetaTutorial();
-		Assert.Equal(1, tutorials.TutorialParent.transform.childCount);
-		tutorials.RemoveActiveTutorial();
-		Run(0.1f);
-		Assert.Equal(0, tutorials.TutorialParent.transform.childCount);
+		GameObject.Find("Player").transform.position = GameObject.Find("Sava Savanovic").transform.position;
+		for (int talk = 0; talk < 2; talk++)
+		{
+			Run(0.1f);
+			Program.Tap("InteractButton OnPress false");
+			RunUntil(() => Active("Option1"), 10);
+			Program.Tap("Option1 OnPress true");
+			Run(1);
+			Assert.Equal(talk == 0, Active("PotionTutorialPrefab(Clone)"));
+			if (talk == 0)
+			{
+				Assert.StartsWith("Drag healing potions", GameObject.Find("TutorialText").GetComponent<UILabel>().text);
+				Program.Tap("CloseTutorialButton OnPress true");
+				Run(0.1f);
+				Assert.False(Active("PotionTutorialPrefab(Clone)"));
+			}
+		}
+	}
+
+	[Fact]
+	public void AShownPillarIsEnteredWithoutAnInteractButtonThatWouldLockTheHud()
+	{
+		NewGame();
+		Character.Instance.AddEvent(new WorldEvent(WorldEventId.ShowPillar1, WorldEventStatus.Yes));
+		Singleton<AbilityManager>.Instance.GetAbility(AbilityId.Revitalize).Points = 1;
+		GameObject.Find("Player").transform.position = new Vector3(0, 130, 0);
+		RunUntil(() => Active("Pillar of Might"), 30);
+		Press("0,100");
+		RunUntil(() => Y >= 147, 30);
+		Program.Tap("Joystick OnPress false");
+		Assert.False(Hud.interactButton.activeSelf);
+		Program.Tap("InteractButton OnPress false");
+		Assert.True(Active("Joystick"));
 	}
 
 	[Fact]
