@@ -1,5 +1,5 @@
 // Stand-in only (no such class in the GameSparks SDK): the game's server, in process, that answers the requests.
-// Its state (this device's player, display names, chat messages, analytics counts per key) is kept in
+// Its state (this device's player, display names, chat messages, the data of each analytics event by key) is kept in
 // GameSparks.json under Application.persistentDataPath; the settings and minimum version come from
 // GameSparks/GameSettings.json beside the stand-in.
 using System;
@@ -16,7 +16,7 @@ namespace GameSparks.Core
 		public Dictionary<string, string> Players { get; set; } = new Dictionary<string, string>();
 		public Dictionary<string, string> DisplayNames { get; set; } = new Dictionary<string, string>();
 		public List<ChatMessage> Messages { get; set; } = new List<ChatMessage>();
-		public Dictionary<string, int> Analytics { get; set; } = new Dictionary<string, int>();
+		public Dictionary<string, List<string>> AnalyticsEvents { get; set; } = new Dictionary<string, List<string>>();
 
 		public class ChatMessage
 		{

@@ -1,11 +1,12 @@
 // Stand-in for the GameSparks SDK's requests. No network: Send is answered at once by the in-process GSServer,
 // whose state is saved before the callback runs; messages the server pushes are delivered after it.
-// Every request but the device registration needs this device to be registered.
+// Every request but the device registration needs this device to be registered. An analytics event is logged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameSparks.Api.Responses;
 using GameSparks.Core;
+using UnityEngine;
 
 namespace GameSparks.Api.Requests
 {
@@ -68,9 +69,11 @@ namespace GameSparks.Api.Requests
 
 		protected override void Answer(GSServer server, AnalyticsResponse response)
 		{
-			int count;
-			server.Analytics.TryGetValue(key, out count);
-			server.Analytics[key] = count + 1;
+			List<string> sent;
+			if (!server.AnalyticsEvents.TryGetValue(key, out sent))
+				server.AnalyticsEvents[key] = sent = new List<string>();
+			sent.Add(attributes.JSON);
+			Debug.Log("GameSparks analytics " + key + " " + attributes.JSON);
 		}
 	}
 

@@ -9,7 +9,6 @@ using Xunit;
 public class StartChatTests : GameTest
 {
 	static BasicUI UI { get { return BasicUI.Instance; } }
-	static int Sent(string key) { int n; GSServer.Load().Analytics.TryGetValue(key, out n); return n; }
 
 	// The start screen as the game opens on it, then the world with a new game, as character creation leaves it.
 	static void World()
@@ -197,8 +196,9 @@ public class StartChatTests : GameTest
 			Load("mainscene");
 			RunUntil(() => MonoSingleton<ViewManager>.Instance.victoryView.gameObject.activeSelf, 30);
 		}
-		Assert.Equal(1, Sent("QPBETA-100-started"));
-		Assert.Equal(1, Sent("ACHBETA-3"));
+		var sent = GSServer.Load().AnalyticsEvents;
+		Assert.Equal(new[] { "{\"questId\":10,\"questSegmentId\":100,\"playerLevel\":1,\"name\":\"Mira\",\"questEventType\":1}" }, sent["QPBETA-100-started"]);
+		Assert.Equal(new[] { "{\"AchivementId\":3,\"playerLevel\":1,\"name\":\"Mira\"}" }, sent["ACHBETA-3"]);
 	}
 
 	[Fact]
