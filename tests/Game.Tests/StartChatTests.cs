@@ -179,8 +179,10 @@ public class StartChatTests : GameTest
 			Engine.Frame(0.02f);
 		}
 		Engine.Frame(0.02f);
-		Assert.Equal(chat.insertedMessages.Count, chat.chatMessagesTable.transform.childCount);
-		Assert.Equal("m59", chat.insertedMessages.Last().chatMessageDTO.message);
+		var rows = chat.chatMessagesTable.GetComponentsInChildren<ChatEntryRow>().Select(r => r.messageLabel.text).ToList();
+		Assert.Equal(chat.maximumMessages, rows.Count);
+		Assert.DoesNotContain("m0", rows);
+		Assert.Equal("m59", rows.Last());
 	}
 
 	[Fact]
