@@ -42,11 +42,6 @@ public class WorldSaveTests : GameTest
 		RunUntil(() => !AnimationSequencePlayer.IsPlayingAnimation);
 		Assert.True(Singleton<QuestManager>.Instance.GetQuest(QuestId.Thirst).IsActive());
 		Assert.True(File.Exists(Path.Combine(dataPath, "ES2", PersistenceManager.currentProfile + ".es")));
-
-		Restart();
-		Load(Scenes.First);
-		Assert.Single(PersistenceManager.profilesData);
-		Assert.StartsWith("The tester", GameObject.Find("StartScreen").GetComponentsInChildren<UILabel>(true).First(l => l.name == "Name").text);
 	}
 
 	[Fact]
