@@ -70,6 +70,7 @@ public class StartChatTests : GameTest
 		var ch = Singleton<Character>.Instance;
 		Assert.Equal(new object[] { "Mira", true, LineageEnum.Magistrav, 1, "D9A47EFF", true },
 			new object[] { (string)ch.Name, (bool)ch.IsFemale, ch.Lineage, (int)ch.HairStyle, (string)ch.SkinColor, PersistenceManager.creatingNewGame });
+		Assert.Equal("design Lineage:Magistrav", GameAnalyticsSDK.GameAnalytics.sent.Last());
 	}
 
 	[Fact]
