@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator: plays nothing; triggers are recorded in order and parameters kept (both readable by tests).
+// Stand-in for Unity's Animator: plays nothing; triggers are recorded in order (readable by tests).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,12 +7,11 @@ namespace UnityEngine
 	{
 		public float speed = 1f;
 		public readonly List<string> triggers = new List<string>();
-		public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
 		public void SetTrigger(string name) { triggers.Add(name); }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
+		public void SetBool(string name, bool value) { }
+		public void SetInteger(string name, int value) { }
+		public void SetFloat(string name, float value) { }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 	}
 

@@ -37,7 +37,6 @@ namespace UnityEngine
 		}
 
 		internal static int SceneIndex(string name) { return registered.FindIndex(r => r.Key == name); }
-		internal static string SceneName(int i) { return i >= 0 && i < registered.Count ? registered[i].Key : null; }
 
 		internal static AsyncOperation RequestLoad(string name, LoadSceneMode mode)
 		{
@@ -65,7 +64,6 @@ namespace UnityEngine
 			if (p.unload) Unload(p.rec);
 			else Load(p.rec, p.mode);
 			p.op.isDone = true;
-			p.op.progress = 1f;
 		}
 
 		static void Unload(SceneRec rec)

@@ -26,7 +26,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public SceneManagement.Scene scene { get { return new SceneManagement.Scene(sceneRec); } }
 		public bool activeSelf { get { return _active; } }
 		public bool activeInHierarchy { get { return _active && !template && !destroyed && (transform._parent is null || transform._parent.go.activeInHierarchy); } }
 
@@ -85,13 +84,6 @@ namespace UnityEngine
 		{
 			if (!Send(methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			foreach (var g in Tree(false).ToArray()) any |= g.Send(methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 
 		bool Send(string methodName, object value)

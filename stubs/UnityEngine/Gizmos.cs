@@ -10,7 +10,7 @@ namespace UnityEngine
 		public static void DrawCube(Vector3 center, Vector3 size) { }
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft }
 
 	public class GUIStyleState
 	{

@@ -1,9 +1,9 @@
 // Stand-in for Unity's Input: no key, button or touch is ever down.
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Space = 32, A = 97, D = 100, S = 115, W = 119 }
+	public enum KeyCode { Space = 32, A = 97, D = 100, S = 115, W = 119 }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
 	public struct Touch
 	{

@@ -123,7 +123,6 @@ namespace UnityEngine
 	{
 		static readonly List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
 		public int value;
-		public static implicit operator int(LayerMask mask) { return mask.value; }
 		public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
 
 		public static int NameToLayer(string layerName)

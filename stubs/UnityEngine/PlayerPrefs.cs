@@ -10,7 +10,6 @@ namespace UnityEngine
 		class Store
 		{
 			public Dictionary<string, int> i { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> f { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> s { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -39,13 +38,11 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) { return Data.i.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Data.f.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Data.s.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { Set(Data.i, key, value); }
-		public static void SetFloat(string key, float value) { Set(Data.f, key, value); }
 		public static void SetString(string key, string value) { Set(Data.s, key, value); }
-		public static bool HasKey(string key) { return Data.i.ContainsKey(key) || Data.f.ContainsKey(key) || Data.s.ContainsKey(key); }
-		public static void DeleteKey(string key) { Data.i.Remove(key); Data.f.Remove(key); Data.s.Remove(key); Save(); }
+		public static bool HasKey(string key) { return Data.i.ContainsKey(key) || Data.s.ContainsKey(key); }
+		public static void DeleteKey(string key) { Data.i.Remove(key); Data.s.Remove(key); Save(); }
 		public static void DeleteAll() { store = new Store(); Save(); }
 		public static void Save() { File.WriteAllText(loadedFrom = File_, JsonSerializer.Serialize(Data)); }
 	}

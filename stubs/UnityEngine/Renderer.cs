@@ -42,8 +42,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshRenderer : Renderer { }
-
 	public class SkinnedMeshRenderer : Renderer { }
 
 	public class ParticleSystemRenderer : Renderer { }

@@ -40,7 +40,7 @@ namespace UnityEngine
 			r = null;
 			if (prefab != null && systemTypeInstance.IsAssignableFrom(typeof(GameObject))) r = Serialization.BuildPrefab(File.ReadAllText(prefab));
 			else if (text != null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
-				r = new TextAsset { name = name, text = File.ReadAllText(text), bytes = File.ReadAllBytes(text) };
+				r = new TextAsset { name = name, text = File.ReadAllText(text) };
 			else if (systemTypeInstance != typeof(Object) && !typeof(GameObject).IsAssignableFrom(systemTypeInstance) && !typeof(Component).IsAssignableFrom(systemTypeInstance)
 				&& !systemTypeInstance.IsAbstract && systemTypeInstance.GetConstructor(Type.EmptyTypes) != null)
 			{

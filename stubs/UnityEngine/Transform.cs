@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	public enum Space { Self = 1 }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -42,11 +42,7 @@ namespace UnityEngine
 		public Vector3 TransformPoint(Vector3 position) { return this.position + rotation * Mul(lossyScale, position); }
 		public void Translate(Vector3 translation) { position += rotation * translation; }
 		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
+		public void Rotate(Vector3 axis, float angle, Space relativeTo) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
 		public void LookAt(Vector3 worldPosition)
 		{
 			var d = worldPosition - position;

@@ -3,8 +3,7 @@ namespace UnityEngine
 {
 	public class WWW
 	{
-		public readonly string url;
-		public WWW(string url) { this.url = url; }
+		public WWW(string url) { }
 		public bool isDone { get { return true; } }
 		public string error { get { return "Cannot connect to destination host"; } }
 	}

@@ -12,23 +12,17 @@ namespace UnityEngine.SceneManagement
 		public string name { get { return rec?.name; } }
 		public bool isLoaded { get { return rec != null && rec.loaded; } }
 		public int buildIndex { get { return rec?.index ?? -1; } }
-		public bool IsValid() { return rec != null; }
 		public GameObject[] GetRootGameObjects() { var r = rec; return Engine.objects.Where(g => g.sceneRec == r && g.transform._parent is null).ToArray(); }
-		public static bool operator ==(Scene a, Scene b) { return a.rec == b.rec; }
-		public static bool operator !=(Scene a, Scene b) { return a.rec != b.rec; }
 		public override bool Equals(object o) { return o is Scene s && s.rec == rec; }
 		public override int GetHashCode() { return rec?.GetHashCode() ?? 0; }
 	}
 
 	public static class SceneManager
 	{
-		public static int sceneCount { get { return Engine.scenes.Count; } }
-		public static Scene GetSceneAt(int index) { return new Scene(Engine.scenes[index]); }
 		public static Scene GetActiveScene() { return new Scene(Engine.active); }
 		public static Scene GetSceneByName(string name) { return new Scene(Engine.scenes.FirstOrDefault(s => s.name == name)); }
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestLoad(sceneName, mode); }
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(Engine.SceneName(sceneBuildIndex) ?? "#" + sceneBuildIndex); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Engine.RequestLoad(sceneName, mode); }
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
