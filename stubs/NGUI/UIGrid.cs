@@ -4,9 +4,6 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement;
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
@@ -32,7 +29,7 @@ public class UIGrid : MonoBehaviour
 		if (repositionNow) { repositionNow = false; Reposition(); }
 	}
 
-	// Fills a line of maxPerLine cells (0: one line), then starts the next one below (or right of) it.
+	// Fills a line of maxPerLine cells (0: one line), then starts the next one below it.
 	public void Reposition()
 	{
 		List<Transform> list = GetChildList();
@@ -40,7 +37,7 @@ public class UIGrid : MonoBehaviour
 		{
 			int x = maxPerLine > 0 ? i % maxPerLine : i, y = maxPerLine > 0 ? i / maxPerLine : 0;
 			float z = list[i].localPosition.z;
-			list[i].localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
+			list[i].localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for NGUI's UITweener and its TweenPosition, TweenAlpha and TweenScale: while enabled, a tween
 // moves its factor over duration (after delay) and applies the eased value; a Once tween then stops at
-// its end and runs onFinished.
-using System.Collections.Generic;
+// its end.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -13,9 +12,7 @@ public abstract class UITweener : MonoBehaviour
 	public Style style;
 	public float delay;
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
 	public int tweenGroup;
-	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	float mFactor;
 	float mWait;
 	int mDir = 1;
@@ -23,7 +20,7 @@ public abstract class UITweener : MonoBehaviour
 
 	protected void Update()
 	{
-		float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+		float dt = Time.unscaledDeltaTime;
 		if (!mStarted) { mStarted = true; mWait = delay; }
 		if (mWait > 0f)
 		{
@@ -44,7 +41,6 @@ public abstract class UITweener : MonoBehaviour
 			Sample(mFactor);
 			enabled = false;
 			mStarted = false;
-			EventDelegate.Execute(onFinished);
 		}
 		else Sample(mFactor);
 	}

@@ -1,5 +1,5 @@
-// Stands in for TinyMessenger: messages with a sender, and a hub that delivers a published message at once
-// to every subscriber of its type.
+// Stands in for TinyMessenger: messages, and a hub that delivers a published message at once to every
+// subscriber of its type.
 using System;
 using System.Collections.Generic;
 
@@ -7,14 +7,11 @@ namespace TinyMessenger
 {
 	public interface ITinyMessage
 	{
-		object Sender { get; }
 	}
 
 	public abstract class TinyMessageBase : ITinyMessage
 	{
-		public object Sender { get; private set; }
-
-		public TinyMessageBase(object sender) { Sender = sender; }
+		public TinyMessageBase(object sender) { }
 	}
 
 	public sealed class TinyMessageSubscriptionToken
