@@ -9,7 +9,6 @@ using Xunit;
 public class StartChatTests : GameTest
 {
 	static BasicUI UI { get { return BasicUI.Instance; } }
-	static int Sent(string key) { int n; GSServer.Load().Analytics.TryGetValue(key, out n); return n; }
 
 	// The start screen as the game opens on it, then the world with a new game, as character creation leaves it.
 	static void World()
@@ -71,6 +70,7 @@ public class StartChatTests : GameTest
 		var ch = Singleton<Character>.Instance;
 		Assert.Equal(new object[] { "Mira", true, LineageEnum.Magistrav, 1, "D9A47EFF", true },
 			new object[] { (string)ch.Name, (bool)ch.IsFemale, ch.Lineage, (int)ch.HairStyle, (string)ch.SkinColor, PersistenceManager.creatingNewGame });
+		Assert.Equal("design Lineage:Magistrav", GameAnalyticsSDK.GameAnalytics.sent.Last());
 	}
 
 	[Fact]
@@ -180,8 +180,10 @@ public class StartChatTests : GameTest
 			Engine.Frame(0.02f);
 		}
 		Engine.Frame(0.02f);
-		Assert.Equal(chat.insertedMessages.Count, chat.chatMessagesTable.transform.childCount);
-		Assert.Equal("m59", chat.insertedMessages.Last().chatMessageDTO.message);
+		var rows = chat.chatMessagesTable.GetComponentsInChildren<ChatEntryRow>().Select(r => r.messageLabel.text).ToList();
+		Assert.Equal(chat.maximumMessages, rows.Count);
+		Assert.DoesNotContain("m0", rows);
+		Assert.Equal("m59", rows.Last());
 	}
 
 	[Fact]
@@ -197,8 +199,9 @@ public class StartChatTests : GameTest
 			Load("mainscene");
 			RunUntil(() => MonoSingleton<ViewManager>.Instance.victoryView.gameObject.activeSelf, 30);
 		}
-		Assert.Equal(1, Sent("QPBETA-100-started"));
-		Assert.Equal(1, Sent("ACHBETA-3"));
+		var sent = GSServer.Load().AnalyticsEvents;
+		Assert.Equal(new[] { "{\"questId\":10,\"questSegmentId\":100,\"playerLevel\":1,\"name\":\"Mira\",\"questEventType\":1}" }, sent["QPBETA-100-started"]);
+		Assert.Equal(new[] { "{\"AchivementId\":3,\"playerLevel\":1,\"name\":\"Mira\"}" }, sent["ACHBETA-3"]);
 	}
 
 	[Fact]
