@@ -82,10 +82,10 @@ public class DragAndDropSurface : MonoBehaviour
 		}
 
         
-		if (IsValidDrag(itemDragedIn))
+		if (IsValidDrag(itemDragedIn) && (itemInSlot == null || itemDragedIn.DragAndDropSurface.IsValidDrag(itemInSlot)))
 		{
-			// To swap, the item already here is first equipped into the slot the dragged item came
-			// from.
+			// A swap happens only where both items may go; the item already here is first equipped
+			// into the slot the dragged item came from.
 			if (itemInSlot != null)
 			{
 				EquipItemIfValidSlot(itemInSlot.Item, itemDragedIn.DragAndDropSurface.itemSlotType);

@@ -74,6 +74,21 @@ public class ItemsShopTests : GameTest
 	}
 
 	[Fact]
+	public void ASwapIsRefusedWhereTheItemInTheSlotMayNotGo()
+	{
+		NewGame();
+		Give("Dagger");
+		Give("Wooden Shield");
+		Tap("Hud ShowVampireView");
+		Drag("Dagger HandHeld", "HandRightSlot");
+		Drag("Wooden Shield HandHeld", "HandLeftSlot");
+		Drag("Dagger HandHeld", "HandLeftSlot");
+		Assert.Equal("Dagger", Equipped(ItemSlotType.HandRight).Name);
+		Assert.Equal("Wooden Shield", Equipped(ItemSlotType.HandLeft).Name);
+		Assert.Equal("Wooden Shield", Held("HandLeftSlot"));
+	}
+
+	[Fact]
 	public void CompareShowsTheEquippedWeaponAndTheHandItIsIn()
 	{
 		NewGame();
