@@ -59,8 +59,9 @@ public class CharacterInventory : Singleton<CharacterInventory>
 
 		}
 
-		// Only unequipped items count, so equipping an item frees backpack space.
-		if (Capacity <= items.Where(x => !CharacterEquipment.Instance.IsEquiped(x)).Count())
+		// Only unequipped items count, so equipping an item frees backpack space, and an equipped
+		// item is never refused.
+		if (!CharacterEquipment.Instance.IsEquiped(i) && Capacity <= items.Where(x => !CharacterEquipment.Instance.IsEquiped(x)).Count())
 		{
 			return false;
 		}

@@ -343,21 +343,22 @@ public class InventoryPartView : PartialView
     }
 
     /// <summary>
-    /// Removes items dropped on Delete surfaces, then adds back any other shown item missing from
-    /// the inventory.
+    /// Removes items dropped on Delete surfaces or left in overflow slots, then adds back any other
+    /// shown item missing from the inventory, overflow slots last; what finds no room stays an
+    /// overflow item.
     /// </summary>
     public void RemoveAddOverflowItems()
     {
-        foreach (GUIItem item in guiItems.Where(x => x.DragAndDropSurface.itemSlotType == ItemSlotType.Delete))
+        foreach (GUIItem item in guiItems.Where(x => x.DragAndDropSurface.itemSlotType == ItemSlotType.Delete || overFlowSlots.Contains(x.DragAndDropSurface.gameObject)))
         {
             CharacterInventory.Instance.RemoveItem(item.Item);
         }
 
-        foreach (GUIItem item in guiItems.Where(x => x.DragAndDropSurface.itemSlotType != ItemSlotType.Delete))
+        foreach (GUIItem item in guiItems.Where(x => x.DragAndDropSurface.itemSlotType != ItemSlotType.Delete).OrderBy(x => overFlowSlots.Contains(x.DragAndDropSurface.gameObject)))
         {
-            if (!CharacterInventory.Instance.HasItem(item.Item))
+            if (!CharacterInventory.Instance.HasItem(item.Item) && !CharacterInventory.Instance.TryAddItem(item.Item))
             {
-                CharacterInventory.Instance.TryAddItem(item.Item);
+                CharacterInventory.Instance.GetOpenWithTooManyItems().Add(item.Item);
             }
         }
     }

@@ -184,7 +184,7 @@ public class VampireView : View
         this.questPartView.Close(); //ett hack för denna behöver vi står kvar i vampyrviewn
 
 
-        // Overflow items are cleared on close, so they do not carry over into the next opening.
+        // Overflow items are cleared on close; only those that still find no room carry over.
         if (Singleton<CharacterInventory>.Instance.GetOpenWithTooManyItems().Count > 0)
         {
             Singleton<CharacterInventory>.Instance.ResetOpenWithTooManyItems();

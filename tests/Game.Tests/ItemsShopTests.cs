@@ -143,6 +143,25 @@ public class ItemsShopTests : GameTest
 	}
 
 	[Fact]
+	public void OverflowItemsSwappedIntoAFullBackpackOrOntoTheirSlotAreKeptAndWhatTheyReplaceStaysOverflow()
+	{
+		NewGame();
+		for (int i = 0; i < 20; i++)
+		{
+			Give("Leather Gloves");
+		}
+		CharacterInventory.Instance.SetOverFlowItems(new[] { "Dagger", "Chainmail" }.Select(n => ItemRepository.Instance.GetItem(n)).ToList());
+		Tap("Hud ShowVampireView");
+		Drag("Dagger HandHeld", "Backpack1");
+		Drag("Chainmail ChestArmor", "BodySlot");
+		Tap("Vampire ClickClose");
+		Assert.True(Has("Dagger"));
+		Assert.True(Has("Chainmail"));
+		Assert.Equal("Chainmail", Equipped(ItemSlotType.Body).Name);
+		Assert.Equal(new[] { "Leather Armor", "Leather Gloves" }, CharacterInventory.Instance.GetOpenWithTooManyItems().Select(i => i.Name).OrderBy(n => n));
+	}
+
+	[Fact]
 	public void APotionSlotEmptiedInAFightShowsThePotionPutThereNext()
 	{
 		NewGame();
