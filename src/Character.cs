@@ -447,6 +447,16 @@ public class Character : Singleton<Character>
     {
         get
         {
+            // Lineage and gear bonuses are added before the penalty, so they are scaled too, e.g.
+            // 10 dodge at Medium becomes 8.
+            return Mathf.RoundToInt(DodgeChanceBeforeLoad * EquipLoadPenalty);
+        }
+    }
+
+    public int DodgeChanceBeforeLoad
+    {
+        get
+        {
             int dodgeChance = (int)GameConstants.DodgeChance;
 
 
@@ -467,9 +477,7 @@ public class Character : Singleton<Character>
                 dodgeChance += 2;
             }
 
-            // Lineage and gear bonuses are added before the penalty, so they are scaled too, e.g.
-            // 10 dodge at Medium becomes 8.
-            return Mathf.RoundToInt(dodgeChance * EquipLoadPenalty);
+            return dodgeChance;
         }
     }
 

@@ -202,16 +202,16 @@ public class CharacterPartView : PartialView
         {
             float dodgePenaltyValue = 0f;
 
-            int dodgeValue = Singleton<Character>.Instance.DodgeChance;
+            int dodgeValue = Singleton<Character>.Instance.DodgeChanceBeforeLoad;
             // A factor of 0 is shown as losing the whole dodge chance. Otherwise the shown loss is
-            // dodge times the factor, e.g. 20 dodge times 0.5 gives "Dodge -10%".
+            // the dodge before the load less the dodge with it, e.g. 5 less 4 gives "Dodge -1%".
             if (Singleton<Character>.Instance.EquipLoadPenalty == 0f)
             {
                 dodgePenaltyValue = dodgeValue;
             }
             else
             {
-                dodgePenaltyValue = dodgeValue * Singleton<Character>.Instance.EquipLoadPenalty;
+                dodgePenaltyValue = dodgeValue - Singleton<Character>.Instance.DodgeChance;
             }
 
             weightText += "Dodge -" + dodgePenaltyValue + "%";

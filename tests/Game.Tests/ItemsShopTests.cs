@@ -89,6 +89,22 @@ public class ItemsShopTests : GameTest
 	}
 
 	[Fact]
+	public void TheDodgeLossShownGrowsWithTheEquipLoad()
+	{
+		NewGame();
+		CharacterEquipment.Instance.EquipItem(Give("Iron Breastplate"), ItemSlotType.Body);
+		CharacterEquipment.Instance.EquipItem(Give("Iron Greaves"), ItemSlotType.Legs);
+		CharacterEquipment.Instance.EquipItem(Give("Greathammer"), ItemSlotType.HandRight);
+		Give("Greatsword");
+		Tap("Hud ShowVampireView");
+		Assert.Equal("31/50", Text("WeightLabel"));
+		Assert.Equal("Dodge -1%", Text("WeightPenalty"));
+		Drag("Greatsword HandHeld", "HandLeftSlot");
+		Assert.Equal("39/50", Text("WeightLabel"));
+		Assert.Equal("Dodge -2%", Text("WeightPenalty"));
+	}
+
+	[Fact]
 	public void CompareShowsTheEquippedWeaponAndTheHandItIsIn()
 	{
 		NewGame();
