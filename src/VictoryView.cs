@@ -172,16 +172,19 @@ public class VictoryView : View {
 		yield return new WaitForSeconds(1f * speedUpValue);
 
 		// Progress is counted from the start of the current level, so the bar reads progress /
-		// xpSpan and the label adds xpNeededForCurrentLevel back to show total XP.
+		// xpSpan; the label shows the XP before the fight plus what is given so far.
 		float progress = tempCurrentXp; // How much xp has the player gotten on this level
 		
-		// Each XP point is split into forModifier steps. SpeedUp lowers forModifier mid-loop,
-		// which shortens the loop bound and the remaining steps, and each step then adds more
-		// progress.
-		for (int i = 0; i < xpGain * forModifier; i++) {
+		// Each XP point is split into forModifier steps. SpeedUp lowers forModifier mid-loop, so
+		// each remaining step adds more; the count runs until the XP gained is given, the last
+		// step cut to what is left, and the label ends on it.
+		float given = 0f;
+		while (given < xpGain) {
 			yield return new WaitForSeconds(0.02f * speedUpValueXp);
-			progress += 1f / forModifier;
-			xpLabel.text = ((int)(progress + xpNeededForCurrentLevel)) + " XP";
+			float step = Mathf.Min(1f / forModifier, xpGain - given);
+			given += step;
+			progress += step;
+			xpLabel.text = ((int)(Singleton<Character>.Instance.Xp + given)) + " XP";
 			xpBar.value = progress / xpSpan;
 
 			// A level-up resets progress to zero and recomputes the span, so any fractional

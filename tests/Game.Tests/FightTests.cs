@@ -279,6 +279,24 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
+	public void TheVictoryXpCountEndsOnTheXpGainedAlsoWhenSpedUp()
+	{
+		NewGame();
+		int xp = Ch.Xp;
+		Fight(EnemyEnum.SOLDIER_01);
+		WinBattle();
+		RunUntil(() => GameObject.Find("Victory") != null && GameObject.Find("CloseButton") != null, 60);
+		Assert.Equal((xp + 7) + " XP", Label("Victory", "xpLabel"));
+		CloseVictory();
+		Fight(EnemyEnum.SOLDIER_01);
+		WinBattle();
+		RunUntil(() => GameObject.Find("Victory") != null && Label("Victory", "xpLabel") == (xp + 10) + " XP", 60);
+		Program.Tap("Victory SpeedUp");
+		RunUntil(() => GameObject.Find("CloseButton") != null, 60);
+		Assert.Equal((xp + 14) + " XP", Label("Victory", "xpLabel"));
+	}
+
+	[Fact]
 	public void LevelUpFromAFightGivesSkillPointsToSpendInTheSkillTree()
 	{
 		NewGame();
