@@ -17,8 +17,10 @@ public class MenuView : View
 
     public void Start() {
 		var soundSetting = H.getSoundSetting ();
-		// Sets startsActive so the music toggle opens showing the stored sound setting.
+		// Sets startsActive so the music and chat toggles open showing the stored settings.
 		MusicToggle.startsActive = soundSetting;
+		ChatGlobalToggle.startsActive = H.getChatGlobalSetting ();
+		ChatMentionToggle.startsActive = H.getChatMentionSetting ();
 		AdminButton.SetActive (false);
        
     }

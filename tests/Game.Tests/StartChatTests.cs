@@ -113,6 +113,22 @@ public class StartChatTests : GameTest
 	}
 
 	[Fact]
+	public void MenuOpensTheChatTogglesWithTheStoredSettings()
+	{
+		H.setChatGlobalSetting(true);
+		H.setChatMentionSetting(false);
+		World();
+		Program.Tap("Hud ShowMenuView");
+		Engine.Frame(0.02f);
+		var menu = Object.FindObjectOfType<MenuView>();
+		Assert.True(menu.ChatGlobalToggle.value);
+		Assert.False(menu.ChatMentionToggle.value);
+		Program.Tap("ChatGlobalToggle OnClick");
+		Engine.Frame(0.02f);
+		Assert.False(H.getChatGlobalSetting());
+	}
+
+	[Fact]
 	public void ChatAsksTermsAndNameThenSendsAndReceives()
 	{
 		World();
