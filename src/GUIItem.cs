@@ -32,7 +32,7 @@ public class GUIItem : UIDragDropItem {
         i.RenderItemInGui(this.transform.Find("PicObject"));
     }
     protected override void OnDragDropRelease(GameObject surface) {
-        // Cleared before the null check so a drop outside any surface still ends the drag state.
+        // Cleared first so every release ends the drag state, a drop outside any surface too.
         isDragging = false;
         if (original != null) {
             // Runs on the clone, which StartDragging gave the reference to the dimmed source item;
@@ -50,8 +50,8 @@ public class GUIItem : UIDragDropItem {
     public override void StartDragging() {
         isDragging = true;
         base.StartDragging();
-        // Colliders are switched off while dragging and switched back on only when the item is
-        // released onto a surface.
+        // Colliders are switched off while dragging and switched back on when the clone is
+        // released, onto a surface or not.
         DragAndDropSurface.inventoryManager.turnOffColliders();
         UITexture[] spriteMaps = gameObject.GetComponentsInChildren<UITexture>();
         foreach(UITexture texture in spriteMaps) {
