@@ -74,6 +74,37 @@ public class ItemsShopTests : GameTest
 	}
 
 	[Fact]
+	public void ASwapIsRefusedWhereTheItemInTheSlotMayNotGo()
+	{
+		NewGame();
+		Give("Dagger");
+		Give("Wooden Shield");
+		Tap("Hud ShowVampireView");
+		Drag("Dagger HandHeld", "HandRightSlot");
+		Drag("Wooden Shield HandHeld", "HandLeftSlot");
+		Drag("Dagger HandHeld", "HandLeftSlot");
+		Assert.Equal("Dagger", Equipped(ItemSlotType.HandRight).Name);
+		Assert.Equal("Wooden Shield", Equipped(ItemSlotType.HandLeft).Name);
+		Assert.Equal("Wooden Shield", Held("HandLeftSlot"));
+	}
+
+	[Fact]
+	public void TheDodgeLossShownGrowsWithTheEquipLoad()
+	{
+		NewGame();
+		CharacterEquipment.Instance.EquipItem(Give("Iron Breastplate"), ItemSlotType.Body);
+		CharacterEquipment.Instance.EquipItem(Give("Iron Greaves"), ItemSlotType.Legs);
+		CharacterEquipment.Instance.EquipItem(Give("Greathammer"), ItemSlotType.HandRight);
+		Give("Greatsword");
+		Tap("Hud ShowVampireView");
+		Assert.Equal("31/50", Text("WeightLabel"));
+		Assert.Equal("Dodge -1%", Text("WeightPenalty"));
+		Drag("Greatsword HandHeld", "HandLeftSlot");
+		Assert.Equal("39/50", Text("WeightLabel"));
+		Assert.Equal("Dodge -2%", Text("WeightPenalty"));
+	}
+
+	[Fact]
 	public void CompareShowsTheEquippedWeaponAndTheHandItIsIn()
 	{
 		NewGame();
@@ -125,6 +156,25 @@ public class ItemsShopTests : GameTest
 		Tap("Hud ShowVampireView");
 		Assert.Null(Held("Delete"));
 		Assert.Equal(all[21].Name, GameObject.Find("OverflowGrid").GetComponentsInChildren<GUIItem>().Single().Item.Name);
+	}
+
+	[Fact]
+	public void OverflowItemsSwappedIntoAFullBackpackOrOntoTheirSlotAreKeptAndWhatTheyReplaceStaysOverflow()
+	{
+		NewGame();
+		for (int i = 0; i < 20; i++)
+		{
+			Give("Leather Gloves");
+		}
+		CharacterInventory.Instance.SetOverFlowItems(new[] { "Dagger", "Chainmail" }.Select(n => ItemRepository.Instance.GetItem(n)).ToList());
+		Tap("Hud ShowVampireView");
+		Drag("Dagger HandHeld", "Backpack1");
+		Drag("Chainmail ChestArmor", "BodySlot");
+		Tap("Vampire ClickClose");
+		Assert.True(Has("Dagger"));
+		Assert.True(Has("Chainmail"));
+		Assert.Equal("Chainmail", Equipped(ItemSlotType.Body).Name);
+		Assert.Equal(new[] { "Leather Armor", "Leather Gloves" }, CharacterInventory.Instance.GetOpenWithTooManyItems().Select(i => i.Name).OrderBy(n => n));
 	}
 
 	[Fact]
