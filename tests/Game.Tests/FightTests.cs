@@ -48,8 +48,15 @@ public class FightTests : GameTest
 	{
 		while (InBattle)
 		{
-			if (Waiting) { Bc.enemyData.Health = 1; Act("RightHandAttack OnClick"); }
-			else Run(0.1f);
+			if (Waiting)
+			{
+				Bc.enemyData.Health = 1;
+				Act("RightHandAttack OnClick");
+			}
+			else
+			{
+				Run(0.1f);
+			}
 		}
 	}
 
@@ -65,7 +72,10 @@ public class FightTests : GameTest
 	static void LoseBattle()
 	{
 		Bc.playerData.Health = 1;
-		while (InBattle) Act("GoSkipButton OnClick");
+		while (InBattle)
+		{
+			Act("GoSkipButton OnClick");
+		}
 		RunUntil(() => Carry.IsFightDone && MonoSingleton<Hud>.Instance != null, 30);
 		Run(2);
 	}
@@ -128,8 +138,16 @@ public class FightTests : GameTest
 		var names = new List<string>();
 		while (InBattle)
 		{
-			if (Waiting) { names.Add(Bc.enemyData.Name); Bc.enemyData.Health = 1; Act("RightHandAttack OnClick"); }
-			else Run(0.1f);
+			if (Waiting)
+			{
+				names.Add(Bc.enemyData.Name);
+				Bc.enemyData.Health = 1;
+				Act("RightHandAttack OnClick");
+			}
+			else
+			{
+				Run(0.1f);
+			}
 		}
 		Assert.Equal(4, names.Distinct().Count());
 		Assert.Equal(new[] { EnemyEnum.SPIRIT_4SEALS_1, EnemyEnum.SPIRIT_4SEALS_2, EnemyEnum.SPIRIT_4SEALS_3, EnemyEnum.SPIRIT_4SEALS_4 }.Select(x => (int)x), Beaten);

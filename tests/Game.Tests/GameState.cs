@@ -27,7 +27,12 @@ static class GameState
 			{
 				object fresh = Activator.CreateInstance(now.GetType());
 				for (var t = now.GetType(); t != null; t = t.BaseType)
-					foreach (var f in t.GetFields(Fields)) f.SetValue(now, f.GetValue(fresh));
+				{
+					foreach (var f in t.GetFields(Fields))
+					{
+						f.SetValue(now, f.GetValue(fresh));
+					}
+				}
 			}
 		}
 	}
@@ -35,7 +40,7 @@ static class GameState
 	static object Copy(object v)
 	{
 		if (v == null || v is string || v.GetType().IsValueType) return v;
-		if (v is Array a) return a.Clone();
+		if (v is Array) return ((Array)v).Clone();
 		// A collection is copied with what it holds (a static constructor may have filled it).
 		var copy = v.GetType().GetConstructors().FirstOrDefault(c => c.GetParameters().Length == 1 && c.GetParameters()[0].ParameterType.IsInstanceOfType(v));
 		if (copy != null) return copy.Invoke(new[] { v });

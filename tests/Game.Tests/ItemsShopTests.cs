@@ -15,7 +15,11 @@ public class ItemsShopTests : GameTest
 		Tap(item + " OnDragEnd " + surface);
 	}
 
-	static string Held(string surface) { return GameObject.Find(surface).GetComponent<DragAndDropSurface>().itemInSlot?.Item.Name; }
+	static string Held(string surface)
+	{
+		GUIItem held = GameObject.Find(surface).GetComponent<DragAndDropSurface>().itemInSlot;
+		return held == null ? null : held.Item.Name;
+	}
 	static string Text(string label) { return GameObject.Find(label).GetComponent<UILabel>().text; }
 	static Item Equipped(ItemSlotType slot) { return CharacterEquipment.Instance.GetEquipedItem(slot); }
 	static Item Give(string name) { var i = ItemRepository.Instance.GetItem(name); CharacterInventory.Instance.TryAddItem(i); return i; }
@@ -140,7 +144,10 @@ public class ItemsShopTests : GameTest
 	{
 		NewGame();
 		var all = ItemRepository.Instance.GetItems(new ItemsFilter()).Where(i => i.PrimaryType != PrimaryType.UsableItem && !i.Name.StartsWith("Leather")).Take(22).ToList();
-		foreach (var i in all.Take(20)) CharacterInventory.Instance.TryAddItem(i);
+		foreach (var i in all.Take(20))
+		{
+			CharacterInventory.Instance.TryAddItem(i);
+		}
 		CharacterInventory.Instance.SetOverFlowItems(all.Skip(20).ToList());
 		Tap("Hud ShowVampireView");
 		Assert.Null(GameObject.Find("InventoryTab"));
@@ -295,7 +302,9 @@ public class ItemsShopTests : GameTest
 		Assert.False(Has(dear.Name));
 
 		Character.Instance.AddGold(500);
-		while (CharacterInventory.Instance.TryAddItem(ItemRepository.Instance.GetItem("Leather Gloves"))) { }
+		while (CharacterInventory.Instance.TryAddItem(ItemRepository.Instance.GetItem("Leather Gloves")))
+		{
+		}
 		Pick(i => true);
 		Tap("Shop Buy");
 		Assert.Equal(525, (int)Character.Instance.Gold);

@@ -213,7 +213,7 @@ public class TalkQuestTests : GameTest
 		Run(0.1f);
 
 		FightInitializer.StartFight(EnemyEnum.SOLDIER_HUNTERKILLER, null, WorldObjectId.NoneImportant);
-		RunUntil(() => UnityEngine.Object.FindObjectOfType<BattleController>()?.enemyData != null, 20);
+		RunUntil(() => UnityEngine.Object.FindObjectOfType<BattleController>() != null && UnityEngine.Object.FindObjectOfType<BattleController>().enemyData != null, 20);
 		UnityEngine.Object.FindObjectOfType<BattleController>().enemyData.Health = 1;
 		WinFight();
 		Program.Tap("VampireMenu OnClick");

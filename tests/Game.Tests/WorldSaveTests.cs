@@ -89,7 +89,9 @@ public class WorldSaveTests : GameTest
 	CharacterEquipment LoadSavedAtThirstPart(int id)
 	{
 		foreach (var part in Singleton<QuestManager>.Instance.GetQuest(QuestId.Thirst).GetQuestSegments().SelectMany(g => g.parts))
+		{
 			part.SetQuestStatus(part.Id < id ? QuestStatus.Finished : part.Id == id ? QuestStatus.Active : QuestStatus.NotStarted);
+		}
 		PersistenceManager.SaveData();
 		string profile = PersistenceManager.currentProfile;
 		Restart();
