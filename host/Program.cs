@@ -1,16 +1,21 @@
 /*
  * The start, as the Unity player does it: registers the scenes, loads the first one, runs the frames in real
  * time, prints the game's log and the text of the labels on screen, and turns each line of standard input
- * into a tap "ObjectName Method [argument]" sent with SendMessage at the start of the next frame to the active
- * object of that name ("Name#2": the second one); the argument is read as the method's parameter type (an
- * object's name for a GameObject or component). "Item OnDragEnd Target" ends a drag over Target. End of
- * input or Application.Quit ends it. `--data <folder>` (or GAME_DATA_PATH) moves persistentDataPath.
+ * into a tap "ObjectName Method [argument]" delivered at the start of the next frame to the active object of
+ * that name ("Name#2": the second one). A tap reaches what a touch reaches: the events NGUI's UICamera sends
+ * to a widget (sent with SendMessage) and the public void methods a button's EventDelegate can name. The
+ * argument is read as the method's parameter type (an object's name for a GameObject or component, which
+ * must be active).
+ * "Item OnDragEnd Target" ends a drag over Target (over nothing if none is active). End of input or
+ * Application.Quit ends it.
+ * `--data <folder>` (or GAME_DATA_PATH) moves persistentDataPath.
  */
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -19,106 +24,271 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+	const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+	static readonly string[] TouchEvents = { "OnHover", "OnPress", "OnSelect", "OnClick", "OnDoubleClick", "OnDragStart", "OnDrag", "OnDragOver", "OnDragOut", "OnDragEnd", "OnDrop", "OnKey", "OnScroll", "OnTooltip" };
 
 	public static int Main(string[] args)
 	{
-		int d = Array.IndexOf(args, "--data");
-		if (d >= 0 && d + 1 < args.Length) Application.SetPersistentDataPath(System.IO.Path.GetFullPath(args[d + 1]));
+		string dataFolder = Option(args, "--data");
+		if (dataFolder != null)
+		{
+			Application.SetPersistentDataPath(Path.GetFullPath(dataFolder));
+		}
 		Scenes.Register();
 		SceneManager.LoadScene(Scenes.First);
 		var taps = new ConcurrentQueue<string>();
-		int ended = 0;
-		new Thread(() =>
+		int inputEnded = 0;
+		var reader = new Thread(() =>
 		{
-			string line;
-			while ((line = Console.ReadLine()) != null) taps.Enqueue(line);
-			Volatile.Write(ref ended, 1);
-		}) { IsBackground = true }.Start();
+			string typed;
+			while ((typed = Console.ReadLine()) != null)
+			{
+				taps.Enqueue(typed);
+			}
+			Volatile.Write(ref inputEnded, 1);
+		});
+		reader.IsBackground = true;
+		reader.Start();
 		var clock = Stopwatch.StartNew();
-		double last = 0;
+		double lastFrame = 0;
 		while (!Engine.QuitRequested)
 		{
-			bool end = Volatile.Read(ref ended) == 1;
-			while (taps.TryDequeue(out var line)) Tap(line);
+			bool lastRound = Volatile.Read(ref inputEnded) == 1;
+			string tap;
+			while (taps.TryDequeue(out tap))
+			{
+				Tap(tap);
+			}
 			double now = clock.Elapsed.TotalSeconds;
-			Engine.Frame((float)(now - last));
-			last = now;
+			Engine.Frame((float)(now - lastFrame));
+			lastFrame = now;
 			Screen(now);
-			if (end) break;
-			int wait = (int)((last + 1.0 / 60 - clock.Elapsed.TotalSeconds) * 1000);
-			if (wait > 0) Thread.Sleep(wait);
+			if (lastRound)
+			{
+				break;
+			}
+			int wait = (int)((lastFrame + 1.0 / 60 - clock.Elapsed.TotalSeconds) * 1000);
+			if (wait > 0)
+			{
+				Thread.Sleep(wait);
+			}
 		}
 		return 0;
 	}
 
-	static readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
-	static readonly Dictionary<UILabel, (string, double)> seen = new Dictionary<UILabel, (string, double)>();
+	static string Option(string[] args, string name)
+	{
+		int index = Array.IndexOf(args, name);
+		if (index < 0 || index + 1 >= args.Length)
+		{
+			return null;
+		}
+		return args[index + 1];
+	}
 
+	static readonly Dictionary<object, string> shownTexts = new Dictionary<object, string>();
+	static readonly Dictionary<object, string> seenTexts = new Dictionary<object, string>();
+	static readonly Dictionary<object, double> seenSince = new Dictionary<object, double>();
+
+	/// <summary>Prints each label once its text has stood for 0.3 s.</summary>
 	static void Screen(double now)
 	{
-		var labels = UnityEngine.Object.FindObjectsOfType<UILabel>();
-		foreach (var l in shown.Keys.Except(labels).ToArray()) { shown.Remove(l); seen.Remove(l); }
-		foreach (var l in labels)
+		var texts = new Dictionary<object, string>();
+		var names = new Dictionary<object, string>();
+		foreach (var label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 		{
-			string t = l.text ?? "";
-			if (shown.TryGetValue(l, out var s) && s == t) continue;
-			if (!seen.TryGetValue(l, out var p) || p.Item1 != t) { seen[l] = (t, now); continue; }
-			if (now - p.Item2 < 0.3) continue;
-			shown[l] = t;
-			if (t.Length > 0) Console.WriteLine("  [" + l.name + "] " + t);
+			texts[label] = label.text == null ? "" : label.text;
+			names[label] = label.name;
+		}
+		foreach (var gone in seenTexts.Keys.Except(texts.Keys).ToArray())
+		{
+			shownTexts.Remove(gone);
+			seenTexts.Remove(gone);
+			seenSince.Remove(gone);
+		}
+		foreach (var entry in texts)
+		{
+			string shown;
+			if (shownTexts.TryGetValue(entry.Key, out shown) && shown == entry.Value)
+			{
+				continue;
+			}
+			string seen;
+			if (!seenTexts.TryGetValue(entry.Key, out seen) || seen != entry.Value)
+			{
+				seenTexts[entry.Key] = entry.Value;
+				seenSince[entry.Key] = now;
+				continue;
+			}
+			if (now - seenSince[entry.Key] < 0.3)
+			{
+				continue;
+			}
+			shownTexts[entry.Key] = entry.Value;
+			if (entry.Value.Length > 0)
+			{
+				Console.WriteLine("  [" + names[entry.Key] + "] " + entry.Value);
+			}
 		}
 	}
 
 	public static void Tap(string line)
 	{
-		var w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		for (int n = 1; n < w.Length; n++)
+		string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		for (int nameLength = 1; nameLength < words.Length; nameLength++)
 		{
-			var go = Find(string.Join(" ", w, 0, n));
-			if (go == null) continue;
-			string arg = n + 1 < w.Length ? string.Join(" ", w, n + 1, w.Length - n - 1) : null;
-			if (w[n] == "OnDragEnd" && arg != null) { UICamera.hoveredObject = Find(arg); arg = null; }
-			var m = go.GetComponents<MonoBehaviour>().SelectMany(c => Methods(c.GetType()))
-				.Where(x => x.Name == w[n] && x.GetParameters().Length == (arg == null ? 0 : 1)).FirstOrDefault();
-			if (m == null) continue;
-			Console.WriteLine("> " + line);
-			object v = null;
-			try { if (arg != null) v = Convert(arg, m.GetParameters()[0].ParameterType); }
-			catch (Exception) { Console.WriteLine("> cannot read '" + arg + "' as " + m.GetParameters()[0].ParameterType.Name); return; }
-			if (arg == null) go.SendMessage(w[n]);
-			else go.SendMessage(w[n], v);
-			return;
+			GameObject target = Find(string.Join(" ", words, 0, nameLength));
+			if (target == null)
+			{
+				continue;
+			}
+			string methodName = words[nameLength];
+			string argument = null;
+			if (nameLength + 1 < words.Length)
+			{
+				argument = string.Join(" ", words, nameLength + 1, words.Length - nameLength - 1);
+			}
+			bool dragEndOver = methodName == "OnDragEnd" && argument != null;
+			int parameterCount = argument == null || dragEndOver ? 0 : 1;
+			foreach (var component in target.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo handler = Handler(component.GetType(), methodName, parameterCount);
+				if (handler == null)
+				{
+					continue;
+				}
+				Console.WriteLine("> " + line);
+				object value = null;
+				if (dragEndOver)
+				{
+					UICamera.hoveredObject = Find(argument);
+				}
+				else if (argument != null)
+				{
+					Type parameterType = handler.GetParameters()[0].ParameterType;
+					try
+					{
+						value = Convert(argument, parameterType);
+					}
+					catch (Exception)
+					{
+						Console.WriteLine("> cannot read '" + argument + "' as " + parameterType.Name);
+						return;
+					}
+					if (value == null)
+					{
+						Console.WriteLine("> no active " + parameterType.Name + " named '" + argument + "'");
+						return;
+					}
+				}
+				if (Array.IndexOf(TouchEvents, methodName) >= 0)
+				{
+					target.SendMessage(methodName, value);
+				}
+				else
+				{
+					Invoke(component, handler, value);
+				}
+				return;
+			}
 		}
-		if (w.Length > 0) Console.WriteLine("> " + line + ": no active object with that method");
+		if (words.Length > 0)
+		{
+			Console.WriteLine("> " + line + ": no active object with that method");
+		}
 	}
 
-	static IEnumerable<MethodInfo> Methods(Type t)
+	/// <summary>The method of that name a touch reaches on the component (the walk stops at MonoBehaviour, so
+	/// StartCoroutine, Invoke and SendMessage are never reached).</summary>
+	static MethodInfo Handler(Type type, string methodName, int parameterCount)
 	{
-		for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-			foreach (var m in t.GetMethods(Any | BindingFlags.DeclaredOnly)) yield return m;
+		for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+		{
+			foreach (var method in type.GetMethods(Declared))
+			{
+				if (method.Name != methodName || method.GetParameters().Length != parameterCount)
+				{
+					continue;
+				}
+				if (Array.IndexOf(TouchEvents, methodName) >= 0)
+				{
+					return method;
+				}
+				if (method.IsPublic && method.ReturnType == typeof(void))
+				{
+					return method;
+				}
+			}
+		}
+		return null;
+	}
+
+	/// <summary>Calls the method as a button's EventDelegate does; what it throws is logged.</summary>
+	static void Invoke(MonoBehaviour component, MethodInfo handler, object value)
+	{
+		object[] arguments = null;
+		if (handler.GetParameters().Length == 1)
+		{
+			arguments = new object[] { value };
+		}
+		try
+		{
+			handler.Invoke(component, BindingFlags.DoNotWrapExceptions, null, arguments, null);
+		}
+		catch (Exception exception)
+		{
+			UnityEngine.Debug.LogException(exception);
+		}
 	}
 
 	static GameObject Find(string name)
 	{
-		int k = name.LastIndexOf('#');
-		if (k < 0 || !int.TryParse(name.Substring(k + 1), out int i)) return GameObject.Find(name);
-		name = name.Substring(0, k);
-		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name && g.activeInHierarchy).Skip(i - 1).FirstOrDefault();
+		int hash = name.LastIndexOf('#');
+		int position;
+		if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out position))
+		{
+			return GameObject.Find(name);
+		}
+		name = name.Substring(0, hash);
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name && g.activeInHierarchy).Skip(position - 1).FirstOrDefault();
 	}
 
-	static object Convert(string arg, Type t)
+	static object Convert(string argument, Type type)
 	{
-		if (t == typeof(string)) return arg;
-		if (t == typeof(bool)) return arg == "1" || arg.Equals("true", StringComparison.OrdinalIgnoreCase);
-		if (t.IsEnum) return Enum.Parse(t, arg, true);
-		if (t == typeof(GameObject)) return Find(arg);
-		if (typeof(Component).IsAssignableFrom(t)) return Find(arg)?.GetComponent(t);
-		if (t == typeof(Vector2) || t == typeof(Vector3))
+		if (type == typeof(string))
 		{
-			var f = arg.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).Concat(new[] { 0f, 0f }).ToArray();
-			return t == typeof(Vector2) ? (object)new Vector2(f[0], f[1]) : new Vector3(f[0], f[1], f[2]);
+			return argument;
 		}
-		return System.Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
+		if (type == typeof(bool))
+		{
+			return argument == "1" || argument.Equals("true", StringComparison.OrdinalIgnoreCase);
+		}
+		if (type.IsEnum)
+		{
+			return Enum.Parse(type, argument, true);
+		}
+		if (type == typeof(GameObject))
+		{
+			return Find(argument);
+		}
+		if (typeof(Component).IsAssignableFrom(type))
+		{
+			GameObject named = Find(argument);
+			if (named == null)
+			{
+				return null;
+			}
+			return named.GetComponent(type);
+		}
+		if (type == typeof(Vector2) || type == typeof(Vector3))
+		{
+			var numbers = argument.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).Concat(new[] { 0f, 0f }).ToArray();
+			if (type == typeof(Vector2))
+			{
+				return new Vector2(numbers[0], numbers[1]);
+			}
+			return new Vector3(numbers[0], numbers[1], numbers[2]);
+		}
+		return System.Convert.ChangeType(argument, type, CultureInfo.InvariantCulture);
 	}
 }

@@ -8,16 +8,6 @@ using Xunit;
 
 public class DevToolsTests : GameTest
 {
-	static string Logged(Action run)
-	{
-		var w = new StringWriter();
-		var old = Console.Out;
-		Console.SetOut(w);
-		try { run(); }
-		finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
 	/// <summary>Reads a PNG as the stand-in writes it (RGBA rows, no filter), bottom row first as Unity counts.</summary>
 	static Color32[] Png(string file, out int w, out int h)
 	{

@@ -147,6 +147,14 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
+	public void AbilityNotOnScreenCannotBeQueued()
+	{
+		NewGame();
+		Fight(EnemyEnum.SOLDIER_01);
+		Assert.Contains("> no active BattleAct named 'Bite'", Logged(() => Program.Tap("WorldScripts playerAddActionToQueue Bite")));
+	}
+
+	[Fact]
 	public void DualStrikeNeedsFocusAndStrikesWithBothHands()
 	{
 		NewGame();

@@ -36,6 +36,23 @@ public abstract class GameTest : IDisposable
 		Run(1);
 	}
 
+	/// <summary>What the run prints.</summary>
+	protected static string Logged(Action run)
+	{
+		var printed = new StringWriter();
+		var console = Console.Out;
+		Console.SetOut(printed);
+		try
+		{
+			run();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return printed.ToString();
+	}
+
 	/// <summary>A tap as the host delivers it, and a moment for the game to answer.</summary>
 	protected static void Tap(string line) { Program.Tap(line); Run(0.1f); }
 

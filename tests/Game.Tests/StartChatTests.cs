@@ -38,6 +38,15 @@ public class StartChatTests : GameTest
 	}
 
 	[Fact]
+	public void TapReachesNoPrivateMethodPastTheBetaCheck()
+	{
+		Load("StartScreen");
+		Program.Tap("StartScreen loadCharacterCreateScreen");
+		Run(3);
+		Assert.Equal("StartScreen", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
 	public void SavedGameFillsTheFirstSlotAtTheNextStart()
 	{
 		World();
