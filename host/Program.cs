@@ -8,7 +8,9 @@
  * must be active).
  * "Item OnDragEnd Target" ends a drag over Target (over nothing if none is active). End of input or
  * Application.Quit ends it.
- * `--data <folder>` (or GAME_DATA_PATH) moves persistentDataPath.
+ * `--data <folder>` (or GAME_DATA_PATH) moves persistentDataPath. `--scene <name>` opens a developer scene
+ * instead, as the editor opens one in the project (the working folder is the project, dataPath its Assets),
+ * with the game's own scenes left out: they begin at the start screen.
  */
 using System;
 using System.Collections.Concurrent;
@@ -34,8 +36,20 @@ public static class Program
 		{
 			Application.SetPersistentDataPath(Path.GetFullPath(dataFolder));
 		}
-		Scenes.Register();
-		SceneManager.LoadScene(Scenes.First);
+		string firstScene = Scenes.First;
+		string developerScene = Option(args, "--scene");
+		if (developerScene != null)
+		{
+			if (Array.IndexOf(Scenes.Developer, developerScene) < 0)
+			{
+				Console.WriteLine("'" + developerScene + "' is not a developer scene (" + string.Join(", ", Scenes.Developer) + ")");
+				return 1;
+			}
+			Application.SetDataPath(Path.GetFullPath("Assets"));
+			firstScene = developerScene;
+		}
+		Scenes.Register(developerScene != null);
+		SceneManager.LoadScene(firstScene);
 		var taps = new ConcurrentQueue<string>();
 		int inputEnded = 0;
 		var reader = new Thread(() =>

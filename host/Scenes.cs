@@ -16,13 +16,18 @@ public static class Scenes
 	public const string Catalogue = "Items";
 	const float Part = 150f;
 
-	public static void Register()
+	/// <summary>With developer set (a developer scene opened by name) the game's own scenes, which begin at the
+	/// start screen, are left out; the world parts stay for the tools that load them.</summary>
+	public static void Register(bool developer = false)
 	{
-		Engine.RegisterScene(First, Scene(StartScreen));
-		Engine.RegisterScene("CharacterCreateScreen", Scene(CharacterCreate));
-		Engine.RegisterScene("Introtest", Scene(IntroScene));
-		Engine.RegisterScene("mainscene", Scene(MainScene));
-		Engine.RegisterScene("BattleScene", Scene(BattleScene));
+		if (!developer)
+		{
+			Engine.RegisterScene(First, Scene(StartScreen));
+			Engine.RegisterScene("CharacterCreateScreen", Scene(CharacterCreate));
+			Engine.RegisterScene("Introtest", Scene(IntroScene));
+			Engine.RegisterScene("mainscene", Scene(MainScene));
+			Engine.RegisterScene("BattleScene", Scene(BattleScene));
+		}
 		Engine.RegisterScene("0.0", Scene(Village));
 		Engine.RegisterScene("1.0", Scene(Forest));
 		Engine.RegisterScene("0.1", Scene(Hills));
@@ -992,8 +997,10 @@ public static class Scenes
 		hunter.defaultDialog.Add("Fine weather for a hunt.");
 	}
 
-	// Developer scenes: the loot statistics, the gear test screen, and the screenshot camera that is loaded over
-	// the main scene.
+	// Developer scenes, opened by name as the editor opens them: the loot statistics, the gear test screen and the
+	// screenshot camera over all world parts.
+	public static readonly string[] Developer = { "Tests", "GearTest", "Screenshot" };
+
 	static void LootTests()
 	{
 		Common(true);
@@ -1041,5 +1048,6 @@ public static class Scenes
 		cam.AddComponent<Camera>();
 		cam.AddComponent<ScreenRecorder>().format = ScreenRecorder.Format.PNG;
 		cam.AddComponent<CameraScreenshot>();
+		NewObject("SceneLoader").AddComponent<SceneLoader>();
 	}
 }

@@ -179,9 +179,7 @@ public class DevToolsTests : GameTest
 	public void ScreenshotCameraLoadsTheMapAndWritesItsViewAsPng()
 	{
 		Application.SetDataPath(dataPath);
-		Load("mainscene");
-		Run(2);
-		SceneManager.LoadScene("Screenshot", LoadSceneMode.Additive);
+		Load("Screenshot");
 		Run(1);
 		Assert.Equal(16, WorldSceneLoader.WorldPartInScope.Count);
 		Assert.True(SceneManager.GetSceneByName("1.1").isLoaded);
