@@ -3,9 +3,9 @@
  * time, prints the game's log and the text of the labels on screen, and turns each line of standard input
  * into a tap "ObjectName Method [argument]" delivered at the start of the next frame to the active object of
  * that name ("Name#2": the second one). A tap reaches what a touch reaches: the events NGUI's UICamera sends
- * to a widget (sent with SendMessage) and the public void methods a button's EventDelegate can name. The
- * argument is read as the method's parameter type (an object's name for a GameObject or component, which
- * must be active).
+ * to a widget (sent with SendMessage) and the public void methods a button's EventDelegate can name; in a
+ * developer scene also the public coroutines the editor's buttons start. The argument is read as the
+ * method's parameter type (an object's name for a GameObject or component, which must be active).
  * "Item OnDragEnd Target" ends a drag over Target (over nothing if none is active). End of input or
  * Application.Quit ends it.
  * `--data <folder>` (or GAME_DATA_PATH) moves persistentDataPath. `--scene <name>` opens a developer scene
@@ -13,6 +13,7 @@
  * with the game's own scenes left out: they begin at the start screen.
  */
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -104,7 +105,7 @@ public static class Program
 	static readonly Dictionary<object, string> seenTexts = new Dictionary<object, string>();
 	static readonly Dictionary<object, double> seenSince = new Dictionary<object, double>();
 
-	/// <summary>Prints each label once its text has stood for 0.3 s.</summary>
+	/// <summary>Prints each label (and each label of the last GUI pass) once its text has stood for 0.3 s.</summary>
 	static void Screen(double now)
 	{
 		var texts = new Dictionary<object, string>();
@@ -113,6 +114,12 @@ public static class Program
 		{
 			texts[label] = label.text == null ? "" : label.text;
 			names[label] = label.name;
+		}
+		for (int i = 0; i < GUI.labels.Count; i++)
+		{
+			string key = "GUI" + i;
+			texts[key] = GUI.labels[i];
+			names[key] = "GUI";
 		}
 		foreach (var gone in seenTexts.Keys.Except(texts.Keys).ToArray())
 		{
@@ -216,6 +223,7 @@ public static class Program
 	/// StartCoroutine, Invoke and SendMessage are never reached).</summary>
 	static MethodInfo Handler(Type type, string methodName, int parameterCount)
 	{
+		bool developerScene = Array.IndexOf(Scenes.Developer, SceneManager.GetActiveScene().name) >= 0;
 		for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
 		{
 			foreach (var method in type.GetMethods(Declared))
@@ -228,7 +236,7 @@ public static class Program
 				{
 					return method;
 				}
-				if (method.IsPublic && method.ReturnType == typeof(void))
+				if (method.IsPublic && (method.ReturnType == typeof(void) || developerScene && method.ReturnType == typeof(IEnumerator)))
 				{
 					return method;
 				}
@@ -237,7 +245,7 @@ public static class Program
 		return null;
 	}
 
-	/// <summary>Calls the method as a button's EventDelegate does; what it throws is logged.</summary>
+	/// <summary>Calls the method as a button's EventDelegate does (a coroutine is started); what it throws is logged.</summary>
 	static void Invoke(MonoBehaviour component, MethodInfo handler, object value)
 	{
 		object[] arguments = null;
@@ -247,7 +255,11 @@ public static class Program
 		}
 		try
 		{
-			handler.Invoke(component, BindingFlags.DoNotWrapExceptions, null, arguments, null);
+			var routine = handler.Invoke(component, BindingFlags.DoNotWrapExceptions, null, arguments, null) as IEnumerator;
+			if (routine != null)
+			{
+				component.StartCoroutine(routine);
+			}
 		}
 		catch (Exception exception)
 		{

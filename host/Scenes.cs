@@ -35,6 +35,8 @@ public static class Scenes
 		Engine.RegisterScene("Tests", Scene(LootTests));
 		Engine.RegisterScene("GearTest", Scene(GearTest));
 		Engine.RegisterScene("Screenshot", Scene(Screenshot));
+		Engine.RegisterScene("Atlases", Scene(Atlases));
+		Engine.RegisterScene("IconMaker", Scene(IconMaker));
 	}
 
 	class Unwired : MonoBehaviour
@@ -997,9 +999,10 @@ public static class Scenes
 		hunter.defaultDialog.Add("Fine weather for a hunt.");
 	}
 
-	// Developer scenes, opened by name as the editor opens them: the loot statistics, the gear test screen and the
-	// screenshot camera over all world parts.
-	public static readonly string[] Developer = { "Tests", "GearTest", "Screenshot" };
+	// Developer scenes, opened by name as the editor opens them: the loot statistics, the gear test screen, the
+	// screenshot camera over all world parts (with the frame time counter), the atlas tools over two world parts'
+	// sprites, and the icon maker over the item prefabs that the catalogue's items name.
+	public static readonly string[] Developer = { "Tests", "GearTest", "Screenshot", "Atlases", "IconMaker" };
 
 	static void LootTests()
 	{
@@ -1048,6 +1051,100 @@ public static class Scenes
 		cam.AddComponent<Camera>();
 		cam.AddComponent<ScreenRecorder>().format = ScreenRecorder.Format.PNG;
 		cam.AddComponent<CameraScreenshot>();
+		cam.AddComponent<fpsCounter>();
 		NewObject("SceneLoader").AddComponent<SceneLoader>();
+	}
+
+	static void Atlases()
+	{
+		var packager = NewObject("Packager").AddComponent<TexturePackager>();
+		packager.Sprites = new List<Sprite>();
+		var house = Placeholder(packager, "house", 64, 64);
+		var rock = Placeholder(packager, "rock", 48, 32);
+		var near = PartRoot("0.2");
+		var building = Scenery(near, "House", house, 10, 4).gameObject;
+		var box = building.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(2, 1);
+		box.isTrigger = true;
+		box.enabled = false;
+		Unset(building.AddComponent<WorldObject>(), "boundsCollider", "connectedParticleSystem", "characterShadow");
+		Trees(near, Placeholder(packager, "bare tree 1", 32, 64));
+		Scenery(near, "Rock", rock, -10, 0);
+		Scenery(near, "Rock (1)", rock, -14, 2);
+		Scenery(near, "Bush", Placeholder(packager, "bush", 32, 48), 0, -6).gameObject.AddComponent<AtlasTextureResizer>().SetSizeToWhenInAtlas = 0.5f;
+		var far = PartRoot("0.3");
+		Scenery(far, "House", house, 0, 0);
+		Trees(far, Placeholder(packager, "bare tree 2", 32, 64));
+	}
+
+	/// <summary>Blank art: a sprite cut from a transparent texture with a one-pixel margin, listed among the
+	/// packager's original sprites.</summary>
+	static Sprite Placeholder(TexturePackager packager, string name, int width, int height)
+	{
+		var sprite = new Sprite();
+		sprite.name = name;
+		sprite.texture = new Texture2D(width + 2, height + 2);
+		sprite.textureRect = new Rect(1, 1, width, height);
+		packager.Sprites.Add(sprite);
+		return sprite;
+	}
+
+	static SpriteRenderer Scenery(GameObject parent, string name, Sprite sprite, float x, float y)
+	{
+		var renderer = NewObject(name, parent, true, null, x, y).AddComponent<SpriteRenderer>();
+		renderer.sprite = sprite;
+		return renderer;
+	}
+
+	static void Trees(GameObject part, Sprite tree)
+	{
+		var trees = NewObject("Trees", part);
+		trees.AddComponent<AtlasSplitter>().SplittingTag = SplittingTag.BareTrees;
+		Scenery(trees, "Tree", tree, 20, 10);
+	}
+
+	static void IconMaker()
+	{
+		var cam = MainCamera();
+		var recorder = cam.gameObject.AddComponent<ScreenRecorder>();
+		recorder.format = ScreenRecorder.Format.PNG;
+		recorder.captureWidth = 128;
+		recorder.captureHeight = 128;
+		recorder.hideGameObject = NewObject("Background");
+		cam.gameObject.AddComponent<CameraScreenshot>().loadInAllScenes = false;
+		var maker = NewObject("IconMaker").AddComponent<ItemPrefabDataManager>();
+		maker.dataReqs = new ItemPrefabDataReq[0];
+		maker.prefabDataListAuto = new ItemPrefabData[0];
+		maker.blueprints = NewObject("Blueprints", null, false);
+		var items = new List<ItemPrefabData>();
+		foreach (var prefab in Resources.LoadAll<GameObject>("ItemPrefabs"))
+		{
+			var itemPrefab = prefab.GetComponent<ItemPrefab>();
+			if (itemPrefab == null)
+			{
+				continue;
+			}
+			var data = new ItemPrefabData { name = prefab.name, type = itemPrefab.type, mainTexture = itemPrefab.mainTexture, leftTexture = itemPrefab.leftTexture, rightTexture = itemPrefab.rightTexture, leftSprite = itemPrefab.leftSprite, rightSprite = itemPrefab.rightSprite };
+			data.gender = prefab.name.EndsWith("_f") ? ItemPrefabData.Gender.Female : ItemPrefabData.Gender.Male;
+			items.Add(data);
+			if (maker.blueprints.transform.Find(data.getBlueprintName()) == null)
+			{
+				Blueprint(maker.blueprints, data.getBlueprintName(), data.type);
+			}
+		}
+		maker.prefabDataListCustom = items.ToArray();
+	}
+
+	static void Blueprint(GameObject blueprints, string name, PrimaryType type)
+	{
+		var blueprint = AddChild<ItemPrefab>(blueprints, name);
+		blueprint.type = type;
+		var parts = blueprint.texturesAndSprites = NewObject("TexturesAndSprites", blueprint.gameObject);
+		blueprint.mainRenderer = AddChild<MeshRenderer>(parts, "Main");
+		blueprint.leftRenderer = AddChild<MeshRenderer>(parts, "Left");
+		blueprint.rightRenderer = AddChild<MeshRenderer>(parts, "Right");
+		blueprint.leftSpriteRenderer = AddChild<SpriteRenderer>(parts, "LeftSprite");
+		blueprint.rightSpriteRenderer = AddChild<SpriteRenderer>(parts, "RightSprite");
+		blueprint.icon = AddChild<SpriteRenderer>(blueprint.gameObject, "Icon", false).gameObject;
 	}
 }

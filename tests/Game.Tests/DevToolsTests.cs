@@ -9,56 +9,71 @@ using Xunit;
 public class DevToolsTests : GameTest
 {
 	/// <summary>Reads a PNG as the stand-in writes it (RGBA rows, no filter), bottom row first as Unity counts.</summary>
-	static Color32[] Png(string file, out int w, out int h)
+	static Texture2D Png(string file)
 	{
-		var b = File.ReadAllBytes(file);
-		Func<int, int> be = p => b[p] << 24 | b[p + 1] << 16 | b[p + 2] << 8 | b[p + 3];
-		w = be(16);
-		h = be(20);
-		var z = new MemoryStream();
-		for (int p = 8; p < b.Length; p += be(p) + 12)
-			if (b[p + 4] == 'I' && b[p + 5] == 'D') z.Write(b, p + 8, be(p));
-		z.Position = 0;
-		var raw = new MemoryStream();
-		new ZLibStream(z, CompressionMode.Decompress).CopyTo(raw);
-		var d = raw.ToArray();
-		var c = new Color32[w * h];
-		for (int y = 0; y < h; y++)
-			for (int x = 0; x < w; x++)
+		var bytes = File.ReadAllBytes(file);
+		Func<int, int> bigEndian = p => bytes[p] << 24 | bytes[p + 1] << 16 | bytes[p + 2] << 8 | bytes[p + 3];
+		int width = bigEndian(16);
+		int height = bigEndian(20);
+		var compressed = new MemoryStream();
+		for (int p = 8; p < bytes.Length; p += bigEndian(p) + 12)
+		{
+			if (bytes[p + 4] == 'I' && bytes[p + 5] == 'D')
 			{
-				int i = (h - 1 - y) * (w * 4 + 1) + 1 + x * 4;
-				c[y * w + x] = new Color32(d[i], d[i + 1], d[i + 2], d[i + 3]);
+				compressed.Write(bytes, p + 8, bigEndian(p));
 			}
-		return c;
+		}
+		compressed.Position = 0;
+		var raw = new MemoryStream();
+		new ZLibStream(compressed, CompressionMode.Decompress).CopyTo(raw);
+		var rows = raw.ToArray();
+		var pixels = new Color[width * height];
+		for (int y = 0; y < height; y++)
+		{
+			for (int x = 0; x < width; x++)
+			{
+				int i = (height - 1 - y) * (width * 4 + 1) + 1 + x * 4;
+				pixels[y * width + x] = new Color32(rows[i], rows[i + 1], rows[i + 2], rows[i + 3]);
+			}
+		}
+		var picture = new Texture2D(width, height);
+		picture.SetPixels(pixels);
+		return picture;
 	}
 
-	static Sprite SpriteOf(string name, Color color, int w, int h)
+	static Color32 Corner(Texture2D picture) { return picture.GetPixels(0, 0, 1, 1)[0]; }
+
+	/// <summary>Paints a sprite of the atlas scene's blank art in one color, as its art would have it.</summary>
+	static void Paint(Sprite sprite, Color color)
 	{
-		var t = new Texture2D(w + 2, h + 2);
-		var px = new Color[(w + 2) * (h + 2)];
-		for (int y = 1; y <= h; y++)
-			for (int x = 1; x <= w; x++) px[y * (w + 2) + x] = color;
-		t.SetPixels(px);
-		return new Sprite { name = name, texture = t, textureRect = new Rect(1, 1, w, h) };
+		var pixels = new Color[sprite.texture.width * sprite.texture.height];
+		Rect r = sprite.textureRect;
+		for (int y = (int)r.y; y < r.y + r.height; y++)
+		{
+			for (int x = (int)r.x; x < r.x + r.width; x++)
+			{
+				pixels[y * sprite.texture.width + x] = color;
+			}
+		}
+		sprite.texture.SetPixels(pixels);
 	}
 
-	static SpriteRenderer Renderer(GameObject parent, string name, Sprite sprite)
-	{
-		var g = new GameObject(name);
-		g.transform.SetParent(parent.transform, false);
-		var r = g.AddComponent<SpriteRenderer>();
-		r.sprite = sprite;
-		return r;
-	}
+	static TexturePackager Packager { get { return GameObject.Find("Packager").GetComponent<TexturePackager>(); } }
 
 	/// <summary>Runs an editor tool with the working folder at the test's data folder, as the editor runs it in the project.</summary>
 	void InProject(Action run)
 	{
-		string cwd = Directory.GetCurrentDirectory();
+		string workingFolder = Directory.GetCurrentDirectory();
 		Directory.CreateDirectory(Path.Combine(dataPath, "Assets", "WorldAtlases"));
 		Directory.SetCurrentDirectory(dataPath);
-		try { run(); }
-		finally { Directory.SetCurrentDirectory(cwd); }
+		try
+		{
+			run();
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(workingFolder);
+		}
 	}
 
 	[Fact]
@@ -94,66 +109,47 @@ public class DevToolsTests : GameTest
 	}
 
 	[Fact]
-	public void CreateAtlasesWritesEachPartsAtlasHoldingItsSpritesOnce()
+	public void CreateAtlasesWritesAnAtlasForEachPartAndSplittingTagHoldingEachSpriteOnce()
 	{
-		var part = new GameObject("2.3") { tag = "WorldPartRoot" };
-		var rock = SpriteOf("rock", Color.red, 3, 2);
-		Renderer(part, "Rock", rock);
-		Renderer(part, "Rock (1)", rock);
-		Renderer(part, "Bush", SpriteOf("bush", Color.cyan, 2, 4));
-		var packager = new GameObject("Packager").AddComponent<TexturePackager>();
-		InProject(packager.CreateAtlases);
-		var atlas = packager.worldPartAtlases["2.3"];
-		Assert.Equal(new[] { "rock", "bush" }, atlas.spritePackings.Select(s => s.spritename));
-		var px = Png(Path.Combine(dataPath, "Assets", "WorldAtlases", "2.3.png"), out int w, out int h);
-		var colors = new[] { Color.red, Color.cyan };
-		for (int k = 0; k < 2; k++)
+		Load("Atlases");
+		var colors = new[] { Color.red, Color.cyan, Color.blue, Color.white, Color.yellow };
+		for (int k = 0; k < colors.Length; k++)
+		{
+			Paint(Packager.Sprites[k], colors[k]);
+		}
+		InProject(() => Tap("Packager CreateAtlases"));
+		var atlas = Packager.worldPartAtlases["0.2"];
+		Assert.Equal(new[] { "house", "rock", "bush" }, atlas.spritePackings.Select(s => s.spritename));
+		var picture = Png(Path.Combine(dataPath, "Assets", "WorldAtlases", "0.2.png"));
+		for (int k = 0; k < 3; k++)
 		{
 			Rect r = atlas.spritePackings[k].rect;
 			Assert.Equal(atlas.textures[k].width, (int)r.width);
-			for (int y = (int)r.y; y < r.y + r.height; y++)
-				for (int x = (int)r.x; x < r.x + r.width; x++) Assert.Equal((Color32)colors[k], px[y * w + x]);
+			Color32 color = colors[Packager.Sprites.FindIndex(s => s.name == atlas.spritePackings[k].spritename)];
+			Assert.All(picture.GetPixels((int)r.x, (int)r.y, (int)r.width, (int)r.height), c => Assert.Equal(color, (Color32)c));
 		}
-	}
-
-	[Fact]
-	public void SplitterSendsTheSpritesBeneathItToOneAtlasPerTag()
-	{
-		var packager = new GameObject("Packager").AddComponent<TexturePackager>();
-		foreach (var name in new[] { "0.2", "0.3" })
-		{
-			var part = new GameObject(name) { tag = "WorldPartRoot" };
-			var trees = new GameObject("Trees");
-			trees.transform.SetParent(part.transform, false);
-			trees.AddComponent<AtlasSplitter>().SplittingTag = SplittingTag.BareTrees;
-			Renderer(trees, "Tree", SpriteOf("tree" + name, Color.blue, 2, 2));
-			Renderer(part, "House", SpriteOf("house", Color.white, 2, 2));
-		}
-		InProject(packager.CreateAtlases);
-		Assert.Equal(new[] { "tree0.2", "tree0.3" }, packager.worldPartAtlases["BareTrees"].spritePackings.Select(s => s.spritename));
-		Assert.Equal("house", packager.worldPartAtlases["0.3"].spritePackings.Single().spritename);
+		Assert.Equal(new[] { "bare tree 1", "bare tree 2" }, Packager.worldPartAtlases["BareTrees"].spritePackings.Select(s => s.spritename));
+		Assert.Equal("house", Packager.worldPartAtlases["0.3"].spritePackings.Single().spritename);
 		Assert.True(File.Exists(Path.Combine(dataPath, "Assets", "WorldAtlases", "BareTrees.png")));
 	}
 
 	[Fact]
 	public void SetOriginalTextureSwapsBackTheSpritesAndResetsResizedObjects()
 	{
-		var part = new GameObject("1.2") { tag = "WorldPartRoot" };
-		var packed = SpriteOf("bush", Color.cyan, 2, 2);
-		var bush = Renderer(part, "Bush", packed);
-		bush.gameObject.AddComponent<AtlasTextureResizer>().SetSizeToWhenInAtlas = 0.5f;
+		Load("Atlases");
+		var bush = GameObject.Find("Bush").GetComponent<SpriteRenderer>();
+		var original = bush.sprite;
+		var packed = new Sprite { name = "bush" };
+		bush.sprite = packed;
 		bush.transform.localScale = new Vector3(0.5f, 0.5f, 1);
-		var original = SpriteOf("bush", Color.cyan, 8, 8);
-		var packager = new GameObject("Packager").AddComponent<TexturePackager>();
-		packager.Sprites = new System.Collections.Generic.List<Sprite> { original };
-		packager.SetOriginalTexture();
+		Tap("Packager SetOriginalTexture");
 		Assert.Same(original, bush.sprite);
 		Assert.Equal(Vector3.one, bush.transform.localScale);
 
-		Renderer(part, "Stone", null);
+		new GameObject("Stone").AddComponent<SpriteRenderer>().transform.SetParent(bush.transform.parent, false);
 		bush.sprite = packed;
 		bush.transform.localScale = new Vector3(0.5f, 0.5f, 1);
-		Assert.Contains("Missing original sprite for Stone", Logged(packager.SetOriginalTexture));
+		Assert.Contains("Missing original sprite for Stone", Logged(() => Tap("Packager SetOriginalTexture")));
 		Assert.Equal(Vector3.one, bush.transform.localScale);
 		Assert.Same(packed, bush.sprite);
 	}
@@ -161,18 +157,12 @@ public class DevToolsTests : GameTest
 	[Fact]
 	public void SetSortingLayersOrdersStaticObjectsByTheirColliderTop()
 	{
-		var part = new GameObject("3.1") { tag = "WorldPartRoot" };
-		var tree = Renderer(part, "Tree", null).gameObject;
-		tree.transform.localPosition = new Vector3(0, 3.456f, 0);
-		var box = tree.AddComponent<BoxCollider2D>();
-		box.size = Vector2.zero;
-		box.isTrigger = true;
-		box.enabled = false;
-		var wo = tree.AddComponent<WorldObject>();
-		new GameObject("Packager").AddComponent<TexturePackager>().SetSortingLayers();
-		Assert.Equal(-345, tree.GetComponent<SpriteRenderer>().sortingOrder);
-		Assert.False(wo.enabled);
-		Assert.False(box.enabled);
+		Load("Atlases");
+		var house = GameObject.Find("0.2/House");
+		Tap("Packager SetSortingLayers");
+		Assert.Equal(-30450, house.GetComponent<SpriteRenderer>().sortingOrder);
+		Assert.False(house.GetComponent<WorldObject>().enabled);
+		Assert.False(house.GetComponent<BoxCollider2D>().enabled);
 	}
 
 	[Fact]
@@ -183,49 +173,37 @@ public class DevToolsTests : GameTest
 		Run(1);
 		Assert.Equal(16, WorldSceneLoader.WorldPartInScope.Count);
 		Assert.True(SceneManager.GetSceneByName("1.1").isLoaded);
-		Program.Tap("ScreenshotCamera takeScreenshot");
-		var px = Png(Path.Combine(dataPath, "ScreenshotCamera.png"), out int w, out int h);
-		Assert.Equal((1920, 1080), (w, h));
-		Assert.Equal((Color32)GameObject.Find("ScreenshotCamera").GetComponent<Camera>().backgroundColor, px[0]);
+		Tap("ScreenshotCamera takeScreenshot");
+		var picture = Png(Path.Combine(dataPath, "ScreenshotCamera.png"));
+		Assert.Equal(new[] { 1920, 1080 }, new[] { picture.width, picture.height });
+		Assert.Equal((Color32)GameObject.Find("ScreenshotCamera").GetComponent<Camera>().backgroundColor, Corner(picture));
 	}
 
 	[Fact]
-	public void IconMakerWritesTheItemsIconUnderResources()
+	public void IconMakerWritesTheIconOfEachItemPrefabUnderResources()
 	{
 		Application.SetDataPath(dataPath);
-		Directory.CreateDirectory(Path.Combine(dataPath, "Resources", "ItemIcons", "ChestArmor"));
-		var cam = new GameObject("Main Camera") { tag = "MainCamera" };
-		cam.AddComponent<Camera>().backgroundColor = Color.white;
-		var recorder = cam.AddComponent<ScreenRecorder>();
-		recorder.format = ScreenRecorder.Format.PNG;
-		recorder.captureWidth = recorder.captureHeight = 64;
-		recorder.hideGameObject = new GameObject("Background");
-		var item = new GameObject("Leather Vest").AddComponent<ItemPrefab>();
-		item.type = PrimaryType.ChestArmor;
-		item.texturesAndSprites = new GameObject("Model");
-		item.icon = new GameObject("Icon");
-		item.icon.AddComponent<SpriteRenderer>();
-		bool done = false;
-		item.StartCoroutine(Done(item.createIconAndSavePrefab(), () => done = true));
-		RunUntil(() => done, 1);
-		var px = Png(Path.Combine(dataPath, "Resources", "ItemIcons", "ChestArmor", "Leather Vest.png"), out int w, out int h);
-		Assert.Equal((64, 64), (w, h));
-		Assert.Equal((Color32)Color.white, px[w * h - 1]);
-		Assert.True(recorder.hideGameObject.activeSelf && item.icon.activeSelf && !item.texturesAndSprites.activeSelf);
-		Assert.Equal("Leather Vest", item.getIconSpriteRenderer().sprite.name);
-	}
-
-	static System.Collections.IEnumerator Done(System.Collections.IEnumerator run, Action done)
-	{
-		yield return run;
-		done();
+		foreach (var type in new[] { "ChestArmor", "LegArmor", "FeetArmor", "GloveArmor" })
+		{
+			Directory.CreateDirectory(Path.Combine(dataPath, "Resources", "ItemIcons", type));
+		}
+		Load("IconMaker");
+		Func<ItemPrefab> iconShown = () => UnityEngine.Object.FindObjectsOfType<ItemPrefab>().FirstOrDefault(i => i.getIconSpriteRenderer().sprite != null);
+		Tap("IconMaker processAllPrefabData");
+		RunUntil(() => iconShown() != null, 1);
+		var item = iconShown();
+		Assert.True(item.icon.activeSelf && !item.texturesAndSprites.activeSelf && UnityEngine.Object.FindObjectOfType<ScreenRecorder>().hideGameObject.activeSelf);
+		Assert.Equal(item.name, item.getIconSpriteRenderer().sprite.name);
+		var picture = Png(Path.Combine(dataPath, "Resources", "ItemIcons", item.type.ToString(), item.name + ".png"));
+		Assert.Equal(new[] { 128, 128 }, new[] { picture.width, picture.height });
+		Assert.Equal((Color32)Camera.main.backgroundColor, Corner(picture));
+		RunUntil(() => Directory.GetFiles(dataPath, "*.png", SearchOption.AllDirectories).Length == 8, 5);
 	}
 
 	[Fact]
 	public void FpsCounterShowsTheSmoothedFrameTime()
 	{
-		new GameObject("Fps").AddComponent<fpsCounter>();
-		Engine.Frame(0.02f);
+		Load("Screenshot");
 		Assert.Equal("2.0 ms (500 fps)", GUI.labels.Single());
 		Run(3);
 		Assert.Equal("20.0 ms (50 fps)", GUI.labels.Single());
