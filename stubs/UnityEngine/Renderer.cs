@@ -42,6 +42,7 @@ namespace UnityEngine
 		}
 	}
 
+	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
 
 	public class ParticleSystemRenderer : Renderer { }

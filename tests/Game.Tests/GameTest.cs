@@ -56,23 +56,6 @@ public abstract class GameTest : IDisposable
 	/// <summary>A tap as the host delivers it, and a moment for the game to answer.</summary>
 	protected static void Tap(string line) { Program.Tap(line); Run(0.1f); }
 
-	/// <summary>What the game prints to the console while the action runs.</summary>
-	protected static string Logged(Action run)
-	{
-		var log = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(log);
-		try
-		{
-			run();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
-
 	protected static void Load(string scene)
 	{
 		SceneManager.LoadScene(scene);
