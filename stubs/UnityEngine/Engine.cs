@@ -48,7 +48,11 @@ namespace UnityEngine
 			}
 			var p = new Pending { rec = new SceneRec { name = name, index = i }, mode = mode, op = new AsyncOperation() };
 			if (!inFrame && pending.Count == 0 && !scenes.Any(s => s.loaded)) Run(p);
-			else { scenes.Add(p.rec); pending.Add(p); }
+			else
+			{
+				scenes.Add(p.rec);
+				pending.Add(p);
+			}
 			return p.op;
 		}
 
@@ -68,7 +72,10 @@ namespace UnityEngine
 
 		static void Unload(SceneRec rec)
 		{
-			foreach (var g in objects.Where(o => o.sceneRec == rec && o.transform._parent is null).ToArray()) DestroyNow(g);
+			foreach (var g in objects.Where(o => o.sceneRec == rec && ReferenceEquals(o.transform._parent, null)).ToArray())
+			{
+				DestroyNow(g);
+			}
 			rec.loaded = false;
 			scenes.Remove(rec);
 			if (active == rec) active = scenes.FirstOrDefault(s => s.loaded);
@@ -78,7 +85,10 @@ namespace UnityEngine
 		{
 			if (mode == LoadSceneMode.Single)
 			{
-				foreach (var s in scenes.ToArray()) if (s != rec) Unload(s);
+				foreach (var s in scenes.ToArray())
+				{
+					if (s != rec) Unload(s);
+				}
 				active = rec;
 			}
 			if (!scenes.Contains(rec)) scenes.Add(rec);
@@ -91,10 +101,16 @@ namespace UnityEngine
 				registered[rec.index].Value();
 				Serialization.ScenePass(rec);
 			}
-			finally { deferring--; building = prev; }
+			finally
+			{
+				deferring--;
+				building = prev;
+			}
 			rec.loaded = true;
-			foreach (var g in objects.Where(o => o.sceneRec == rec && o.transform._parent is null).ToArray())
+			foreach (var g in objects.Where(o => o.sceneRec == rec && ReferenceEquals(o.transform._parent, null)).ToArray())
+			{
 				if (g.activeInHierarchy) Activate(g);
+			}
 		}
 
 		public static void Frame(float deltaTime)
@@ -104,28 +120,47 @@ namespace UnityEngine
 			{
 				var p = pending;
 				pending = new List<Pending>();
-				foreach (var x in p) Run(x);
+				foreach (var x in p)
+				{
+					Run(x);
+				}
 				Time.Advance(deltaTime);
 				MonoBehaviour[] fresh;
 				while ((fresh = behaviours.Where(b => !b.started && b.awoken && !b.destroyed && b.isActiveAndEnabled).ToArray()).Length > 0)
-					foreach (var b in fresh) if (!b.started) { b.started = true; Call(b, b.Messages().start); }
+				{
+					foreach (var b in fresh)
+					{
+						if (!b.started)
+						{
+							b.started = true;
+							Call(b, b.Messages().start);
+						}
+					}
+				}
 				float dt = Time.deltaTime;
 				while (fixedTime + Time.fixedDeltaTime <= Time.timeD + 1e-6)
 				{
 					fixedTime += Time.fixedDeltaTime;
 					Time.deltaTime = Time.fixedDeltaTime;
 					Each(m => m.fixedUpdate);
-					physics?.Invoke();
+					if (physics != null) physics();
 				}
 				Time.deltaTime = dt;
 				Each(m => m.update);
 				foreach (var c in routines.ToArray())
+				{
 					if (!c.done && c.frame < Time.frameCount && c.Ready()) c.Step();
+				}
 				foreach (var v in invokes.ToArray())
 				{
 					if (!invokes.Contains(v) || Time.timeD + 1e-6 < v.at) continue;
-					if (v.mb.destroyed) { invokes.Remove(v); continue; }
-					if (v.rate > 0) v.at += v.rate; else invokes.Remove(v);
+					if (v.mb.destroyed)
+					{
+						invokes.Remove(v);
+						continue;
+					}
+					if (v.rate > 0) v.at += v.rate;
+					else invokes.Remove(v);
 					var m = Serialization.Method(v.mb.GetType(), v.name);
 					if (m == null) Debug.LogError("Trying to Invoke method: " + v.mb.GetType().Name + "." + v.name + " couldn't be called.");
 					else Call(v.mb, m);
@@ -134,9 +169,17 @@ namespace UnityEngine
 				GUI.labels.Clear();
 				Each(m => m.onGUI);
 				foreach (var c in routines.ToArray())
+				{
 					if (!c.done && c.wait is WaitForEndOfFrame) c.Step();
+				}
 				foreach (var d in doomed.ToArray())
-					if (d.Value <= Time.timeD + 1e-6) { doomed.Remove(d); DestroyNow(d.Key); }
+				{
+					if (d.Value <= Time.timeD + 1e-6)
+					{
+						doomed.Remove(d);
+						DestroyNow(d.Key);
+					}
+				}
 			}
 			finally { inFrame = false; }
 		}
@@ -152,8 +195,17 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (var g in objects.Where(o => o.transform._parent is null).ToArray()) DestroyNow(g);
-			objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); pending.Clear(); scenes.Clear();
+			foreach (var g in objects.Where(o => ReferenceEquals(o.transform._parent, null)).ToArray())
+			{
+				DestroyNow(g);
+			}
+			objects.Clear();
+			behaviours.Clear();
+			routines.Clear();
+			invokes.Clear();
+			doomed.Clear();
+			pending.Clear();
+			scenes.Clear();
 			active = building = null;
 			deferring = templating = 0;
 			fixedTime = 0;
@@ -174,7 +226,8 @@ namespace UnityEngine
 		internal static Hooks Messages(this MonoBehaviour b)
 		{
 			var t = b.GetType();
-			if (!messages.TryGetValue(t, out var m))
+			Hooks m;
+			if (!messages.TryGetValue(t, out m))
 				messages[t] = m = new Hooks
 				{
 					awake = Serialization.Method(t, "Awake", true), onEnable = Serialization.Method(t, "OnEnable", true), start = Serialization.Method(t, "Start", true),
@@ -190,50 +243,89 @@ namespace UnityEngine
 			try
 			{
 				var r = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null);
-				if (r is IEnumerator e && target is MonoBehaviour b) b.StartCoroutine(e);
+				if (r is IEnumerator && target is MonoBehaviour) ((MonoBehaviour)target).StartCoroutine((IEnumerator)r);
 				return r;
 			}
-			catch (Exception e) { Debug.LogException(e); return null; }
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+				return null;
+			}
 		}
 
 		internal static void Activate(GameObject g)
 		{
 			if (deferring > 0) return;
-			foreach (var c in g.comps.ToArray()) if (c is MonoBehaviour b) Wake(b);
-			foreach (var t in g.transform.children.ToArray()) if (t.go.activeSelf && g.activeInHierarchy) Activate(t.go);
+			foreach (var c in g.comps.ToArray())
+			{
+				if (c is MonoBehaviour) Wake((MonoBehaviour)c);
+			}
+			foreach (var t in g.transform.children.ToArray())
+			{
+				if (t.go.activeSelf && g.activeInHierarchy) Activate(t.go);
+			}
 		}
 
 		internal static void Wake(MonoBehaviour b)
 		{
 			if (b.destroyed || !b.go.activeInHierarchy) return;
-			if (!b.awoken) { b.awoken = true; Call(b, b.Messages().awake); }
-			if (b._enabled && !b.enabledCalled && b.go.activeInHierarchy && !b.destroyed) { b.enabledCalled = true; Call(b, b.Messages().onEnable); }
+			if (!b.awoken)
+			{
+				b.awoken = true;
+				Call(b, b.Messages().awake);
+			}
+			if (b._enabled && !b.enabledCalled && b.go.activeInHierarchy && !b.destroyed)
+			{
+				b.enabledCalled = true;
+				Call(b, b.Messages().onEnable);
+			}
 		}
 
 		internal static void Deactivate(GameObject g)
 		{
 			foreach (var c in g.comps.ToArray())
-				if (c is MonoBehaviour b)
+			{
+				if (c is MonoBehaviour)
 				{
+					var b = (MonoBehaviour)c;
 					b.StopAllCoroutines();
-					if (b.enabledCalled) { b.enabledCalled = false; Call(b, b.Messages().onDisable); }
+					if (b.enabledCalled)
+					{
+						b.enabledCalled = false;
+						Call(b, b.Messages().onDisable);
+					}
 				}
-			foreach (var t in g.transform.children.ToArray()) if (t.go.activeSelf) Deactivate(t.go);
+			}
+			foreach (var t in g.transform.children.ToArray())
+			{
+				if (t.go.activeSelf) Deactivate(t.go);
+			}
 		}
 
 		internal static void DestroyNow(Object o)
 		{
-			if (o is null || o.destroyed) return;
-			if (o is GameObject g)
+			if (ReferenceEquals(o, null) || o.destroyed) return;
+			if (o is GameObject)
 			{
+				var g = (GameObject)o;
 				if (g.activeInHierarchy) Deactivate(g);
-				g.transform._parent?.children.Remove(g.transform);
+				if (!ReferenceEquals(g.transform._parent, null)) g.transform._parent.children.Remove(g.transform);
 				g.transform._parent = null;
 				Kill(g);
 			}
-			else if (o is Component c && !(o is Transform))
+			else if (o is Component && !(o is Transform))
 			{
-				if (c is MonoBehaviour b) { b.StopAllCoroutines(); if (b.enabledCalled) { b.enabledCalled = false; Call(b, b.Messages().onDisable); } }
+				var c = (Component)o;
+				if (c is MonoBehaviour)
+				{
+					var b = (MonoBehaviour)c;
+					b.StopAllCoroutines();
+					if (b.enabledCalled)
+					{
+						b.enabledCalled = false;
+						Call(b, b.Messages().onDisable);
+					}
+				}
 				KillComponent(c);
 			}
 			else o.destroyed = true;
@@ -241,16 +333,23 @@ namespace UnityEngine
 
 		static void Kill(GameObject g)
 		{
-			foreach (var t in g.transform.children.ToArray()) Kill(t.go);
-			foreach (var c in g.comps.ToArray()) KillComponent(c);
+			foreach (var t in g.transform.children.ToArray())
+			{
+				Kill(t.go);
+			}
+			foreach (var c in g.comps.ToArray())
+			{
+				KillComponent(c);
+			}
 			objects.Remove(g);
 			g.destroyed = true;
 		}
 
 		static void KillComponent(Component c)
 		{
-			if (c is MonoBehaviour b)
+			if (c is MonoBehaviour)
 			{
+				var b = (MonoBehaviour)c;
 				b.StopAllCoroutines();
 				invokes.RemoveAll(v => ReferenceEquals(v.mb, b));
 				if (b.awoken) Call(b, b.Messages().onDestroy);

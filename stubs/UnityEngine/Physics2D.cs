@@ -11,40 +11,58 @@ namespace UnityEngine
 		public static Vector2 gravity = new Vector2(0f, -9.81f);
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return new RaycastHit2D(); }
 
-		static List<(Collider2D a, Collider2D b)> touching = new List<(Collider2D, Collider2D)>();
+		// Two colliders that touch; a is the one with a Rigidbody2D.
+		class Contact { public Collider2D a, b; }
+
+		static List<Contact> touching = new List<Contact>();
 
 		internal static void Step()
 		{
-			Collider2D[] all = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && c.Body()?.simulated != false).ToArray();
-			var now = new List<(Collider2D a, Collider2D b)>();
+			Collider2D[] all = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && (ReferenceEquals(c.Body(), null) || c.Body().simulated)).ToArray();
+			var now = new List<Contact>();
 			for (int i = 0; i < all.Length; i++)
+			{
 				for (int j = 0; j < all.Length; j++)
 				{
 					Collider2D a = all[i], b = all[j];
 					Rigidbody2D ra = a.Body(), rb = b.Body();
-					if (ra != null && (rb == null || j > i && rb != ra) && (a.isTrigger || b.isTrigger) && Overlap(a, b)) now.Add((a, b));
+					if (ra != null && (rb == null || j > i && rb != ra) && (a.isTrigger || b.isTrigger) && Overlap(a, b)) now.Add(new Contact { a = a, b = b });
 				}
-			foreach (var p in now.Where(p => !touching.Any(t => ReferenceEquals(t.a, p.a) && ReferenceEquals(t.b, p.b))).ToArray()) Send("OnTriggerEnter2D", p.a, p.b);
-			foreach (var p in touching.Where(t => !now.Any(p => ReferenceEquals(t.a, p.a) && ReferenceEquals(t.b, p.b))).ToArray()) Send("OnTriggerExit2D", p.a, p.b);
+			}
+			foreach (var p in now.Where(p => !touching.Any(t => ReferenceEquals(t.a, p.a) && ReferenceEquals(t.b, p.b))).ToArray())
+			{
+				Send("OnTriggerEnter2D", p.a, p.b);
+			}
+			foreach (var p in touching.Where(t => !now.Any(p => ReferenceEquals(t.a, p.a) && ReferenceEquals(t.b, p.b))).ToArray())
+			{
+				Send("OnTriggerExit2D", p.a, p.b);
+			}
 			touching = now;
 		}
 
 		static void Send(string message, Collider2D a, Collider2D b)
 		{
-			foreach (var (to, other) in new[] { (a, b), (b, a) })
+			foreach (Collider2D to in new[] { a, b })
 			{
-				if (to.gameObject is null) continue;
+				Collider2D other = ReferenceEquals(to, a) ? b : a;
+				if (ReferenceEquals(to.gameObject, null)) continue;
 				to.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
-				GameObject body = to.Body()?.gameObject;
+				Rigidbody2D rigidbody = to.Body();
+				GameObject body = ReferenceEquals(rigidbody, null) ? null : rigidbody.gameObject;
 				if (body != null && body != to.gameObject) body.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
 		static bool Overlap(Collider2D a, Collider2D b)
 		{
-			if (a is CircleCollider2D ca && b is CircleCollider2D cb) return Vector3.Distance(ca.Center, cb.Center) <= ca.Radius() + cb.Radius();
-			CircleCollider2D c = a as CircleCollider2D ?? b as CircleCollider2D;
-			if (!(c is null))
+			if (a is CircleCollider2D && b is CircleCollider2D)
+			{
+				CircleCollider2D ca = (CircleCollider2D)a, cb = (CircleCollider2D)b;
+				return Vector3.Distance(ca.Center, cb.Center) <= ca.Radius() + cb.Radius();
+			}
+			CircleCollider2D c = a as CircleCollider2D;
+			if (ReferenceEquals(c, null)) c = b as CircleCollider2D;
+			if (!ReferenceEquals(c, null))
 			{
 				Bounds box = (c == a ? b : a).Box();
 				Vector3 m = c.Center, lo = box.center - box.size * 0.5f, hi = box.max;
