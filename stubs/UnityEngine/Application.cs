@@ -27,7 +27,7 @@ namespace UnityEngine
 		public static bool runInBackground { get; set; }
 		public static string version { get { return "1.0.0"; } }
 		public static string installerName { get { return null; } }
-		public static string dataPath { get { return assetsDir ?? AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
+		public static string dataPath { get { return assetsDir != null ? assetsDir : AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 
 		// Stand-in only: moves dataPath (null: back to the program's folder).
 		public static void SetDataPath(string path) { assetsDir = path; }
@@ -39,7 +39,8 @@ namespace UnityEngine
 				if (dataDir == null)
 				{
 					var local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-					SetPersistentDataPath(Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? Path.Combine(local == "" ? Path.GetTempPath() : local, "Game"));
+					var dataPathVariable = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+					SetPersistentDataPath(dataPathVariable != null ? dataPathVariable : Path.Combine(local == "" ? Path.GetTempPath() : local, "Game"));
 				}
 				return dataDir;
 			}
@@ -57,8 +58,12 @@ namespace UnityEngine
 			{
 				var c = CultureInfo.CurrentUICulture;
 				if (c.Name == "zh-Hans" || c.Parent.Name == "zh-Hans") return SystemLanguage.ChineseSimplified;
-				while (!c.IsNeutralCulture && c.Parent.Name != "") c = c.Parent;
-				return Enum.TryParse(c.EnglishName.Split(' ')[0], out SystemLanguage l) && c.Name != "" ? l : SystemLanguage.Unknown;
+				while (!c.IsNeutralCulture && c.Parent.Name != "")
+				{
+					c = c.Parent;
+				}
+				SystemLanguage l;
+				return Enum.TryParse(c.EnglishName.Split(' ')[0], out l) && c.Name != "" ? l : SystemLanguage.Unknown;
 			}
 		}
 

@@ -11,13 +11,22 @@ namespace UnityEngine
 			{
 				if (_enabled == value) return;
 				_enabled = value;
-				if (this is MonoBehaviour b && b.awoken && !destroyed && go.activeInHierarchy)
+				if (this is MonoBehaviour && ((MonoBehaviour)this).awoken && !destroyed && go.activeInHierarchy)
 				{
-					if (value && !b.enabledCalled) { b.enabledCalled = true; Engine.Call(b, b.Messages().onEnable); }
-					else if (!value && b.enabledCalled) { b.enabledCalled = false; Engine.Call(b, b.Messages().onDisable); }
+					var b = (MonoBehaviour)this;
+					if (value && !b.enabledCalled)
+					{
+						b.enabledCalled = true;
+						Engine.Call(b, b.Messages().onEnable);
+					}
+					else if (!value && b.enabledCalled)
+					{
+						b.enabledCalled = false;
+						Engine.Call(b, b.Messages().onDisable);
+					}
 				}
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && !(go is null) && go.activeInHierarchy; } }
+		public bool isActiveAndEnabled { get { return _enabled && !ReferenceEquals(go, null) && go.activeInHierarchy; } }
 	}
 }

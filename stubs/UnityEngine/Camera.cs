@@ -16,7 +16,8 @@ namespace UnityEngine
 			get
 			{
 				Camera[] all = FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
-				return all.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? all.FirstOrDefault();
+				Camera tagged = all.FirstOrDefault(c => c.CompareTag("MainCamera"));
+				return !ReferenceEquals(tagged, null) ? tagged : all.FirstOrDefault();
 			}
 		}
 
@@ -34,7 +35,10 @@ namespace UnityEngine
 		{
 			if (targetTexture == null) return;
 			Color[] px = targetTexture.pixels;
-			for (int i = 0; i < px.Length; i++) px[i] = backgroundColor;
+			for (int i = 0; i < px.Length; i++)
+			{
+				px[i] = backgroundColor;
+			}
 		}
 	}
 

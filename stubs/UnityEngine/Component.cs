@@ -7,8 +7,8 @@ namespace UnityEngine
 	{
 		internal GameObject go;
 		public GameObject gameObject { get { return go; } }
-		public Transform transform { get { return go?.transform; } }
-		public override string name { get { return go?.name; } set { go.name = value; } }
+		public Transform transform { get { return ReferenceEquals(go, null) ? null : go.transform; } }
+		public override string name { get { return ReferenceEquals(go, null) ? null : go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public bool CompareTag(string tag) { return go.CompareTag(tag); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }

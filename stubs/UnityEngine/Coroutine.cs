@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal bool Ready()
 		{
 			if (wait is WaitForSeconds) return Time.timeD + 1e-6 >= until;
-			if (wait is AsyncOperation op) return op.isDone;
+			if (wait is AsyncOperation) return ((AsyncOperation)wait).isDone;
 			return !(wait is Coroutine || wait is WaitForEndOfFrame);
 		}
 
@@ -27,14 +27,31 @@ namespace UnityEngine
 		{
 			bool more;
 			try { more = routine.MoveNext(); }
-			catch (Exception e) { Debug.LogException(e); more = false; }
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+				more = false;
+			}
 			if (done) return;
-			if (!more) { Stop(); foreach (var w in waiters) if (!w.done && w.wait == this) w.Step(); return; }
+			if (!more)
+			{
+				Stop();
+				foreach (var w in waiters)
+				{
+					if (!w.done && w.wait == this) w.Step();
+				}
+				return;
+			}
 			wait = routine.Current;
 			frame = Time.frameCount;
-			if (wait is IEnumerator e2) wait = owner.StartCoroutine(e2);
-			if (wait is WaitForSeconds s) until = Time.timeD + s.seconds;
-			else if (wait is Coroutine c && !done) { if (c.done) wait = null; else c.waiters.Add(this); }
+			if (wait is IEnumerator) wait = owner.StartCoroutine((IEnumerator)wait);
+			if (wait is WaitForSeconds) until = Time.timeD + ((WaitForSeconds)wait).seconds;
+			else if (wait is Coroutine && !done)
+			{
+				var awaited = (Coroutine)wait;
+				if (awaited.done) wait = null;
+				else awaited.waiters.Add(this);
+			}
 		}
 
 		internal void Stop()

@@ -19,7 +19,11 @@ namespace UnityEngine
 			transform = new Transform { go = this };
 			comps.Add(transform);
 			if (Engine.templating > 0) template = true;
-			else { Engine.objects.Add(this); sceneRec = Engine.building ?? Engine.active; }
+			else
+			{
+				Engine.objects.Add(this);
+				sceneRec = Engine.building != null ? Engine.building : Engine.active;
+			}
 		}
 
 		public Transform transform { get; }
@@ -27,7 +31,7 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public bool activeSelf { get { return _active; } }
-		public bool activeInHierarchy { get { return _active && !template && !destroyed && (transform._parent is null || transform._parent.go.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return _active && !template && !destroyed && (ReferenceEquals(transform._parent, null) || transform._parent.go.activeInHierarchy); } }
 
 		public void SetActive(bool value)
 		{
@@ -41,7 +45,10 @@ namespace UnityEngine
 		internal void SetScene(Engine.SceneRec rec)
 		{
 			sceneRec = rec;
-			foreach (var t in transform.children) t.go.SetScene(rec);
+			foreach (var t in transform.children)
+			{
+				t.go.SetScene(rec);
+			}
 		}
 
 		public bool CompareTag(string tag) { return this.tag == tag; }
@@ -50,11 +57,13 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				if (GetComponent(r.m_Type0) is null) AddComponent(r.m_Type0);
+			{
+				if (ReferenceEquals(GetComponent(r.m_Type0), null)) AddComponent(r.m_Type0);
+			}
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			Serialization.Fill(c);
-			if (c is MonoBehaviour b && Engine.deferring == 0) Engine.Wake(b);
+			if (c is MonoBehaviour && Engine.deferring == 0) Engine.Wake((MonoBehaviour)c);
 			return c;
 		}
 
@@ -62,7 +71,7 @@ namespace UnityEngine
 		{
 			c.go = this;
 			comps.Add(c);
-			if (c is MonoBehaviour b && !template) Engine.behaviours.Add(b);
+			if (c is MonoBehaviour && !template) Engine.behaviours.Add((MonoBehaviour)c);
 		}
 
 		public T GetComponent<T>() { return GetComponents<T>().FirstOrDefault(); }
@@ -77,7 +86,12 @@ namespace UnityEngine
 			if (!includeInactive && !_active) yield break;
 			yield return this;
 			foreach (var t in transform.children.ToArray())
-				foreach (var g in t.go.Tree(includeInactive)) yield return g;
+			{
+				foreach (var g in t.go.Tree(includeInactive))
+				{
+					yield return g;
+				}
+			}
 		}
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -105,9 +119,9 @@ namespace UnityEngine
 			var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (var g in Engine.objects.ToArray())
 			{
-				if (!(g.transform._parent is null && parts.Length > 1 || parts.Length == 1) || g.name != parts[0] || !g.activeInHierarchy) continue;
+				if (!(ReferenceEquals(g.transform._parent, null) && parts.Length > 1 || parts.Length == 1) || g.name != parts[0] || !g.activeInHierarchy) continue;
 				var t = parts.Length > 1 ? g.transform.Find(parts[1]) : g.transform;
-				if (!(t is null) && t.go.activeInHierarchy) return t.go;
+				if (!ReferenceEquals(t, null) && t.go.activeInHierarchy) return t.go;
 			}
 			return null;
 		}

@@ -9,7 +9,8 @@ namespace UnityEngine
 		public static Shader Find(string name) { return new Shader { name = name }; }
 		public static int PropertyToID(string name)
 		{
-			if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1;
+			int id;
+			if (!ids.TryGetValue(name, out id)) ids[name] = id = ids.Count + 1;
 			return id;
 		}
 	}

@@ -13,7 +13,11 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			var m = Serialization.Method(GetType(), methodName);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			if (m == null)
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
 			return Begin(m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator, methodName);
 		}
 
@@ -37,7 +41,10 @@ namespace UnityEngine
 
 		void Stop(System.Func<Coroutine, bool> match)
 		{
-			foreach (var c in Engine.routines.Where(c => ReferenceEquals(c.owner, this) && match(c)).ToArray()) c.Stop();
+			foreach (var c in Engine.routines.Where(c => ReferenceEquals(c.owner, this) && match(c)).ToArray())
+			{
+				c.Stop();
+			}
 		}
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }

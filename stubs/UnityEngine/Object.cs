@@ -9,28 +9,29 @@ namespace UnityEngine
 		internal bool destroyed;
 		public virtual string name { get; set; } = "";
 
-		public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
+		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 		public static bool operator ==(Object a, Object b)
 		{
-			bool an = a is null || a.destroyed, bn = b is null || b.destroyed;
+			bool an = ReferenceEquals(a, null) || a.destroyed, bn = ReferenceEquals(b, null) || b.destroyed;
 			return an || bn ? an && bn : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Object ob ? this == ob : o == null && destroyed; }
+		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
 		{
-			if (!(obj is null) && !obj.destroyed) Engine.doomed.Add(new System.Collections.Generic.KeyValuePair<Object, double>(obj, Time.timeD + t));
+			if (!ReferenceEquals(obj, null) && !obj.destroyed) Engine.doomed.Add(new System.Collections.Generic.KeyValuePair<Object, double>(obj, Time.timeD + t));
 		}
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			var g = target as GameObject ?? (target as Component)?.gameObject;
-			if (!(g is null)) g.transform.root.go.SetScene(Engine.ddol);
+			var g = target as GameObject;
+			if (ReferenceEquals(g, null) && target is Component) g = ((Component)target).gameObject;
+			if (!ReferenceEquals(g, null)) g.transform.root.go.SetScene(Engine.ddol);
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -46,14 +47,19 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)Clone(original, null, false, t => { t.position = position; t.rotation = rotation; });
+			return (T)Clone(original, null, false, t =>
+			{
+				t.position = position;
+				t.rotation = rotation;
+			});
 		}
 
 		static Object Clone(Object original, Transform parent, bool worldPositionStays, Action<Transform> place)
 		{
-			if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
-			var g = original as GameObject ?? (original as Component)?.gameObject;
-			if (g is null)
+			if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
+			var g = original as GameObject;
+			if (ReferenceEquals(g, null) && original is Component) g = ((Component)original).gameObject;
+			if (ReferenceEquals(g, null))
 			{
 				var o = (Object)original.MemberwiseClone();
 				o.name = original.name + "(Clone)";
@@ -62,7 +68,7 @@ namespace UnityEngine
 			var map = Serialization.Clone(g, parent, worldPositionStays);
 			var root = (GameObject)map[g];
 			root.name = g.name + "(Clone)";
-			place?.Invoke(root.transform);
+			if (place != null) place(root.transform);
 			if (Engine.deferring == 0 && root.activeInHierarchy) Engine.Activate(root);
 			return map[original];
 		}

@@ -37,8 +37,18 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static int GetInt(string key, int defaultValue = 0) { return Data.i.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return Data.s.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static int GetInt(string key, int defaultValue = 0)
+		{
+			int v;
+			return Data.i.TryGetValue(key, out v) ? v : defaultValue;
+		}
+
+		public static string GetString(string key, string defaultValue = "")
+		{
+			string v;
+			return Data.s.TryGetValue(key, out v) ? v : defaultValue;
+		}
+
 		public static void SetInt(string key, int value) { Set(Data.i, key, value); }
 		public static void SetString(string key, string value) { Set(Data.s, key, value); }
 		public static bool HasKey(string key) { return Data.i.ContainsKey(key) || Data.s.ContainsKey(key); }

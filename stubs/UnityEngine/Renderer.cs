@@ -18,7 +18,11 @@ namespace UnityEngine
 		public Material sharedMaterial { get { return shared; } set { shared = value; own = null; } }
 		public Material material
 		{
-			get { return own ??= shared = shared == null ? new Material((Shader)null) : new Material(shared); }
+			get
+			{
+				if (ReferenceEquals(own, null)) own = shared = shared == null ? new Material((Shader)null) : new Material(shared);
+				return own;
+			}
 			set { shared = own = value; }
 		}
 

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		internal static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
+		internal static readonly Dictionary<Type, Dictionary<string, Object>> cache = new Dictionary<Type, Dictionary<string, Object>>();
 		static Dictionary<string, string[]> index;
 		static readonly string[] texts = { ".txt", ".json", ".bytes" };
 
@@ -30,10 +30,14 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			var key = (path.Trim('/').ToLowerInvariant(), systemTypeInstance);
-			if (cache.TryGetValue(key, out var r) && r) return r;
-			Index().TryGetValue(key.Item1, out var files);
-			files = files ?? new string[0];
+			var key = path.Trim('/').ToLowerInvariant();
+			Dictionary<string, Object> typeCache;
+			if (!cache.TryGetValue(systemTypeInstance, out typeCache)) cache[systemTypeInstance] = typeCache = new Dictionary<string, Object>();
+			Object r;
+			if (typeCache.TryGetValue(key, out r) && r) return r;
+			string[] files;
+			Index().TryGetValue(key, out files);
+			if (files == null) files = new string[0];
 			var prefab = files.FirstOrDefault(f => f.EndsWith(".prefab"));
 			var text = files.FirstOrDefault(f => texts.Contains(Path.GetExtension(f)));
 			string name = Path.GetFileName(path.Trim('/'));
@@ -47,7 +51,7 @@ namespace UnityEngine
 				r = (Object)Activator.CreateInstance(systemTypeInstance);
 				r.name = name;
 			}
-			cache[key] = r;
+			typeCache[key] = r;
 			return r;
 		}
 

@@ -13,7 +13,14 @@ namespace UnityEngine
 	{
 		Color[] px;
 		internal int w, h;
-		internal Color[] pixels { get { return px ??= new Color[w * h]; } }
+		internal Color[] pixels
+		{
+			get
+			{
+				if (px == null) px = new Color[w * h];
+				return px;
+			}
+		}
 		public int width { get { return w; } }
 		public int height { get { return h; } }
 		internal void Init(int width, int height) { w = width; h = height; px = null; }
@@ -35,7 +42,10 @@ namespace UnityEngine
 		{
 			if (x < 0 || y < 0 || x + blockWidth > w || y + blockHeight > h) throw new UnityException("Texture rectangle is out of bounds");
 			Color[] c = new Color[blockWidth * blockHeight];
-			for (int j = 0; j < blockHeight; j++) Array.Copy(pixels, (y + j) * w + x, c, j * blockWidth, blockWidth);
+			for (int j = 0; j < blockHeight; j++)
+			{
+				Array.Copy(pixels, (y + j) * w + x, c, j * blockWidth, blockWidth);
+			}
 			return c;
 		}
 
@@ -52,11 +62,13 @@ namespace UnityEngine
 			Texture src = RenderTexture.active;
 			if (src == null) return;
 			for (int j = 0; j < (int)source.height; j++)
+			{
 				for (int i = 0; i < (int)source.width; i++)
 				{
 					int sx = (int)source.x + i, sy = (int)source.y + j, dx = destX + i, dy = destY + j;
 					if (sx < src.w && sy < src.h && dx < w && dy < h) pixels[dy * w + dx] = src.pixels[sy * src.w + sx];
 				}
+			}
 		}
 
 		public byte[] GetRawTextureData()
@@ -65,7 +77,10 @@ namespace UnityEngine
 			for (int i = 0; i < pixels.Length; i++)
 			{
 				Color32 c = pixels[i];
-				d[i * 4] = c.a; d[i * 4 + 1] = c.r; d[i * 4 + 2] = c.g; d[i * 4 + 3] = c.b;
+				d[i * 4] = c.a;
+				d[i * 4 + 1] = c.r;
+				d[i * 4 + 2] = c.g;
+				d[i * 4 + 3] = c.b;
 			}
 			return d;
 		}
@@ -73,7 +88,10 @@ namespace UnityEngine
 		public void LoadRawTextureData(byte[] data)
 		{
 			if (data.Length < pixels.Length * 4) throw new UnityException("LoadRawTextureData: not enough data provided (will result in overread).");
-			for (int i = 0; i < pixels.Length; i++) pixels[i] = new Color32(data[i * 4 + 1], data[i * 4 + 2], data[i * 4 + 3], data[i * 4]);
+			for (int i = 0; i < pixels.Length; i++)
+			{
+				pixels[i] = new Color32(data[i * 4 + 1], data[i * 4 + 2], data[i * 4 + 3], data[i * 4]);
+			}
 		}
 
 		public byte[] EncodeToPNG()
@@ -85,7 +103,10 @@ namespace UnityEngine
 				for (int x = 0; x < w; x++)
 				{
 					Color32 c = pixels[y * w + x];
-					raw.WriteByte(c.r); raw.WriteByte(c.g); raw.WriteByte(c.b); raw.WriteByte(c.a);
+					raw.WriteByte(c.r);
+					raw.WriteByte(c.g);
+					raw.WriteByte(c.b);
+					raw.WriteByte(c.a);
 				}
 			}
 			MemoryStream z = new MemoryStream();
@@ -104,14 +125,20 @@ namespace UnityEngine
 		{
 			byte[] t = System.Text.Encoding.ASCII.GetBytes(type);
 			Be(s, (uint)data.Length);
-			s.Write(t); s.Write(data);
+			s.Write(t);
+			s.Write(data);
 			uint crc = 0xFFFFFFFF;
 			foreach (byte[] part in new[] { t, data })
+			{
 				foreach (byte b in part)
 				{
 					crc ^= b;
-					for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+					for (int k = 0; k < 8; k++)
+					{
+						crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+					}
 				}
+			}
 			Be(s, ~crc);
 		}
 
@@ -127,8 +154,14 @@ namespace UnityEngine
 					Rect[] r = Shelf(textures, padding, size, scale);
 					if (r == null) continue;
 					Init(size, size);
-					for (int i = 0; i < textures.Length; i++) Blit(textures[i], r[i]);
-					for (int i = 0; i < r.Length; i++) r[i] = new Rect(r[i].x / size, r[i].y / size, r[i].width / size, r[i].height / size);
+					for (int i = 0; i < textures.Length; i++)
+					{
+						Blit(textures[i], r[i]);
+					}
+					for (int i = 0; i < r.Length; i++)
+					{
+						r[i] = new Rect(r[i].x / size, r[i].y / size, r[i].width / size, r[i].height / size);
+					}
 					return r;
 				}
 				scale *= 0.5f;
@@ -139,13 +172,21 @@ namespace UnityEngine
 		{
 			Rect[] r = new Rect[textures.Length];
 			List<int> order = new List<int>();
-			for (int i = 0; i < textures.Length; i++) order.Add(i);
+			for (int i = 0; i < textures.Length; i++)
+			{
+				order.Add(i);
+			}
 			order.Sort((a, b) => textures[b].h.CompareTo(textures[a].h));
 			int x = 0, y = 0, row = 0;
 			foreach (int i in order)
 			{
 				int tw = Math.Max(1, (int)(textures[i].w * scale)), th = Math.Max(1, (int)(textures[i].h * scale));
-				if (x + tw > size) { x = 0; y += row + padding; row = 0; }
+				if (x + tw > size)
+				{
+					x = 0;
+					y += row + padding;
+					row = 0;
+				}
 				if (tw > size || y + th > size) return null;
 				r[i] = new Rect(x, y, tw, th);
 				x += tw + padding;
@@ -158,8 +199,12 @@ namespace UnityEngine
 		{
 			int rw = (int)r.width, rh = (int)r.height;
 			for (int j = 0; j < rh; j++)
+			{
 				for (int i = 0; i < rw; i++)
+				{
 					pixels[((int)r.y + j) * w + (int)r.x + i] = t.pixels.Length == 0 ? new Color() : t.pixels[j * t.h / rh * t.w + i * t.w / rw];
+				}
+			}
 		}
 	}
 }

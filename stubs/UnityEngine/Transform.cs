@@ -16,16 +16,20 @@ namespace UnityEngine
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
 
-		internal Vector3 lossyScale { get { return _parent is null ? localScale : Mul(_parent.lossyScale, localScale); } }
+		internal Vector3 lossyScale { get { return ReferenceEquals(_parent, null) ? localScale : Mul(_parent.lossyScale, localScale); } }
 		static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public Vector3 position
 		{
-			get { return _parent is null ? localPosition : _parent.TransformPoint(localPosition); }
+			get { return ReferenceEquals(_parent, null) ? localPosition : _parent.TransformPoint(localPosition); }
 			set
 			{
-				if (_parent is null) { localPosition = value; return; }
+				if (ReferenceEquals(_parent, null))
+				{
+					localPosition = value;
+					return;
+				}
 				Vector3 v = Quaternion.Inverse(_parent.rotation) * (value - _parent.position), s = _parent.lossyScale;
 				localPosition = new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 			}
@@ -33,8 +37,8 @@ namespace UnityEngine
 
 		public Quaternion rotation
 		{
-			get { return _parent is null ? localRotation : _parent.rotation * localRotation; }
-			set { localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+			get { return ReferenceEquals(_parent, null) ? localRotation : _parent.rotation * localRotation; }
+			set { localRotation = ReferenceEquals(_parent, null) ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -50,28 +54,32 @@ namespace UnityEngine
 		}
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-		public Transform root { get { return _parent is null ? this : _parent.root; } }
+		public Transform root { get { return ReferenceEquals(_parent, null) ? this : _parent.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public int GetSiblingIndex() { return _parent is null ? 0 : _parent.children.IndexOf(this); }
-		public bool IsChildOf(Transform parent) { return ReferenceEquals(this, parent) || !(_parent is null) && _parent.IsChildOf(parent); }
+		public int GetSiblingIndex() { return ReferenceEquals(_parent, null) ? 0 : _parent.children.IndexOf(this); }
+		public bool IsChildOf(Transform parent) { return ReferenceEquals(this, parent) || !ReferenceEquals(_parent, null) && _parent.IsChildOf(parent); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public void SetParent(Transform parent) { SetParent(parent, true); }
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
-			if (!(parent is null) && parent.IsChildOf(this)) return;
+			if (!ReferenceEquals(parent, null) && parent.IsChildOf(this)) return;
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
 			bool was = go.activeInHierarchy;
-			_parent?.children.Remove(this);
+			if (!ReferenceEquals(_parent, null)) _parent.children.Remove(this);
 			_parent = parent;
-			if (!(parent is null)) { parent.children.Add(this); go.SetScene(parent.go.sceneRec); }
+			if (!ReferenceEquals(parent, null))
+			{
+				parent.children.Add(this);
+				go.SetScene(parent.go.sceneRec);
+			}
 			if (worldPositionStays)
 			{
 				position = pos;
 				rotation = rot;
-				var s = _parent is null ? Vector3.one : _parent.lossyScale;
+				var s = ReferenceEquals(_parent, null) ? Vector3.one : _parent.lossyScale;
 				localScale = new Vector3(Div(scale.x, s.x), Div(scale.y, s.y), Div(scale.z, s.z));
 			}
 			if (!was && go.activeInHierarchy) Engine.Activate(go);
@@ -84,7 +92,7 @@ namespace UnityEngine
 			foreach (var part in n.Split('/'))
 			{
 				t = t.children.FirstOrDefault(c => c.go.name == part);
-				if (t is null) return null;
+				if (ReferenceEquals(t, null)) return null;
 			}
 			return t;
 		}

@@ -9,12 +9,12 @@ namespace UnityEngine.SceneManagement
 	{
 		readonly Engine.SceneRec rec;
 		internal Scene(Engine.SceneRec rec) { this.rec = rec; }
-		public string name { get { return rec?.name; } }
+		public string name { get { return rec == null ? null : rec.name; } }
 		public bool isLoaded { get { return rec != null && rec.loaded; } }
-		public int buildIndex { get { return rec?.index ?? -1; } }
-		public GameObject[] GetRootGameObjects() { var r = rec; return Engine.objects.Where(g => g.sceneRec == r && g.transform._parent is null).ToArray(); }
-		public override bool Equals(object o) { return o is Scene s && s.rec == rec; }
-		public override int GetHashCode() { return rec?.GetHashCode() ?? 0; }
+		public int buildIndex { get { return rec == null ? -1 : rec.index; } }
+		public GameObject[] GetRootGameObjects() { var r = rec; return Engine.objects.Where(g => g.sceneRec == r && ReferenceEquals(g.transform._parent, null)).ToArray(); }
+		public override bool Equals(object o) { return o is Scene && ((Scene)o).rec == rec; }
+		public override int GetHashCode() { return rec == null ? 0 : rec.GetHashCode(); }
 	}
 
 	public static class SceneManager
