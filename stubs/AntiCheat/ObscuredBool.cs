@@ -12,7 +12,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator bool(ObscuredBool o) { return o.value; }
 
 		public bool Equals(ObscuredBool o) { return value == o.value; }
-		public override bool Equals(object o) { return o is ObscuredBool x && value == x.value; }
+		public override bool Equals(object o) { return o is ObscuredBool && value == ((ObscuredBool)o).value; }
 		public override int GetHashCode() { return value.GetHashCode(); }
 		public override string ToString() { return value.ToString(); }
 	}

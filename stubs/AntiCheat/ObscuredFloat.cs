@@ -12,7 +12,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator float(ObscuredFloat o) { return o.value; }
 
 		public bool Equals(ObscuredFloat o) { return value.Equals(o.value); }
-		public override bool Equals(object o) { return o is ObscuredFloat x && value.Equals(x.value); }
+		public override bool Equals(object o) { return o is ObscuredFloat && value.Equals(((ObscuredFloat)o).value); }
 		public override int GetHashCode() { return value.GetHashCode(); }
 		public override string ToString() { return value.ToString(); }
 	}

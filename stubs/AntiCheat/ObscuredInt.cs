@@ -12,7 +12,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator int(ObscuredInt o) { return o.value; }
 
 		public bool Equals(ObscuredInt o) { return value == o.value; }
-		public override bool Equals(object o) { return o is ObscuredInt x && value == x.value; }
+		public override bool Equals(object o) { return o is ObscuredInt && value == ((ObscuredInt)o).value; }
 		public override int GetHashCode() { return value.GetHashCode(); }
 		public override string ToString() { return value.ToString(); }
 		public int CompareTo(ObscuredInt o) { return value.CompareTo(o.value); }

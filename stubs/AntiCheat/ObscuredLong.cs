@@ -12,7 +12,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator long(ObscuredLong o) { return o.value; }
 
 		public bool Equals(ObscuredLong o) { return value == o.value; }
-		public override bool Equals(object o) { return o is ObscuredLong x && value == x.value; }
+		public override bool Equals(object o) { return o is ObscuredLong && value == ((ObscuredLong)o).value; }
 		public override int GetHashCode() { return value.GetHashCode(); }
 		public override string ToString() { return value.ToString(); }
 	}

@@ -14,7 +14,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator string(ObscuredString o) { return o.value; }
 
 		public bool Equals(ObscuredString o) { return value == o.value; }
-		public override bool Equals(object o) { return o is ObscuredString x && value == x.value; }
+		public override bool Equals(object o) { return o is ObscuredString && value == ((ObscuredString)o).value; }
 		public override int GetHashCode() { return value == null ? 0 : value.GetHashCode(); }
 		public override string ToString() { return value; }
 	}

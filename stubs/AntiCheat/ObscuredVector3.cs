@@ -13,7 +13,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator Vector3(ObscuredVector3 o) { return o.value; }
 
 		public bool Equals(ObscuredVector3 o) { return value.Equals(o.value); }
-		public override bool Equals(object o) { return o is ObscuredVector3 x && value.Equals(x.value); }
+		public override bool Equals(object o) { return o is ObscuredVector3 && value.Equals(((ObscuredVector3)o).value); }
 		public override int GetHashCode() { return value.GetHashCode(); }
 		public override string ToString() { return value.ToString(); }
 	}

@@ -46,7 +46,9 @@ namespace GameSparks.Core
 				case JsonValueKind.Object: return e.EnumerateObject().ToDictionary(p => p.Name, p => Plain(p.Value));
 				case JsonValueKind.Array: return e.EnumerateArray().Select(Plain).ToList();
 				case JsonValueKind.String: return e.GetString();
-				case JsonValueKind.Number: long l; return e.TryGetInt64(out l) ? l : (object)e.GetDouble();
+				case JsonValueKind.Number:
+					long l;
+					return e.TryGetInt64(out l) ? l : (object)e.GetDouble();
 				case JsonValueKind.True: return true;
 				case JsonValueKind.False: return false;
 				default: return null;

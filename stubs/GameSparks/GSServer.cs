@@ -65,9 +65,15 @@ namespace GameSparks.Core
 		internal void Deliver()
 		{
 			foreach (var data in pushes)
+			{
 				if (ScriptMessage.Listener != null)
+				{
 					foreach (Action<ScriptMessage> listener in ScriptMessage.Listener.GetInvocationList())
+					{
 						Call(listener, new ScriptMessage(data));
+					}
+				}
+			}
 		}
 
 		// As the SDK runs callbacks from its update loop, an exception in one is logged, not thrown at the sender.

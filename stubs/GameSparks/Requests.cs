@@ -92,7 +92,7 @@ namespace GameSparks.Api.Requests
 			switch (eventKey)
 			{
 				case "sendglobalmessage":
-					var message = new GSServer.ChatMessage { _id = Guid.NewGuid().ToString("N"), player = server.DisplayName ?? "", message = attributes.GetString("message"), timestamp = GSServer.Now };
+					var message = new GSServer.ChatMessage { _id = Guid.NewGuid().ToString("N"), player = server.DisplayName != null ? server.DisplayName : "", message = attributes.GetString("message"), timestamp = GSServer.Now };
 					server.Messages.Add(message);
 					data["messageID"] = message._id;
 					data["timestamp"] = message.timestamp;
@@ -101,7 +101,8 @@ namespace GameSparks.Api.Requests
 					break;
 				case "getmessages":
 					// Newest first: the chat reverses the list to show the newest last.
-					var since = attributes.GetLong("timestamp") ?? 0;
+					long? requestedSince = attributes.GetLong("timestamp");
+					var since = requestedSince.HasValue ? requestedSince.Value : 0;
 					data["messages"] = server.Messages.Where(m => m.timestamp > since).Reverse().Select(m => (object)m.ToData()).ToList();
 					break;
 				case "currenttime":
@@ -123,7 +124,11 @@ namespace GameSparks.Api.Requests
 
 		static int CompareVersions(string a, string b)
 		{
-			Func<string, int[]> parts = v => (v ?? "").Split('.').Select(p => { int n; return int.TryParse(p, out n) ? n : 0; }).ToArray();
+			Func<string, int[]> parts = v => (v == null ? "" : v).Split('.').Select(p =>
+			{
+				int n;
+				return int.TryParse(p, out n) ? n : 0;
+			}).ToArray();
 			int[] x = parts(a), y = parts(b);
 			for (int i = 0; i < Math.Max(x.Length, y.Length); i++)
 			{

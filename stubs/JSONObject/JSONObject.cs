@@ -30,7 +30,8 @@ public class JSONObject
 				break;
 			case JsonValueKind.Number:
 				f = (float)e.GetDouble();
-				i = e.TryGetInt64(out long l) ? l : (long)e.GetDouble();
+				long l;
+				i = e.TryGetInt64(out l) ? l : (long)e.GetDouble();
 				break;
 		}
 	}

@@ -30,7 +30,13 @@ public class EventDelegate
 	public static void Execute(List<EventDelegate> list)
 	{
 		// By index, so a handler that clears the list ends the run.
-		if (list != null) for (int i = 0; i < list.Count; ++i) list[i].Execute();
+		if (list != null)
+		{
+			for (int i = 0; i < list.Count; ++i)
+			{
+				list[i].Execute();
+			}
+		}
 	}
 
 	public static void Add(List<EventDelegate> list, Callback callback) { list.Add(new EventDelegate(callback)); }

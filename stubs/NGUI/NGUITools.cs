@@ -16,13 +16,16 @@ public static class NGUITools
 	public static void Destroy(Object obj)
 	{
 		if (obj == null) return;
-		if (obj is GameObject go) go.transform.parent = null;
+		if (obj is GameObject) ((GameObject)obj).transform.parent = null;
 		Object.Destroy(obj);
 	}
 
 	public static void DestroyChildren(Transform t)
 	{
-		for (int i = t.childCount - 1; i >= 0; --i) Destroy(t.GetChild(i).gameObject);
+		for (int i = t.childCount - 1; i >= 0; --i)
+		{
+			Destroy(t.GetChild(i).gameObject);
+		}
 	}
 }
 
@@ -36,7 +39,10 @@ public static class NGUIMath
 		foreach (UIWidget w in root.GetComponentsInChildren<UIWidget>())
 		{
 			Vector3 p = Vector3.zero;
-			for (Transform c = w.transform; c != root; c = c.parent) p += c.localPosition;
+			for (Transform c = w.transform; c != root; c = c.parent)
+			{
+				p += c.localPosition;
+			}
 			float hw = w.width * 0.5f, hh = w.height * 0.5f;
 			l = any ? Mathf.Min(l, p.x - hw) : p.x - hw;
 			r = any ? Mathf.Max(r, p.x + hw) : p.x + hw;

@@ -36,10 +36,15 @@ public class TypewriterEffect : MonoBehaviour
 	void Update()
 	{
 		if (!mActive) return;
-		string text = GetComponent<UILabel>().text ?? "";
+		string text = GetComponent<UILabel>().text;
+		if (text == null) text = "";
 		for (mWait -= Time.deltaTime; mWait <= 0f; ++mShown)
 		{
-			if (mShown >= text.Length) { Finish(); return; }
+			if (mShown >= text.Length)
+			{
+				Finish();
+				return;
+			}
 			char c = text[mShown];
 			mWait += 1f / Mathf.Max(1, charsPerSecond) + (c == '.' || c == '!' || c == '?' ? delayOnPeriod : 0f);
 		}

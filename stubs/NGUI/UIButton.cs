@@ -17,7 +17,7 @@ public class UIButton : MonoBehaviour
 		get
 		{
 			UISprite s = GetComponent<UISprite>();
-			return mNormalSprite ?? (s != null ? s.spriteName : "");
+			return mNormalSprite != null ? mNormalSprite : (s != null ? s.spriteName : "");
 		}
 		set
 		{

@@ -12,7 +12,10 @@ public class UIGrid : MonoBehaviour
 	public List<Transform> GetChildList()
 	{
 		List<Transform> list = new List<Transform>();
-		foreach (Transform t in transform) if (t.gameObject.activeSelf) list.Add(t);
+		foreach (Transform t in transform)
+		{
+			if (t.gameObject.activeSelf) list.Add(t);
+		}
 		return list;
 	}
 
@@ -26,7 +29,11 @@ public class UIGrid : MonoBehaviour
 
 	void Update()
 	{
-		if (repositionNow) { repositionNow = false; Reposition(); }
+		if (repositionNow)
+		{
+			repositionNow = false;
+			Reposition();
+		}
 	}
 
 	// Fills a line of maxPerLine cells (0: one line), then starts the next one below it.

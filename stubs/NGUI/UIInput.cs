@@ -9,7 +9,7 @@ public class UIInput : MonoBehaviour
 
 	public void Set(string value)
 	{
-		mValue = value ?? "";
+		mValue = value == null ? "" : value;
 		UILabel label = GetComponentInChildren<UILabel>();
 		if (label != null) label.text = mValue;
 	}

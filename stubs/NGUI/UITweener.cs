@@ -21,7 +21,11 @@ public abstract class UITweener : MonoBehaviour
 	protected void Update()
 	{
 		float dt = Time.unscaledDeltaTime;
-		if (!mStarted) { mStarted = true; mWait = delay; }
+		if (!mStarted)
+		{
+			mStarted = true;
+			mWait = delay;
+		}
 		if (mWait > 0f)
 		{
 			mWait -= dt;
