@@ -287,18 +287,23 @@ namespace UnityEngine
 			{
 				if (c is MonoBehaviour)
 				{
-					var b = (MonoBehaviour)c;
-					b.StopAllCoroutines();
-					if (b.enabledCalled)
-					{
-						b.enabledCalled = false;
-						Call(b, b.Messages().onDisable);
-					}
+					StopAndDisable((MonoBehaviour)c);
 				}
 			}
 			foreach (var t in g.transform.children.ToArray())
 			{
 				if (t.go.activeSelf) Deactivate(t.go);
+			}
+		}
+
+		/// <summary>Its coroutines end, and OnDisable runs if OnEnable has.</summary>
+		static void StopAndDisable(MonoBehaviour b)
+		{
+			b.StopAllCoroutines();
+			if (b.enabledCalled)
+			{
+				b.enabledCalled = false;
+				Call(b, b.Messages().onDisable);
 			}
 		}
 
@@ -318,13 +323,7 @@ namespace UnityEngine
 				var c = (Component)o;
 				if (c is MonoBehaviour)
 				{
-					var b = (MonoBehaviour)c;
-					b.StopAllCoroutines();
-					if (b.enabledCalled)
-					{
-						b.enabledCalled = false;
-						Call(b, b.Messages().onDisable);
-					}
+					StopAndDisable((MonoBehaviour)c);
 				}
 				KillComponent(c);
 			}
