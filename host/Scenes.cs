@@ -318,6 +318,7 @@ public static class Scenes
 		var avanPart = avan.AddComponent<WorldPartCollision>();
 		avanPart.worldPartId = WorldPartId.Avan;
 		avanPart.WorldPartName = "Avan";
+		avanPart.deathTravelPoint = NewObject("DeathTravelPoint", avan, true, null, 0, -10);
 
 		var loader = NewObject("WorldSceneLoader");
 		loader.AddComponent<WorldSceneLoader>();
@@ -947,7 +948,8 @@ public static class Scenes
 			text = "So you are the new recruit. Rats have been seen at the gate, show me what you can do.",
 			answers = new List<DialogAnswer>
 			{
-				new DialogAnswer { buttonAnswer = "Reporting for duty", type = DialogType.TalkInteraction },
+				new DialogAnswer { buttonAnswer = "Reporting for duty", type = DialogType.TalkInteraction, requirement = new DialogRequirement { DisquActiveOrFinishedeQuest = QuestId.Thirst, DisquActiveOrFinishQuestPart = 105 } },
+				new DialogAnswer { buttonAnswer = "Reporting back", type = DialogType.TalkInteraction, type2 = DialogType.Fight, enemy = EnemyEnum.WITCHMASTER_01, requirement = new DialogRequirement { RequiredActiveQuest = QuestId.Thirst, ReqActivePartId = 105 } },
 				new DialogAnswer { buttonAnswer = "Let's fight", type = DialogType.Fight, enemy = EnemyEnum.STARTINGRAT },
 				new DialogAnswer { buttonAnswer = "See wares", type = DialogType.EnterShop, answerToGet = "Take what you need, recruit." },
 				new DialogAnswer { buttonAnswer = "Check my gear", type = DialogType.OpenInventory, answerToGet = "A recruit fights with a weapon in the right hand.", requirement = new DialogRequirement { RequiredActiveQuest = QuestId.Thirst, ReqActivePartId = 101 } },
@@ -1066,6 +1068,9 @@ public static class Scenes
 		var walk = Area<WorldEventArea>(root, "Soil Walk", WorldObjectId.NoneImportant, 0, -40, 4f, "DynamicInteractable");
 		walk.WorldEventIdToGet = WorldEventId.WalkedSoilWalk1;
 		walk.WorldEventStatus = WorldEventStatus.Yes;
+		var walkHider = walk.gameObject.AddComponent<WorldObjectHider>();
+		walkHider.gameObjectToSet = walk.gameObject;
+		walkHider.requirment = new DialogRequirement { RequiredActiveQuest = QuestId.WalkerOfSoil1 };
 		var trail = NewObject("Soil Trail", root, true, null, 0, -30).AddComponent<WorldObjectHider>();
 		trail.reqWorldEventId = WorldEventId.WalkedSoilWalk1;
 		trail.gameObjectToSet = NewObject("Footprints", trail.gameObject);

@@ -98,7 +98,10 @@ public class CharacterInventory : Singleton<CharacterInventory>
 	public void RemoveItemOfType(int id, int count)
 	{
 		IEnumerable<Item> itemsToRemove = items.Where(x => (int)x.ID == id).Take(count).ToList();
-		items.RemoveAll(x => itemsToRemove.Contains(x));
+		foreach (Item item in itemsToRemove)
+		{
+			RemoveItem(item);
+		}
 	}
 
 	/// <summary>

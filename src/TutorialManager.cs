@@ -24,7 +24,8 @@ public class TutorialManager : MonoSingleton<TutorialManager>
 		if(HasTutorialPlayerPrefs(PotionTutorialKey)) return; 
 		
 		MonoSingleton<CraftingManager>.Instance.TurnOffCraftingIfItsShowing();
-		// Only one reference is kept. A new tutorial replaces it without destroying the old one.
+		// Only one tutorial is kept: a new one replaces the open one.
+		RemoveActiveTutorial();
 		activeTutorial = Instantiate(PotionTutorialPrefab);
 		activeTutorial.transform.parent = TutorialParent.transform;
 		activeTutorial.transform.localPosition = new Vector3(0,0,0);
@@ -36,6 +37,7 @@ public class TutorialManager : MonoSingleton<TutorialManager>
 	{
 		if(HasTutorialPlayerPrefs(BetaTutorialKey)) return; 
 
+		RemoveActiveTutorial();
 		activeTutorial = Instantiate(BetaTutorialPrefab);
 		activeTutorial.transform.parent = TutorialParent.transform;
 		activeTutorial.transform.localPosition = new Vector3(0,0,0);
@@ -47,6 +49,7 @@ public class TutorialManager : MonoSingleton<TutorialManager>
 	{
 		if(HasTutorialPlayerPrefs(BattleTutorialKey)) return; 
 		
+		RemoveActiveTutorial();
 		activeTutorial = Instantiate(BattleTutorialPrefab);
 		activeTutorial.transform.parent = TutorialParent.transform;
 		activeTutorial.transform.localPosition = new Vector3(0,0,0);
@@ -66,6 +69,7 @@ public class TutorialManager : MonoSingleton<TutorialManager>
 
 	private void ShowCombo()
 	{
+		RemoveActiveTutorial();
 		activeTutorial = Instantiate(ComboTutorialPrefab);
 		activeTutorial.transform.parent = TutorialParent.transform;
 		activeTutorial.transform.localPosition = new Vector3(0,0,0);

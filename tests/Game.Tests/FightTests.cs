@@ -315,6 +315,46 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
+	public void CaptainAngmarsReportLeadsIntoTheWitchmasterWhoTurnsThePlayer()
+	{
+		NewGame();
+		var thirst = Singleton<QuestManager>.Instance.GetQuest(QuestId.Thirst);
+		foreach (var part in thirst.GetQuestSegments().SelectMany(g => g.parts))
+		{
+			part.SetQuestStatus(part.Id < 105 ? QuestStatus.Finished : part.Id == 105 ? QuestStatus.Active : QuestStatus.NotStarted);
+		}
+		GameObject.Find("Player").transform.position = GameObject.Find("Captain Angmar").transform.position;
+		Run(0.5f);
+		Program.Tap("InteractButton OnPress false");
+		RunUntil(() => GameObject.Find("Option1") != null && Label("Option1", "Label") == "Reporting back", 30);
+		Program.Tap("Option1 OnPress true");
+		InBattleWaiting();
+		Assert.Equal(EnemyEnum.WITCHMASTER_01, Carry.NextMonsterId);
+		LoseBattle();
+		Assert.True(thirst.IsQuestPartActive(110));
+		Assert.True(Ch.HasWorldEvent(WorldEventId.TurnedIntoVampire));
+		RunUntil(() => Label("questText").Contains("You wake in the dirt"), 10);
+	}
+
+	[Fact]
+	public void TheComboTutorialReplacesTheOpenBattleTutorialSoItsButtonLeavesNoneShown()
+	{
+		NewGame(3);
+		Fight(EnemyEnum.BEAST_SAVAQUEST);
+		Assert.NotNull(GameObject.Find("BattleTutorialPrefab(Clone)"));
+		while (!Bc.currentTurnIsQueueTurn)
+		{
+			Act("GoSkipButton OnClick");
+		}
+		Run(1.1f);
+		Assert.NotNull(GameObject.Find("ComboTutorialPrefab(Clone)"));
+		Program.Tap("CloseTutorialButton OnPress true");
+		Run(0.1f);
+		Assert.Null(GameObject.Find("ComboTutorialPrefab(Clone)"));
+		Assert.Null(GameObject.Find("BattleTutorialPrefab(Clone)"));
+	}
+
+	[Fact]
 	public void TheVictoryXpCountEndsOnTheXpGainedAlsoWhenSpedUp()
 	{
 		NewGame();

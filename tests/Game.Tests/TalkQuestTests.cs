@@ -268,11 +268,13 @@ public class TalkQuestTests : GameTest
 		Talk("Hunter");
 		Assert.Equal(new[] { "Not yet" }, Options);
 		Answer(1);
-		Singleton<CharacterInventory>.Instance.TryAddItem(Singleton<ItemRepository>.Instance.GetItem(33));
+		var potion = Singleton<ItemRepository>.Instance.GetItem(33);
+		Singleton<CharacterInventory>.Instance.TryAddItem(potion);
 		Talk("Hunter");
 		Assert.Equal(new[] { "Here it is", "Not yet" }, Options);
 		Answer(1);
 		Assert.False(Singleton<CharacterInventory>.Instance.HasItemType(33, 1));
+		Assert.False(Singleton<CharacterEquipment>.Instance.IsEquiped(potion));
 		Assert.True(quest.IsFinished());
 		Assert.Equal(30, (int)Ch.Xp);
 	}
@@ -312,6 +314,10 @@ public class TalkQuestTests : GameTest
 		NewGame();
 		GameObject.Find("Player").transform.position = new Vector3(0, 80, 0);
 		RunUntil(() => GameObject.Find("Walker's Stone") != null, 30);
+		Assert.Null(GameObject.Find("Soil Walk"));
+		GameObject.Find("Player").transform.position = new Vector3(0, 110, 0);
+		Run(0.5f);
+		Assert.False(Ch.HasWorldEvent(WorldEventId.WalkedSoilWalk1));
 		Talk("Walker's Stone");
 		Answer(1);
 		var walk = Quests.GetQuest(QuestId.WalkerOfSoil1);

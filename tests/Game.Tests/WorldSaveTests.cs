@@ -119,6 +119,7 @@ public class WorldSaveTests : GameTest
 	public void WalkingLoadsTheWorldPartAheadUnloadsThePartLeftAndEntersAreas()
 	{
 		NewGame();
+		Singleton<QuestManager>.Instance.GetQuest(QuestId.WalkerOfSoil1).StartQuest();
 		Assert.True(Loaded("0.0") && !Loaded("0.1"));
 		Press("0,100");
 		RunUntil(() => Y >= 10);
