@@ -18,7 +18,12 @@ namespace UnityEngine
 
 		internal static void Step()
 		{
-			Collider2D[] all = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && (ReferenceEquals(c.Body(), null) || c.Body().simulated)).ToArray();
+			Collider2D[] all = Object.FindObjectsOfType<Collider2D>().Where(c =>
+			{
+				if (!c.enabled) return false;
+				Rigidbody2D body = c.Body();
+				return ReferenceEquals(body, null) || body.simulated;
+			}).ToArray();
 			var now = new List<Contact>();
 			for (int i = 0; i < all.Length; i++)
 			{

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		internal static readonly Dictionary<Type, Dictionary<string, Object>> cache = new Dictionary<Type, Dictionary<string, Object>>();
+		internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 		static Dictionary<string, string[]> index;
 		static readonly string[] texts = { ".txt", ".json", ".bytes" };
 
@@ -31,10 +31,9 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			var key = path.Trim('/').ToLowerInvariant();
-			Dictionary<string, Object> typeCache;
-			if (!cache.TryGetValue(systemTypeInstance, out typeCache)) cache[systemTypeInstance] = typeCache = new Dictionary<string, Object>();
+			string cacheKey = systemTypeInstance.FullName + ":" + key;
 			Object r;
-			if (typeCache.TryGetValue(key, out r) && r) return r;
+			if (cache.TryGetValue(cacheKey, out r) && r) return r;
 			string[] files;
 			Index().TryGetValue(key, out files);
 			if (files == null) files = new string[0];
@@ -51,7 +50,7 @@ namespace UnityEngine
 				r = (Object)Activator.CreateInstance(systemTypeInstance);
 				r.name = name;
 			}
-			typeCache[key] = r;
+			cache[cacheKey] = r;
 			return r;
 		}
 
