@@ -318,11 +318,7 @@ public class FightTests : GameTest
 	public void CaptainAngmarsReportLeadsIntoTheWitchmasterWhoTurnsThePlayer()
 	{
 		NewGame();
-		var thirst = Singleton<QuestManager>.Instance.GetQuest(QuestId.Thirst);
-		foreach (var part in thirst.GetQuestSegments().SelectMany(g => g.parts))
-		{
-			part.SetQuestStatus(part.Id < 105 ? QuestStatus.Finished : part.Id == 105 ? QuestStatus.Active : QuestStatus.NotStarted);
-		}
+		var thirst = ThirstAtPart(105);
 		GameObject.Find("Player").transform.position = GameObject.Find("Captain Angmar").transform.position;
 		Run(0.5f);
 		Program.Tap("InteractButton OnPress false");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -34,6 +35,17 @@ public abstract class GameTest : IDisposable
 		Load("mainscene");
 		RunUntil(() => !AnimationSequencePlayer.IsPlayingAnimation && PersistenceManager.currentProfile != null);
 		Run(1);
+	}
+
+	/// <summary>Thirst with the given part to do next: the parts before it finished, those after it not started.</summary>
+	protected static Quest ThirstAtPart(int partId)
+	{
+		var thirst = Singleton<QuestManager>.Instance.GetQuest(QuestId.Thirst);
+		foreach (var part in thirst.GetQuestSegments().SelectMany(g => g.parts))
+		{
+			part.SetQuestStatus(part.Id < partId ? QuestStatus.Finished : part.Id == partId ? QuestStatus.Active : QuestStatus.NotStarted);
+		}
+		return thirst;
 	}
 
 	/// <summary>What the run prints.</summary>

@@ -283,11 +283,7 @@ public class TalkQuestTests : GameTest
 	public void TheFirstRecruitDrinksAtTheWellFindsTheBodyAndTravelsToAvan()
 	{
 		NewGame();
-		var thirst = Quests.GetQuest(QuestId.Thirst);
-		foreach (var part in thirst.GetQuestSegments().SelectMany(g => g.parts))
-		{
-			part.SetQuestStatus(part.Id < 110 ? QuestStatus.Finished : part.Id == 110 ? QuestStatus.Active : QuestStatus.NotStarted);
-		}
+		var thirst = ThirstAtPart(110);
 		Talk("Well");
 		Answer(1);
 		Assert.True(thirst.IsQuestPartActive(111));

@@ -88,10 +88,7 @@ public class WorldSaveTests : GameTest
 
 	CharacterEquipment LoadSavedAtThirstPart(int id)
 	{
-		foreach (var part in Singleton<QuestManager>.Instance.GetQuest(QuestId.Thirst).GetQuestSegments().SelectMany(g => g.parts))
-		{
-			part.SetQuestStatus(part.Id < id ? QuestStatus.Finished : part.Id == id ? QuestStatus.Active : QuestStatus.NotStarted);
-		}
+		ThirstAtPart(id);
 		PersistenceManager.SaveData();
 		string profile = PersistenceManager.currentProfile;
 		Restart();
