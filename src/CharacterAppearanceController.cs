@@ -124,19 +124,17 @@ public class CharacterAppearanceController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Inspector changes to setHidden take effect once per change. A true value shows the
-        // player even though the name says hidden.
+        // Inspector changes to setHidden take effect once per change.
         if (_lastSetHidden != this.setHidden)
         {
-            showOrHidePlayer(setHidden);
+            showOrHidePlayer(!setHidden);
             this._lastSetHidden = setHidden;
         }
     }
 
     public void setPlayerHidden()
     {
-        // Here too, a true setHidden shows the player and a false one hides it.
-        if (this.setHidden)
+        if (!this.setHidden)
         {
             showPlayer();
         }

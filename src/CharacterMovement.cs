@@ -44,14 +44,14 @@ public class CharacterMovement : MonoSingleton<CharacterMovement>
 	void Awake()
 	{
 
-		SetCharacterPositionIfComingFromFight();
-
-		MonoSingleton<GameInitilizer>.Instance.IsCharacterPlaced = true;
-
 		if (TravelToPlaces == null)
 		{
 			TravelToPlaces = GameObject.Find("CityLimitis");
 		}
+
+		SetCharacterPositionIfComingFromFight();
+
+		MonoSingleton<GameInitilizer>.Instance.IsCharacterPlaced = true;
 
 
 	}
@@ -106,15 +106,14 @@ public class CharacterMovement : MonoSingleton<CharacterMovement>
 	{
 
 		MoveCharacter();
+	}
+	void Update()
+	{
 
 		if (enablePCDebugControls && Input.GetKeyDown(KeyCode.Space))
 		{
 			MonoSingleton<AreaManager>.Instance.InteractWithActiveInteractable();
 		}
-	}
-	void Update()
-	{
-
 	}
 
 

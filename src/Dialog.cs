@@ -87,9 +87,7 @@ public class Dialog
         }
         else if (this.requirement.DisqSkippedQuest != QuestId.None)
         {
-            // Negated on purpose: this branch fires when the part has not been skipped, unlike the
-            // other disqualifiers.
-            if (!this.requirement.IsDisqSkippedQuestSkipped())
+            if (this.requirement.IsDisqSkippedQuestSkipped())
             {
                 if (this.requirement.DisqSkippedQuestJump != 0)
                 {

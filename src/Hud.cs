@@ -265,7 +265,7 @@ public class Hud : MonoSingleton<Hud>
 
     public void ToogleCoins(bool visible)
     {
-        VampireMenu.SetActive(true);
+        VampireMenu.SetActive(visible);
         SetHPLabel();
         SetCoinAmount();
     }
@@ -339,6 +339,7 @@ public class Hud : MonoSingleton<Hud>
         overlayTransform.localPosition = new Vector3(0, 1.5f, 0);
         overlayTransform.SetParent(this.transform);
 
+        StopCoroutine("DoOverlay");
         StartCoroutine("DoOverlay");
     }
 
@@ -380,6 +381,7 @@ public class Hud : MonoSingleton<Hud>
         }
 
         moveOverlay = false;
+        StopCoroutine("DoOverlay");
 
         this.overLayText.fontSize = 32;
         this.overLayText.text = text;

@@ -146,9 +146,8 @@ public class InformationGatherQuestPart : QuestPart
         // ItemWeight must reach it.
         if (_requiredInformationWeight == 0)
         {
-            // Adds one progress on every matching check, including repeats, so the shown count can
-            // pass the real count of gathered items.
-            AddProgress(1);
+            // Brings the progress up to the count of gathered items, so a repeated check adds none.
+            AddProgress(currentWorldInformation.Count - GetProgress());
             int currentCount = Singleton<Character>.Instance.GetWorldInformation(_requiredWorldInformation).Count;
             int requriedCount = Singleton<WorldInformationManager>.Instance.GetWorldInformation(_requiredWorldInformation).Count;
             // A positive required count passes once the player holds that many; otherwise, or when

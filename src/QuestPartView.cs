@@ -75,13 +75,13 @@ public class QuestPartView : PartialView
     }
 
     /// <summary>
-    /// Destroys the rows but leaves the list holding them. Only Close clears the list, so later
-    /// calls destroy the old entries again.
+    /// Destroys the rows and empties the list holding them.
     /// </summary>
     private void RemoveQuests() {
         foreach (var go in questGameObjects) {
             NGUITools.Destroy(go);
         }
+        questGameObjects.Clear();
     }
 
     public void Close() {

@@ -177,10 +177,12 @@ public class TalkArea : AreaInteractable
         }
         if (IsAfterFightTalk)
         {
-            // Appended to the talker's own list when one is used, so the post-fight dialog is
-            // added again on each such talk.
+            // Appended to a copy of the talker's own list when one is used, so that list stays as
+            // it is.
             if (usedDialogs == null)
                 usedDialogs = new List<Dialog>();
+            else
+                usedDialogs = new List<Dialog>(usedDialogs);
 
             usedDialogs.Add(postFightDialog);
             dialogInitialization.startingText = postFightDialog.text;

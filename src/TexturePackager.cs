@@ -61,7 +61,8 @@ public class TexturePackager : MonoBehaviour
             }
 
             // Check pass: a renderer without a sprite throws on the name read and is only flagged,
-            // so every gap is logged before the method gives up.
+            // as is one whose sprite has no same-named entry, so every gap is logged before the
+            // method gives up.
             foreach (var cgameObj in worldPartGameobject.GetComponentsInChildren<Transform>(true))
             {
                 var spriteRenderer = cgameObj.GetComponent<SpriteRenderer>();
@@ -73,6 +74,11 @@ public class TexturePackager : MonoBehaviour
                     {
                         spriteName = spriteRenderer.sprite.name;
                         var existingSprite = Sprites.Where(x => x.name == spriteName).FirstOrDefault();
+                        if (existingSprite == null)
+                        {
+                            Debug.Log("Missing original sprite for " + spriteRenderer.gameObject.name);
+                            foundMissingOriginalSprite = true;
+                        }
 
                         var atlasTextureResizer = spriteRenderer.gameObject.GetComponent<AtlasTextureResizer>();
                         if (atlasTextureResizer != null)
@@ -117,8 +123,8 @@ public class TexturePackager : MonoBehaviour
                     try
                     {
                         spriteName = spriteRenderer.sprite.name;
-                        // With no same-named entry FirstOrDefault gives null and the renderer is
-                        // left without a sprite; a throw returns with earlier swaps kept.
+                        // The check pass found a same-named entry for every renderer; a throw
+                        // returns with earlier swaps kept.
                         var existingSprite = Sprites.Where(x => x.name == spriteName).FirstOrDefault();
                         spriteRenderer.sprite = existingSprite;
                     }
@@ -305,12 +311,12 @@ public class TexturePackager : MonoBehaviour
                 else if (!worldObject.IsCharacter && worldObject.IgnoreZSorting)
                 {
                     // Far behind anything sorted by height.
-                    worldObject.gameObject.GetComponent<SpriteRenderer>().sortingOrder = -1000000;
+                    worldObject.gameObject.GetComponent<SpriteRenderer>().sortingOrder = sortingOrder = -1000000;
                 }
 
-                // Characters and Z-ignoring objects get here with order 0, so their first child
-                // gets 200; an object at -345 gives it -145.
-                if (worldObject.HasShadow || GetComponent<TalkArea>() != null)
+                // Characters get here with order 0, so their first child gets 200; an object at
+                // -345 gives it -145, and a Z-ignoring one -999800.
+                if (worldObject.HasShadow || worldObject.GetComponent<TalkArea>() != null)
                 {
                     Transform child1 = worldObject.transform.GetChild(0);
                     if(child1 != null)

@@ -10,6 +10,10 @@ public static class TimeHandler
 {
     public static string ToTimeString(this DateTime time)
     {
+        if (time.Ticks >= TimeSpan.TicksPerDay)
+        {
+            return time.Ticks / TimeSpan.TicksPerHour + time.ToString(":mm");
+        }
         if (time.Hour > 0)
         {
             return time.ToString("HH:mm");
@@ -21,7 +25,7 @@ public static class TimeHandler
     {
         var duration = DateTime.Now - DateTime.Now.AddSeconds(seconds);
         // Seconds become a DateTime counted from zero, so 90 gives "01:30" and 3725 gives "01:02"
-        // as hours:minutes.
+        // as hours:minutes; a day or more counts all its hours, 90000 giving "25:00".
         var timeSpan = TimeSpan.FromSeconds(seconds);
         var time = new DateTime(timeSpan.Ticks);
         return time.ToTimeString();

@@ -94,6 +94,10 @@ public class ViewManager : MonoSingleton<ViewManager>
 			}
 		}
 
+		if (viewForType == null) {
+			return;
+		}
+
 		HideView (viewForType, true);
 	}
 
@@ -102,7 +106,7 @@ public class ViewManager : MonoSingleton<ViewManager>
 		view.gameObject.SetActive (false);
 
 		if (removeFromStack) {
-			viewStack.Remove (view);
+			viewStack.RemoveAt (viewStack.LastIndexOf (view));
 		}
 
 		// The Hud buttons come back only when no view remains open.

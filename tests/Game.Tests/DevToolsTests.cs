@@ -152,6 +152,12 @@ public class DevToolsTests : GameTest
 		Assert.Contains("Missing original sprite for Stone", Logged(() => Tap("Packager SetOriginalTexture")));
 		Assert.Equal(Vector3.one, bush.transform.localScale);
 		Assert.Same(packed, bush.sprite);
+
+		var stone = GameObject.Find("Stone").GetComponent<SpriteRenderer>();
+		var moss = stone.sprite = new Sprite { name = "moss" };
+		Assert.Contains("Missing original sprite for Stone", Logged(() => Tap("Packager SetOriginalTexture")));
+		Assert.Same(moss, stone.sprite);
+		Assert.Same(packed, bush.sprite);
 	}
 
 	[Fact]
@@ -163,6 +169,15 @@ public class DevToolsTests : GameTest
 		Assert.Equal(-30450, house.GetComponent<SpriteRenderer>().sortingOrder);
 		Assert.False(house.GetComponent<WorldObject>().enabled);
 		Assert.False(house.GetComponent<BoxCollider2D>().enabled);
+
+		var shadow = new GameObject("Shadow").AddComponent<SpriteRenderer>();
+		shadow.transform.SetParent(house.transform, false);
+		house.AddComponent<TalkArea>();
+		Tap("Packager SetSortingLayers");
+		Assert.Equal(-30450 + 200, shadow.sortingOrder);
+		house.GetComponent<WorldObject>().IgnoreZSorting = true;
+		Tap("Packager SetSortingLayers");
+		Assert.Equal(-1000000 + 200, shadow.sortingOrder);
 	}
 
 	[Fact]

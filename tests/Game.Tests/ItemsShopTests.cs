@@ -93,6 +93,39 @@ public class ItemsShopTests : GameTest
 	}
 
 	[Fact]
+	public void ASwapInTheGearTutorialClosesTheInventoryAndKeepsTheSwappedSlots()
+	{
+		NewGame();
+		CharacterEquipment.Instance.EquipItem(Give("Stick"), ItemSlotType.HandRight);
+		Give("Minor Healing Potion");
+		Give("Healing Potion");
+		ThirstAtPart(101);
+		GameObject.Find("Player").transform.position = GameObject.Find("Captain Angmar").transform.position;
+		Run(0.1f);
+		Program.Tap("InteractButton OnPress false");
+		RunUntil(() => GameObject.Find("Option4") != null, 30);
+		Tap("Option4 OnPress true");
+		Drag("Minor Healing Potion UsableItem", "Potion2Slot");
+		Assert.False(ViewManager.Instance.IsActive(ViewType.Vampire));
+		Tap("Hud ShowVampireView");
+		Assert.Equal("Minor Healing Potion", Held("Potion2Slot"));
+		Assert.Equal("Healing Potion", Held("Potion1Slot"));
+	}
+
+	[Fact]
+	public void SetPlayerHiddenHidesThePlayerWhileSetHiddenIsOn()
+	{
+		NewGame();
+		Tap("Hud ShowVampireView");
+		var rig = GameObject.Find("PlayerWorldRig").GetComponent<CharacterAppearanceController>();
+		rig.setHidden = true;
+		Run(0.1f);
+		Tap("PlayerWorldRig setPlayerHidden");
+		Assert.True(rig.isHidden);
+		Assert.False(rig.meshes.activeSelf);
+	}
+
+	[Fact]
 	public void TheDodgeLossShownGrowsWithTheEquipLoad()
 	{
 		NewGame();

@@ -234,6 +234,20 @@ public class TalkQuestTests : GameTest
 	}
 
 	[Fact]
+	public void ATalkDisqualifiedByASkippedQuestPartStartsOnlyUntilThePartIsSkipped()
+	{
+		NewGame();
+		GameObject.Find("Captain Angmar").GetComponent<TalkArea>().dialogs[0].requirement = new DialogRequirement { DisqSkippedQuest = QuestId.Thirst, DisqSkippedQuestPartId = 101 };
+		Talk("Captain Angmar");
+		Assert.StartsWith("\"So you are the new recruit.", Said);
+		Program.Tap("Dialog Close");
+		Run(0.5f);
+		Quests.GetQuest(QuestId.Thirst).GetQuestSegments().SelectMany(g => g.parts).First(p => p.Id == 101).Skipped = true;
+		Talk("Captain Angmar");
+		Assert.Equal("\"Keep your eyes open, recruit.\"", Said);
+	}
+
+	[Fact]
 	public void SavaTellsWhoHeIsAndAsksToDrinkUntilAnswered()
 	{
 		NewGame();
