@@ -32,13 +32,15 @@ public class ActionEnqueuer : MonoSingleton<ActionEnqueuer>
 
 	void OnAnimationSequenceDone(TinyAnimationDoneSequence newEvent) 
 	{
-		// Runs in enqueue order. An action enqueuing during this loop would modify the list being
-		// enumerated.
-		foreach (var enquedAction in EnquedActions) {
+		// Runs in enqueue order. An action may start a new animation, so actions enqueued during
+		// this loop go to a fresh list and wait for that animation's end.
+		var actions = EnquedActions;
+		EnquedActions = new List<Action>();
+		foreach (var enquedAction in actions) {
 			enquedAction();
 		}
 
-		EnquedActions.Clear();
+		actions.Clear();
 	}
 
 }

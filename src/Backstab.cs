@@ -68,12 +68,12 @@ public class Backstab : BattleAct
 
         while (extraTurnsPassed < maximumExtraTurns)
         {
-            // The roll is 0–99 and compared with <=, so a probability of 30 succeeds on 31 of 100
+            // The roll is 0–99 and compared with <, so a probability of 30 succeeds on 30 of 100
             // rolls.
             int prob = Random.Range(0, 100);
             H.print("Prob: " + prob);
 
-            if (prob <= probability)
+            if (prob < probability)
             {
                 // Effects exist only for the first four extra hits. Later hits play without one.
                 if (extraTurnsPassed == 0)

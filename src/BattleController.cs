@@ -423,7 +423,9 @@ public class BattleController : MonoBehaviour {
             StartQueueOrDirectTurn();
         } else if(victory) {
             playerCharacter.characterAnimationController.win();
-            MonoSingleton<GameInitilizer>.Instance.GetCarryOverData().BeatenEnemies.Add((ObscuredInt)(int)enemyData.enemyId);
+            if(MonoSingleton<GameInitilizer>.Instance.GetCarryOverData() != null) {
+                MonoSingleton<GameInitilizer>.Instance.GetCarryOverData().BeatenEnemies.Add((ObscuredInt)(int)enemyData.enemyId);
+            }
             yield return new WaitForSeconds(2);
             yield return StartCoroutine(MonoSingleton<BasicUI>.Instance.fadeToBlack(1));
             // After a win, the world keeps the player's remaining health.
@@ -441,13 +443,15 @@ public class BattleController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Marks the fight as done in the carry-over data so the main scene can read the outcome. This
-    /// requires carry-over data to exist.
+    /// Marks the fight as done in the carry-over data, when there is any, so the main scene can
+    /// read the outcome.
     /// </summary>
     public void LoadMainScene(bool victory) {
         CarryOverData carryData = MonoSingleton<GameInitilizer>.Instance.GetCarryOverData();
-        carryData.HasWon = victory;
-        carryData.IsFightDone = true;
+        if(carryData != null) {
+            carryData.HasWon = victory;
+            carryData.IsFightDone = true;
+        }
         SceneManager.LoadScene("mainscene");
     }
 

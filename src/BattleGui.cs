@@ -312,8 +312,7 @@ public class BattleGui : MonoBehaviour
 	{
 		if(battleAct.StaminaCost > 0)
 		{
-			// The stamina cost is also labelled as focus, so both branches print the same suffix.
-			return " - [6E9DD8FF]" + battleAct.StaminaCost + " Focus[-]";
+			return " - [6E9DD8FF]" + battleAct.StaminaCost + " Stamina[-]";
 		}
 		else if(battleAct.FocusCost > 0)
 		{

@@ -175,8 +175,8 @@ public class EnemyController : MonoBehaviour
 	{
 		if(runSpeed == 0)
 			runSpeed = runToEnemySpeed;
-		// The enemy finishes the rest of its current animation state before running back.
-		float timeLeft = getTimeLeftForCurrentAnimation();
+		// When asked, the enemy finishes the rest of its current animation state first.
+		float timeLeft = waitForCurrentAnimation ? getTimeLeftForCurrentAnimation() : 0;
 		if(timeLeft > 0) 
 			yield return new WaitForSeconds(timeLeft);
 		yield return StartCoroutine(runTo(MonoSingleton<AnchorManager>.Instance.enemyStartPosition.position, runSpeed));
@@ -195,15 +195,15 @@ public class EnemyController : MonoBehaviour
 
 	public IEnumerator runTo(Vector3 targetPosition, float speed)
 	{
-		// The direction is fixed at the start, and each step moves speed units and then waits 0.01
-		// seconds.
+		// The direction is fixed at the start, and each step moves speed units (the last one only
+		// what is left) and then waits 0.01 seconds.
 		Vector3 direction = ( targetPosition - creatureTransform.position).normalized;
 		float distance = (targetPosition - creatureTransform.position).magnitude;
 		int i = 0;
 		setAnimatorTrigger(animator_run);
 		
 		while(distance> 0.1f){
-			creatureTransform.position += direction * speed;
+			creatureTransform.position += direction * Mathf.Min(speed, distance);
 			
 			distance = (targetPosition - creatureTransform.position).magnitude;
 			

@@ -66,9 +66,8 @@ public class FightArea : AreaInteractable
             }
             good = true;
         }
-        // ret stays null only when the list is empty. If every candidate is rejected, the last one
-        // drawn is still returned.
-        if (ret == null)
+        // No candidate passed its requirements (or the list is empty), so the fallback is fought.
+        if (!good)
         {
             H.print("NO MONSTER FOUND!!");
             return EnemyEnum.RAT_01;

@@ -33,7 +33,9 @@ public class FightFollowUpHandler : MonoBehaviour {
 		if (enumam == EnemyEnum.GANGMEMBER_NORTHKAARJA_02)
 			return EnemyEnum.GANGMEMBER_NORTHKAARJA_03;
 
-		// GANGMEMBER_NORTHKAARJA_03 has no entry, so that chain stops there.
+		if (enumam == EnemyEnum.GANGMEMBER_NORTHKAARJA_03)
+			return EnemyEnum.GANGMEMBER_NORTHKAARJA_04;
+
 		if (enumam == EnemyEnum.GANGMEMBER_NORTHKAARJA_04)
 			return EnemyEnum.GANGLEADER_NORTHKAARJA;
 

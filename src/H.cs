@@ -354,10 +354,9 @@ public class H
 	public static bool rollForNumber (int chance)
 	{
 		chance = Mathf.Clamp (chance, 0, 100);
-		// Rolls 0..99 and accepts val <= chance, so chance 0 still passes one time in 100 and
-		// chance 99 or 100 always passes.
+		// Rolls 0..99 and accepts val < chance, so chance 0 never passes and chance 100 always does.
 		int val = UnityEngine.Random.Range (0, 100);
-		return val <= chance;
+		return val < chance;
 	}
 
 	// chance is 0 to 100

@@ -148,7 +148,7 @@ public class HandHeld : Item
 						summary += "[CA6868]" + action.GetMinDamage(this) + "-" + action.GetMaxDamage(this) + " Dmg[-]";
 				}
 				summary += "\n";
-				summary += "[6E9DD8FF]" + action.StaminaCost + " Focus[-]";
+				summary += "[6E9DD8FF]" + action.StaminaCost + " Stamina[-]";
 				// Compared by reference so no blank gap follows the last action.
 				if(action != actions.OrderBy(x => x.StaminaCost).Last())
 				{

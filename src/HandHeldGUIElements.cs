@@ -105,6 +105,11 @@ public class HandHeldGUIElements : MonoBehaviour
 		}
         primarySprite.mainTexture = GetTextureFromHandHeld(hh);
 
+		// The acts of the last call are destroyed, so the panel keeps only those it adds now.
+		foreach (BattleAct existingAct in gameObject.GetComponents<BattleAct>())
+		{
+			Destroy(existingAct);
+		}
 		// The BattleActClass name is resolved with Type.GetType, so it must match a BattleAct type
 		// name.
 		defaultBattleAct = (BattleAct)gameObject.AddComponent(Type.GetType(hh.defaultAction.BattleActClass.ToString()));

@@ -9,10 +9,12 @@ public class LootManager : Singleton<LootManager> {
     }
 
     /// <summary>
-    /// enemyData is dereferenced before its null check, so callers must pass a non-empty list.
+    /// No enemies (a null or empty list) give no loot.
     /// </summary>
     public List<Item> GetLoot(List<EnemyData> enemyData = null) {
         List<Item> newItems = new List<Item>();
+        if (enemyData == null || enemyData.Count == 0)
+            return newItems;
         var number = UnityEngine.Random.Range(0, 100);
         var amountOfItems = 0;
 
@@ -60,9 +62,9 @@ public class LootManager : Singleton<LootManager> {
     public int GetGold(EnemyData enemyData) {
         int gold = 0;
         if (enemyData != null) {
-            // Float Range is inclusive, so adding 1 lets the conversion reach the maximum; the
+            // Float Range is inclusive, so adding 1 lets the truncation reach the maximum; the
             // per-level amount is multiplied by enemy level.
-            gold = enemyData.Level * Convert.ToInt32(UnityEngine.Random.Range((float)GameConstants.GoldPerLevelFromEnemyMin, (float)GameConstants.GoldPerLevelFromEnemyMax + 1f));
+            gold = enemyData.Level * (int)UnityEngine.Random.Range((float)GameConstants.GoldPerLevelFromEnemyMin, (float)GameConstants.GoldPerLevelFromEnemyMax + 1f);
         } else {
             // Integer Range excludes the maximum, so this is always 1.
             gold = UnityEngine.Random.Range(1, 2);

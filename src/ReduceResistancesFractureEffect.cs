@@ -2,7 +2,8 @@
  * Applies a temporary penalty to a target's resistances. On start and on every reapplication,
  * reduceBy is subtracted from the Offset of each resistance whose DamageType is listed in
  * resistances. Each tick counts turnsLeft down. At zero, the tick runs effectEnd as a coroutine on
- * battleController, which adds reduceBy back once per listed type, and then sets effectEnded.
+ * battleController, which adds back reduceBy once per application for each listed type, and then
+ * sets effectEnded.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -27,6 +28,7 @@ public class ReduceResistancesFractureEffect : OverTurnsEffect
             Resistance res = target.GetResistances().FirstOrDefault(x => x.DamageType == dt);
             res.Offset -= reduceBy;
         }
+        applications = 1;
 
         yield break;
     }
@@ -37,7 +39,7 @@ public class ReduceResistancesFractureEffect : OverTurnsEffect
         foreach (DamageType dt in resistances)
         {
             Resistance res = target.GetResistances().FirstOrDefault(x => x.DamageType == dt);
-            res.Offset += reduceBy;
+            res.Offset += reduceBy * applications;
         }
 
         yield break;
@@ -68,12 +70,13 @@ public class ReduceResistancesFractureEffect : OverTurnsEffect
             resistances = new List<DamageType>();
         }
         // Reapplying subtracts reduceBy again but leaves turnsLeft alone, so the penalties stack
-        // while the first countdown keeps running.
+        // while the first countdown keeps running, and the end adds back each of them.
         foreach (DamageType dt in resistances)
         {
             Resistance res = target.GetResistances().FirstOrDefault(x => x.DamageType == dt);
             res.Offset -= reduceBy;
         }
+        applications++;
 
         yield break;
     }
@@ -83,6 +86,7 @@ public class ReduceResistancesFractureEffect : OverTurnsEffect
 
     public int overTurns;
     public int turnsLeft;
+    private int applications;
 
     public ReduceResistancesFractureEffect(BattleController battleController)
     {

@@ -42,6 +42,7 @@ public class SwingBleed : HandHeldAct {
 		// The bleed is added after the hit, so it applies whether or not the hit killed the enemy.
 		yield return battleController.StartCoroutine (playerController.oteManager.addEffect (playerController.PlayerData, enemyController.EnemyData, ote));
 		yield return playerController.StartCoroutine (playerController.characterAnimationController.waitForCurrentAnimationToFinish ());
+		PostActEvent ();
 	}
 
 

@@ -117,7 +117,9 @@ public class FightTests : GameTest
 		Assert.Equal(50f, enemy.EnemyData.GetResistances().First(r => r.DamageType == DamageType.Slashing).GetResistance);
 		Assert.Equal(new[] { 3, 1 }, enemy.GetComponents<MonsterAttack>().Select(a => (int)a.probability));
 		Assert.Same(enemy.frontAnchor, MonoSingleton<AnchorManager>.Instance.enemyFrontPosition);
+		enemy.runToEnemySpeed = 0.4f; // steps that do not add up to the 5 units to the player
 		Act("GoSkipButton OnClick");
+		Assert.Equal(MonoSingleton<AnchorManager>.Instance.enemyStartPosition.position, enemy.transform.position);
 		Assert.Equal(new[] { "Run", "Idle", "Attack", "Run", "Idle" }, enemy.animator.triggers.Where(t => t != "gethit"));
 		var reaction = Bc.playerCharacter.characterAnimationController.animator.triggers.Last(t => t != "CombatIdle" && t != "Run");
 		Assert.Contains(reaction, new[] { "GetHit", "Dodge", "ShieldBlockL" });
@@ -157,6 +159,44 @@ public class FightTests : GameTest
 		Program.Tap("CharacterTab OnClick");
 		Run(0.1f);
 		Assert.True(GameObject.Find("Achievement2").transform.Find("Unlocked").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheBanditCampGangFightsOnFromTheThirdMemberToTheLeader()
+	{
+		NewGame();
+		Fight(EnemyEnum.GANGMEMBER_NORTHKAARJA_03);
+		WinBattle();
+		Assert.Equal(new[] { EnemyEnum.GANGMEMBER_NORTHKAARJA_03, EnemyEnum.GANGMEMBER_NORTHKAARJA_04, EnemyEnum.GANGLEADER_NORTHKAARJA }.Select(x => (int)x), Beaten);
+	}
+
+	[Fact]
+	public void FightAreaWhoseMonstersAllFailTheirQuestsGivesTheFallbackFight()
+	{
+		NewGame();
+		var area = GameObject.Find("Training Ground").GetComponent<FightArea>();
+		area.monsters[0].monsterRequirment = new DialogRequirement { RequiredActiveQuest = QuestId.FindingTheMedallions };
+		Assert.Equal(EnemyEnum.RAT_01, area.GetMonsterId());
+	}
+
+	[Fact]
+	public void FractureCastTwiceGivesBothReductionsBackWhenItEnds()
+	{
+		NewGame(8);
+		Equip(43, ItemSlotType.HandRight);
+		Fight(EnemyEnum.WITCHMASTER_01);
+		var before = Bc.enemyData.GetResistances().Select(r => r.GetResistance).ToArray();
+		for (int cast = 0; cast < 2; cast++)
+		{
+			Program.Tap("BattleGui skillsButtonClicked AbilityTab");
+			Act("WorldScripts playerAddActionToQueue Fracture");
+		}
+		var fracture = (ReduceResistancesFractureEffect)Assert.Single(Bc.enemyData.dots);
+		Assert.Equal(-2 * fracture.reduceBy, Bc.enemyData.GetResistances().First(r => r.DamageType == DamageType.Blunt).Offset);
+		fracture.turnsLeft = 1;
+		Act("GoSkipButton OnClick");
+		Assert.Empty(Bc.enemyData.dots);
+		Assert.Equal(before, Bc.enemyData.GetResistances().Select(r => r.GetResistance));
 	}
 
 	[Fact]

@@ -110,6 +110,14 @@ public class WorldSaveTests : GameTest
 		Assert.False(ran);
 		RunUntil(() => !AnimationSequencePlayer.IsPlayingAnimation);
 		Assert.True(ran);
+
+		// A waiting action that starts a cutscene makes those after it wait again, for its end.
+		var enqueuer = MonoSingleton<ActionEnqueuer>.Instance;
+		bool ranAfterBoth = false;
+		MonoSingleton<AnimationSequenceHandler>.Instance.StartAnimationSequence("Intro");
+		enqueuer.RunOrWaitForAnimationDone(() => MonoSingleton<AnimationSequenceHandler>.Instance.StartAnimationSequence("Intro"));
+		enqueuer.RunOrWaitForAnimationDone(() => enqueuer.RunOrWaitForAnimationDone(() => ranAfterBoth = true));
+		RunUntil(() => ranAfterBoth, 10);
 	}
 
 	[Fact]
