@@ -395,7 +395,7 @@ public class ItemBonusHealthRegen : ItemBonus
 
     public override string Display()
     {
-        return "Health Regen: +" + HealthRegenBonus + " FP";
+        return "Health Regen: +" + HealthRegenBonus + " HP";
     }
 }
 

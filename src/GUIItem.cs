@@ -77,8 +77,8 @@ public class GUIItem : UIDragDropItem {
             DragAndDropSurface.inventoryManager.SetSelectedSprite(this.DragAndDropSurface.gameObject.GetComponent<UISprite>());
         }
         else {
-            // DragAndDropSurface is null in this branch, so reaching inventoryManager through it
-            // throws.
+            // inventoryManager is static, so it is reached through the type although this item's
+            // DragAndDropSurface is null in this branch.
             DragAndDropSurface.inventoryManager.ResetSelected();
         }
     }

@@ -10,6 +10,7 @@ public class HandHeldInScene : MonoBehaviour {
     public bool hasCollidedWithEnemy = false;
     private bool shineAnimation;
     private Material shinyMaterial;
+    private Material defaultMaterial;
     private int shinyMaterialLocation;
 
     // Use this for initialization
@@ -82,8 +83,12 @@ public class HandHeldInScene : MonoBehaviour {
     public void resetSpriteShiny()
     {
         shineAnimation = false;
-        // Each reset builds a new default-sprite material and shares it across the children.
-        Material m = new Material(Shader.Find("Sprites/Default")); //this is the default shader for 2d objects
+        // The first reset builds a default-sprite material; each reset shares it across the children.
+        if (defaultMaterial == null)
+        {
+            defaultMaterial = new Material(Shader.Find("Sprites/Default")); //this is the default shader for 2d objects
+        }
+        Material m = defaultMaterial;
         SpriteRenderer[] renders = transform.GetComponentsInChildren<SpriteRenderer>();
         foreach (SpriteRenderer rend in renders)
         {

@@ -132,8 +132,8 @@ public class Item : ICloneable
 
         public bool HasAnyResistanceValues()
         {
-            // Only the first resistance is checked for a positive amount.
-            return (Resistances != null && Resistances.Count > 0 && (float)Resistances.FirstOrDefault().Amount > 0f);
+            // Any resistance with a positive amount counts.
+            return (Resistances != null && Resistances.Count > 0 && Resistances.Any(x => (float)x.Amount > 0f));
         }
 
         public bool IsGenderDependant()

@@ -89,10 +89,12 @@ public class ItemPrefab : MonoBehaviour
         }
         if (leftSpriteRenderer != null && leftSprite != null)
         {
+            leftSpriteRenderer.gameObject.SetActive(true);
             leftSpriteRenderer.sprite = leftSprite;
         }
         if (rightSpriteRenderer != null && rightSprite != null)
         {
+            rightSpriteRenderer.gameObject.SetActive(true);
             rightSpriteRenderer.sprite = rightSprite;
         }
     }

@@ -2,8 +2,8 @@
  * Builds item data from armour sprite sets and, while the player is running, renders icons from
  * that data. generateDataListAuto scans the sprite folder of each request, takes the numbers out
  * of the sprite names, and keeps a number only when every required sprite exists, with GloveArmor
- * exempt from that check. For each kept number it appends female and male ItemPrefabData unless
- * both already exist. processAllPrefabData merges the auto and custom lists, clones the matching
+ * exempt from that check. For each kept number it appends female and male ItemPrefabData where
+ * missing. processAllPrefabData merges the auto and custom lists, clones the matching
  * blueprint for each entry, fills it and waits for its icon-and-prefab coroutine.
  * generateHandHeldIcons frames each left-hand handheld prefab with the main camera and saves a
  * screenshot through ScreenRecorder.
@@ -57,7 +57,7 @@ public class ItemPrefabDataManager : MonoBehaviour
                     continue;
 
                 // The number is skipped only when both genders already exist. If only one exists,
-                // getPrefabData adds both again, so that gender ends up with a second entry.
+                // only the other gender's entry from getPrefabData is added.
                 bool maleExists = prefabDataListAuto.FirstOrDefault(x => x.name.Contains(dataReq.type.ToString() + "_" + numberString + "_m")) != null;
                 bool femaleExists = prefabDataListAuto.FirstOrDefault(x => x.name.Contains(dataReq.type.ToString() + "_" + numberString + "_f")) != null;
                 if (maleExists && femaleExists)
@@ -68,7 +68,7 @@ public class ItemPrefabDataManager : MonoBehaviour
                     // Arrays cannot grow, so the list is copied, extended and turned back into an
                     // array on every addition.
                     List<ItemPrefabData> filledDataList = prefabDataListAuto.ToList();
-                    filledDataList.AddRange(dataReq.getPrefabData(numberString));
+                    filledDataList.AddRange(dataReq.getPrefabData(numberString).Where(x => x.gender == ItemPrefabData.Gender.Male ? !maleExists : !femaleExists));
                     prefabDataListAuto = filledDataList.ToArray();
                 }
                 

@@ -100,13 +100,18 @@ public class ItemRepository : Singleton<ItemRepository>
                     items = originalItems.Where(x => x.PrimaryType == filter.ItemType);
                     items = filterForHeldInHand(items, filter);
                 }
+                else if (items == null)
+                {
+                    items = originalItems;
+                }
             }
 
 			// With fewer than two candidates the only item is returned without excluding
-			// currentItem.
+			// currentItem; with none, null.
 			if (items.Count() < 2)
             {
-                return (Item)items.FirstOrDefault().Clone();
+                Item i = items.FirstOrDefault();
+                return i == null ? null : (Item)i.Clone();
             }
 
             if (currentItem != null)

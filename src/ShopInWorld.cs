@@ -48,8 +48,8 @@ public class ShopInWorld : MonoBehaviour {
 
         // Both tier bounds are exclusive: tierMin 1 and tierMax 5 keep levels 2–4.
         items = items.Where(x => x.ItemLevel < itemsAmountAndType.tierMax && x.ItemLevel > itemsAmountAndType.tierMin).ToList();
-        // A random comparer shuffles only loosely; its ordering is not a uniform shuffle.
-        items.Sort((x, y) => Random.Range(-1, 2));
+        // Each item draws one random key, so the order is a uniform shuffle.
+        items = items.OrderBy(x => Random.Range(0f, 1f)).ToList();
         return items.Take(itemsAmountAndType.amount).ToList();
     }
 

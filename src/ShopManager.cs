@@ -19,7 +19,10 @@ public class ShopManager : Singleton<ShopManager> {
             newStore.lastQuestChange = (ObscuredInt)store.lastQuestChange;
             foreach (PersistenceItem item in store.items) {
                 // Items are looked up by ID, so the saved store keeps only each item's identity.
-                newStore.items.Add(Singleton<ItemRepository>.Instance.GetItem(item.Id));
+                var storeItem = Singleton<ItemRepository>.Instance.GetItem(item.Id);
+                if (storeItem != null) {
+                    newStore.items.Add(storeItem);
+                }
             }
             newStore.Id = (WorldObjectId)store.storeId;
             if (newStore.Id == WorldObjectId.NoneImportant) {
@@ -116,7 +119,7 @@ public class ShopManager : Singleton<ShopManager> {
 
         // Unlike ShopInWorld, both tier bounds are inclusive here.
         items = items.Where(x => x.ItemLevel <= itemsAmountAndType.TierMax).Where(x => x.ItemLevel >= itemsAmountAndType.TierMin).ToList();
-        items.Sort((x, y) => UnityEngine.Random.Range(-1, 2));
+        items = items.OrderBy(x => UnityEngine.Random.Range(0f, 1f)).ToList();
         return items.Take(itemsAmountAndType.Amount).ToList();
     }
 

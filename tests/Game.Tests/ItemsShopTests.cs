@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -330,6 +332,47 @@ public class ItemsShopTests : GameTest
 		Assert.Equal(5, (int)Character.Instance.Level);
 		EnterVillageStore();
 		Assert.True(Shown().Length > before);
+	}
+
+	[Fact]
+	public void ARandomItemComesFromTheWholeCatalogueWithNoNameOrTypeAndIsNoneWhereNothingMatches()
+	{
+		NewGame();
+		Assert.NotNull(ItemRepository.Instance.GetRandomItem(new ItemsFilter()));
+		Assert.Null(ItemRepository.Instance.GetRandomItem(new ItemsFilter { Name = "Silver Sword" }));
+	}
+
+	[Fact]
+	public void TheVillageStoreStocksEachOfItsWeaponsAtSomeLevel()
+	{
+		NewGame();
+		var area = GameObject.Find("Village Store").GetComponent<ShopArea>();
+		var stocked = new System.Collections.Generic.HashSet<string>();
+		for (int level = 1; level <= 30; level++)
+		{
+			Character.Instance.SetLevel(level);
+			stocked.UnionWith(ShopManager.Instance.CreateItems(area, false).Select(i => i.Name));
+		}
+		var weapons = ItemRepository.Instance.GetItems(new ItemsFilter { ItemType = PrimaryType.HandHeld }).Where(i => i.Rarity == ItemRarity.Common);
+		Assert.All(weapons, w => Assert.Contains(w.Name, stocked));
+	}
+
+	[Fact]
+	public void AStoreSavedWithAnItemNoLongerInTheCatalogueOpensWithTheRest()
+	{
+		NewGame();
+		EnterVillageStore();
+		Tap("Shop CloseShop");
+		string profile = PersistenceManager.currentProfile;
+		string save = Path.Combine(dataPath, "ES2", profile + ".es");
+		File.WriteAllText(save, Regex.Replace(File.ReadAllText(save), "(\"storeData\".*?\"Id\":)33,", "${1}999,"));
+		Restart();
+		PersistenceManager.currentProfile = profile;
+		Load("mainscene");
+		Run(1);
+		EnterVillageStore();
+		Tap("Shop SetFilterPotions");
+		Assert.Equal(new[] { "Healing Potion" }, Shown().Select(t => t.GetComponent<StoreButton>().item.Name));
 	}
 
 	// Brewing
