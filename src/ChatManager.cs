@@ -255,7 +255,8 @@ public class ChatManager : MonoSingleton<ChatManager>
             yield break;
         }
         yield return null;
-        // The HUD buttons are hidden while chat opens; closeChatWindow shows them again.
+        // The HUD buttons are hidden while chat opens; closeChatWindow, or a failed name fetch,
+        // shows them again.
         Hud.Instance.ToogleButtons(false);
 
         //Check 2.0: Does player have already have a chat name defined on the device?
@@ -272,6 +273,7 @@ public class ChatManager : MonoSingleton<ChatManager>
             {
                 H.print("Network error when getting name (or other error)");
                 BasicUI.Instance.hideAnyLoadingWindow();
+                Hud.Instance.ToogleButtons(true);
                 // A short pause after the loading window is hidden, before the error message is
                 // shown.
                 yield return new WaitForSeconds(0.25f);
@@ -348,8 +350,9 @@ public class ChatManager : MonoSingleton<ChatManager>
         //Setup UI with latest messages
         Backend.Instance.GetGlobalChatMessages(x =>
         {
-            // Removes any existing rows from the table before filling it again.
+            // Removes any existing rows from the table and the queue before filling it again.
             foreach (Transform child in chatMessagesTable.transform) Destroy(child.gameObject);  // clear 
+            insertedMessages.Clear();
             x.Reverse();
             foreach (ChatMessageDTO c in x)
             {

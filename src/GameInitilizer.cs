@@ -44,9 +44,8 @@ public class GameInitilizer : MonoSingleton<GameInitilizer> {
     private void Awake() {
         print("GameInitilizer Awake!");
         if (FindObjectsOfType<GameInitilizer>().ToList().Count > 1) {
-            // The copy that finds others marks index 0 as not a first load; with several copies
-            // that entry may be this one.
-            FindObjectsOfType<GameInitilizer>().ToList()[0].IsFirstTimeGameIsLoaded = false;
+            // The copy that finds others marks the first other instance as not a first load.
+            FindObjectsOfType<GameInitilizer>().ToList().Find(x => x != this).IsFirstTimeGameIsLoaded = false;
             print("GameInitilizer is already initialized. Aborting...");
             Destroy(this.gameObject);
             return;
@@ -93,7 +92,7 @@ public class GameInitilizer : MonoSingleton<GameInitilizer> {
                 string lastPlayedProfile = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("lastPlayedProfile");
                 // A stored "lastPlayedProfile" is used; otherwise profile 0 is used, which
                 // requires profilesData to be non-empty.
-                if (lastPlayedProfile != null) {
+                if (!string.IsNullOrEmpty(lastPlayedProfile)) {
                     PersistenceManager.currentProfile = lastPlayedProfile;
                 }
                 else {

@@ -157,15 +157,17 @@ public class GameSparkBackend : Backend
     public override IEnumerator WaitForServiceToBeReady(){
         H.print("Waiting For GameSpark...");
         bool ready = false;
-        // This handler is added on every call and never removed, so repeated waits stack handlers.
-        GS.GameSparksAvailable += (x)=>{
+        // This handler is added on every call and removed once it has fired.
+        Action<bool> onAvailable = (x)=>{
             ready = true;
         };
+        GS.GameSparksAvailable += onAvailable;
         // Polls once per frame until the availability event fires. If it never fires, the
         // coroutine never ends.
         while(!ready){
             yield return null;
         }
+        GS.GameSparksAvailable -= onAvailable;
         H.print("GameSpark Ready!");
     }
        
@@ -180,9 +182,8 @@ public class GameSparkBackend : Backend
                 callback(lastTime);
             }else{
                 Debug.Log("Error loading time from GameSparks.");
-                // On failure this throws inside the response handler, and the callback is never
-                // invoked.
-                throw new Exception("Could not get time from GameSparks");
+                // On failure the callback gets the last known time (0 before any success).
+                callback(lastTime);
             }
         }, timeout);
     }
@@ -214,8 +215,8 @@ public class GameSparkBackend : Backend
             }else{
                 Debug.Log("Error loading messages from GameSparks.");
                 Debug.Log(response.Errors.ToString());
-                // As with the time request, a failure throws and the callback is never called.
-                throw new Exception("Could not get messages from GameSparks");
+                // On failure the callback gets an empty list.
+                callback(new List<ChatMessageDTO>());
             }
         }, 10000);
     }

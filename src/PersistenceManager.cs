@@ -46,8 +46,8 @@ public class PersistenceManager
 
 		foreach(string profile in profiles) {
 			string filePath = getSaveFilename(profile);
-			// Each profile in the list must have a save file here; there is no existence check
-			// before the load.
+			// A listed profile without a save file is left out.
+			if(!ES2.Exists(filePath)) continue;
 			ProfileBasicData profileBasicData = LoadProfileBasicData(profile);
 			profileBasicData.profileID = profile;
 
@@ -91,13 +91,17 @@ public class PersistenceManager
         ObscuredPrefs.DeleteAll();
         PlayerPrefs.DeleteAll();
 
+        profiles = new string[0];
+        profilesData = new ProfileBasicData[0];
+        currentProfile = null;
+
 
         H.print("ALL GAMES DELETED");
     }
 
 	/// <summary>
-	/// Removes the file, then the ID from the in-memory list, then rewrites the stored list.
-	/// profilesData is not rebuilt here.
+	/// Removes the file, then the ID from the in-memory list, then rewrites the stored list and
+	/// rebuilds profilesData.
 	/// </summary>
 	public static void DeleteCurrentGame() {
 		if (currentProfile == null) throw new Exception ("Current profile is null!");
@@ -116,6 +120,7 @@ public class PersistenceManager
 		string profilesString = string.Join(", ", profiles);
 
 		ObscuredPrefs.SetString("vf2_profiles", profilesString);
+		loadProfilesData();
 
 
 		H.print ("GAME DELETED");
@@ -134,9 +139,9 @@ public class PersistenceManager
 		// 1800". Splitting drops the empty entry.
 		profilesString = profilesString + ", " + timestamp;
 		ObscuredPrefs.SetString("vf2_profiles", profilesString);
+		profiles = profilesString.Split(new string[] {", "}, StringSplitOptions.RemoveEmptyEntries);
 
-		// This does not update the in-memory profiles array; that only happens in
-		// initPersistanceManager, which runs once.
+		// The in-memory profiles array follows the stored list; profilesData is not rebuilt here.
 		currentProfile = timestamp;
 		
 		SaveData ();
@@ -183,19 +188,21 @@ public class PersistenceManager
 	public static void LoadCharacterData() {
 		if(currentProfile == null) throw new Exception ("currentProfile is null!");
 
-		// Guards SaveData against running during data.LoadData(). The flag is not reset if the
+		// Guards SaveData against running during data.LoadData(). The flag is reset even if the
 		// load throws.
 		isLoading = true;
 		
-		PersistenceData data = ES2.Load<PersistenceData>(getCurrentSaveFilename());
-		
-		data.LoadData();
-		
-		DestroyData (data);
+		try {
+			PersistenceData data = ES2.Load<PersistenceData>(getCurrentSaveFilename());
+			
+			data.LoadData();
+			
+			DestroyData (data);
+		} finally {
+			isLoading = false;
+		}
 		
 		H.print ("GAME LOADED");
-		
-		isLoading = false;
 
 		// Published only after isLoading is cleared, so subscribers are free to save.
 		MessageHub.Publish(new TinyNewGameIsLoadedMessage(Character.Instance));

@@ -173,15 +173,33 @@ public class ScreenRecorder : MonoBehaviour
         {
             fileData = screenShot.EncodeToJPG();
         }
+        else if (format == Format.PPM)
+        {
+            // Binary PPM: a text header, then red, green and blue of each pixel, top row first;
+            // the raw ARGB32 data starts with the bottom row.
+            byte[] argb = screenShot.GetRawTextureData();
+            byte[] header = System.Text.Encoding.ASCII.GetBytes(string.Format("P6\n{0} {1}\n255\n", screenShot.width, screenShot.height));
+            MemoryStream ppm = new MemoryStream();
+            ppm.Write(header, 0, header.Length);
+            for (int y = screenShot.height - 1; y >= 0; y--)
+            {
+                for (int i = y * screenShot.width * 4; i < (y + 1) * screenShot.width * 4; i += 4)
+                {
+                    ppm.Write(argb, i + 1, 3);
+                }
+            }
+            fileData = ppm.ToArray();
+        }
         return fileData;
     }
 
     public void writeToFile(string filename, byte[] fileData) {
         // File.Create replaces any existing file. It throws DirectoryNotFoundException if the
-        // folder is missing.
-        FileStream file = File.Create(filename);
-        file.Write(fileData, 0, fileData.Length);
-        file.Close();
+        // folder is missing. The file is closed even if the write throws.
+        using (FileStream file = File.Create(filename))
+        {
+            file.Write(fileData, 0, fileData.Length);
+        }
 
         Debug.Log(string.Format("Wrote screenshot {0} of size {1}", filename, fileData.Length));
     }

@@ -20,6 +20,8 @@ public static class ES2
 
 	public static T Load<T>(string path) { return JsonSerializer.Deserialize<T>(File.ReadAllText(FilePath(path)), options); }
 
+	public static bool Exists(string path) { return File.Exists(FilePath(path)); }
+
 	public static void Delete(string path) { File.Delete(FilePath(path)); }
 
 	public static void DeleteDefaultFolder()

@@ -166,7 +166,7 @@ public class DevToolsTests : GameTest
 	}
 
 	[Fact]
-	public void ScreenshotCameraLoadsTheMapAndWritesItsViewAsPng()
+	public void ScreenshotCameraLoadsTheMapAndWritesItsViewAsPngOrPpm()
 	{
 		Application.SetDataPath(dataPath);
 		Load("Screenshot");
@@ -176,7 +176,14 @@ public class DevToolsTests : GameTest
 		Tap("ScreenshotCamera takeScreenshot");
 		var picture = Png(Path.Combine(dataPath, "ScreenshotCamera.png"));
 		Assert.Equal(new[] { 1920, 1080 }, new[] { picture.width, picture.height });
-		Assert.Equal((Color32)GameObject.Find("ScreenshotCamera").GetComponent<Camera>().backgroundColor, Corner(picture));
+		Color32 background = GameObject.Find("ScreenshotCamera").GetComponent<Camera>().backgroundColor;
+		Assert.Equal(background, Corner(picture));
+		GameObject.Find("ScreenshotCamera").GetComponent<ScreenRecorder>().format = ScreenRecorder.Format.PPM;
+		Tap("ScreenshotCamera takeScreenshot");
+		var ppm = File.ReadAllBytes(Path.Combine(dataPath, "ScreenshotCamera.ppm"));
+		string header = "P6\n1920 1080\n255\n";
+		Assert.Equal(header.Length + 1920 * 1080 * 3, ppm.Length);
+		Assert.Equal(new[] { background.r, background.g, background.b }, ppm.Skip(header.Length).Take(3));
 	}
 
 	[Fact]

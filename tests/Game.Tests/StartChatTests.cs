@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using GameSparks.Core;
@@ -56,6 +57,18 @@ public class StartChatTests : GameTest
 		Assert.Equal("Mira of Nosferatu", slots[0].nameLabel.text);
 		Assert.Equal("LVL 1", slots[0].lvlLabel.text);
 		Assert.True(slots.Skip(1).All(s => s.isEmpty));
+	}
+
+	[Fact]
+	public void AListedProfileWithoutItsSaveFileLeavesTheOtherSlotsShown()
+	{
+		World();
+		ObscuredPrefs.SetString("vf2_profiles", "1, " + PersistenceManager.currentProfile);
+		Restart();
+		Load("StartScreen");
+		var slots = Object.FindObjectOfType<StartScreenController>().profilesGrid.GetComponentsInChildren<GameSlotGUIElenent>();
+		Assert.Equal("Mira of Nosferatu", slots[0].nameLabel.text);
+		Assert.True(slots[1].isEmpty);
 	}
 
 	[Fact]
@@ -191,6 +204,27 @@ public class StartChatTests : GameTest
 		Assert.False(ui.innerWindow.activeSelf);
 		Assert.Equal("Abe", GSServer.Load().DisplayNames.Values.Single());
 		Assert.Equal("Online name: Abe", ChatManager.Instance.playerMPName.text);
+	}
+
+	[Fact]
+	public void WhenTheServerRefusesRequestsTheChatGivesTheHudBackAndTimeAndMessagesStillAnswer()
+	{
+		World();
+		long before = 0, after = 0;
+		List<ChatMessageDTO> messages = null;
+		Backend.Instance.GetCurrentTime(t => before = t);
+		ObscuredPrefs.SetBool("chatConditions", true);
+		Program.Tap("Chat toggleChatWindow");
+		Engine.Frame(0.02f);
+		// The server forgets this device, so it refuses the requests from here on.
+		File.Delete(Path.Combine(dataPath, "GameSparks.json"));
+		Run(0.5f);
+		Assert.Equal("Server error. Please try again later.", UI.messageLabel.text);
+		Assert.True(GameObject.Find("Joystick"));
+		Backend.Instance.GetCurrentTime(t => after = t);
+		Backend.Instance.GetGlobalChatMessages(m => messages = m);
+		Assert.True(before > 0 && after == before);
+		Assert.Empty(messages);
 	}
 
 	[Fact]

@@ -86,6 +86,33 @@ public class WorldSaveTests : GameTest
 		Assert.True(Character.Instance.HasWorldEvent(WorldEventId.TurnedIntoVampire));
 	}
 
+	[Fact]
+	public void DeletingAGameKeepsTheOthersListedAndTheWorldThenLoadsTheFirst()
+	{
+		NewGame();
+		string first = PersistenceManager.currentProfile;
+		Assert.True(PersistenceManager.GameExists());
+		PersistenceManager.CreateNewGameAndSave();
+		PersistenceManager.DeleteCurrentGame();
+		Restart();
+		Load("mainscene");
+		Assert.Equal(first, PersistenceManager.currentProfile);
+		PersistenceManager.DeleteAllGames();
+		Assert.False(PersistenceManager.GameExists());
+	}
+
+	[Fact]
+	public void ASaveFileThatIsGoneFailsTheLoadButNotTheLaterSaves()
+	{
+		NewGame();
+		string file = Path.Combine(dataPath, "ES2", PersistenceManager.currentProfile + ".es");
+		File.Delete(file);
+		Restart();
+		Load("mainscene");
+		PersistenceManager.SaveData();
+		Assert.True(File.Exists(file));
+	}
+
 	CharacterEquipment LoadSavedAtThirstPart(int id)
 	{
 		ThirstAtPart(id);
