@@ -188,6 +188,7 @@ public class FightTests : GameTest
 		var before = Bc.enemyData.GetResistances().Select(r => r.GetResistance).ToArray();
 		for (int cast = 0; cast < 2; cast++)
 		{
+			Bc.playerData.AddFocus(100); // the second cast whatever the enemy's turn did (its Curse lowers focus regen)
 			Program.Tap("BattleGui skillsButtonClicked AbilityTab");
 			Act("WorldScripts playerAddActionToQueue Fracture");
 		}
