@@ -133,9 +133,7 @@ public class FightTests : GameTest
 		var player = GameObject.Find("Player");
 		player.transform.position = new Vector3(150, 150, 0);
 		RunUntil(() => GameObject.Find("Seals of Gont") != null, 30);
-		player.transform.position = GameObject.Find("Seals of Gont").transform.position;
-		Run(0.5f);
-		Program.Tap("InteractButton OnPress false");
+		InteractAt("Seals of Gont");
 		InBattleWaiting();
 		var names = new List<string>();
 		while (InBattle)
@@ -360,9 +358,7 @@ public class FightTests : GameTest
 	{
 		NewGame();
 		var thirst = ThirstAtPart(105);
-		GameObject.Find("Player").transform.position = GameObject.Find("Captain Angmar").transform.position;
-		Run(0.5f);
-		Program.Tap("InteractButton OnPress false");
+		InteractAt("Captain Angmar");
 		RunUntil(() => GameObject.Find("Option1") != null && Label("Option1", "Label") == "Reporting back", 30);
 		Program.Tap("Option1 OnPress true");
 		InBattleWaiting();

@@ -48,6 +48,17 @@ public abstract class GameTest : IDisposable
 		return thirst;
 	}
 
+	/// <summary>The player put where the named object stands, and the interact button pressed there.</summary>
+	protected static void InteractAt(string name)
+	{
+		GameObject.Find("Player").transform.position = GameObject.Find(name).transform.position;
+		Run(0.5f);
+		Program.Tap("InteractButton OnPress false");
+	}
+
+	/// <summary>The current profile's save file.</summary>
+	protected string SaveFile { get { return Path.Combine(dataPath, "ES2", PersistenceManager.currentProfile + ".es"); } }
+
 	/// <summary>What the run prints.</summary>
 	protected static string Logged(Action run)
 	{

@@ -102,9 +102,7 @@ public class ItemsShopTests : GameTest
 		Give("Minor Healing Potion");
 		Give("Healing Potion");
 		ThirstAtPart(101);
-		GameObject.Find("Player").transform.position = GameObject.Find("Captain Angmar").transform.position;
-		Run(0.1f);
-		Program.Tap("InteractButton OnPress false");
+		InteractAt("Captain Angmar");
 		RunUntil(() => GameObject.Find("Option4") != null, 30);
 		Tap("Option4 OnPress true");
 		Drag("Minor Healing Potion UsableItem", "Potion2Slot");
@@ -308,9 +306,7 @@ public class ItemsShopTests : GameTest
 	public void CaptainAngmarsWaresAreBoughtFromTheTalkAndTheBuyReturnsToIt()
 	{
 		NewGame();
-		GameObject.Find("Player").transform.position = GameObject.Find("Captain Angmar").transform.position;
-		Run(0.1f);
-		Program.Tap("InteractButton OnPress false");
+		InteractAt("Captain Angmar");
 		RunUntil(() => GameObject.Find("Option3") != null, 30);
 		Tap("Option3 OnPress true");
 		Run(0.5f);
@@ -397,7 +393,7 @@ public class ItemsShopTests : GameTest
 		EnterVillageStore();
 		Tap("Shop CloseShop");
 		string profile = PersistenceManager.currentProfile;
-		string save = Path.Combine(dataPath, "ES2", profile + ".es");
+		string save = SaveFile;
 		File.WriteAllText(save, Regex.Replace(File.ReadAllText(save), "(\"storeData\".*?\"Id\":)33,", "${1}999,"));
 		Restart();
 		PersistenceManager.currentProfile = profile;

@@ -44,9 +44,7 @@ public class TalkQuestTests : GameTest
 	/// <summary>Walks up to a talker, taps Interact and waits until the line is typed out.</summary>
 	static void Talk(string who)
 	{
-		GameObject.Find("Player").transform.position = GameObject.Find(who).transform.position;
-		Run(0.1f);
-		Program.Tap("InteractButton OnPress false");
+		InteractAt(who);
 		Typed();
 	}
 

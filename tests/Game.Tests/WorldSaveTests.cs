@@ -41,7 +41,7 @@ public class WorldSaveTests : GameTest
 
 		RunUntil(() => !AnimationSequencePlayer.IsPlayingAnimation);
 		Assert.True(Singleton<QuestManager>.Instance.GetQuest(QuestId.Thirst).IsActive());
-		Assert.True(File.Exists(Path.Combine(dataPath, "ES2", PersistenceManager.currentProfile + ".es")));
+		Assert.True(File.Exists(SaveFile));
 	}
 
 	[Fact]
@@ -105,7 +105,7 @@ public class WorldSaveTests : GameTest
 	public void ASaveFileThatIsGoneFailsTheLoadButNotTheLaterSaves()
 	{
 		NewGame();
-		string file = Path.Combine(dataPath, "ES2", PersistenceManager.currentProfile + ".es");
+		string file = SaveFile;
 		File.Delete(file);
 		Restart();
 		Load("mainscene");
