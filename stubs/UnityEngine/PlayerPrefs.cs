@@ -15,15 +15,15 @@ namespace UnityEngine
 
 		static Store store;
 		static string loadedFrom;
-		static string File_ { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
 		static Store Data
 		{
 			get
 			{
-				if (store == null || loadedFrom != File_)
+				if (store == null || loadedFrom != FilePath)
 				{
-					loadedFrom = File_;
+					loadedFrom = FilePath;
 					store = File.Exists(loadedFrom) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(loadedFrom)) : new Store();
 				}
 				return store;
@@ -54,6 +54,6 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return Data.i.ContainsKey(key) || Data.s.ContainsKey(key); }
 		public static void DeleteKey(string key) { Data.i.Remove(key); Data.s.Remove(key); Save(); }
 		public static void DeleteAll() { store = new Store(); Save(); }
-		public static void Save() { File.WriteAllText(loadedFrom = File_, JsonSerializer.Serialize(Data)); }
+		public static void Save() { File.WriteAllText(loadedFrom = FilePath, JsonSerializer.Serialize(Data)); }
 	}
 }
