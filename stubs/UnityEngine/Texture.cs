@@ -124,7 +124,7 @@ namespace UnityEngine
 		static void Chunk(Stream s, string type, byte[] data)
 		{
 			byte[] t = System.Text.Encoding.ASCII.GetBytes(type);
-			Be(s, (uint)data.Length);
+			WriteBigEndian(s, (uint)data.Length);
 			s.Write(t);
 			s.Write(data);
 			uint crc = 0xFFFFFFFF;
@@ -139,10 +139,10 @@ namespace UnityEngine
 					}
 				}
 			}
-			Be(s, ~crc);
+			WriteBigEndian(s, ~crc);
 		}
 
-		static void Be(Stream s, uint v) { s.WriteByte((byte)(v >> 24)); s.WriteByte((byte)(v >> 16)); s.WriteByte((byte)(v >> 8)); s.WriteByte((byte)v); }
+		static void WriteBigEndian(Stream s, uint v) { s.WriteByte((byte)(v >> 24)); s.WriteByte((byte)(v >> 16)); s.WriteByte((byte)(v >> 8)); s.WriteByte((byte)v); }
 
 		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize)
 		{
