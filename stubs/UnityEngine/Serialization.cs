@@ -277,14 +277,13 @@ namespace UnityEngine
 						continue;
 					}
 					var comp = type == typeof(Transform) ? g.transform : g.AddComponent(type);
-					var r = root;
 					JsonElement fs;
 					if (c.TryGetProperty("fields", out fs))
 					{
 						foreach (var p in fs.EnumerateObject())
 						{
 							var fv = p.Value.Clone();
-							set.Add(() => SetMember(comp, p.Name, fv, r));
+							set.Add(() => SetMember(comp, p.Name, fv, root));
 						}
 					}
 				}
