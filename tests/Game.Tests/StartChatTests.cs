@@ -91,7 +91,7 @@ public class StartChatTests : GameTest
 		RunUntil(() => SceneManager.GetActiveScene().name == "Introtest", 10);
 		var ch = Singleton<Character>.Instance;
 		Assert.Equal(new object[] { "Mira", true, LineageEnum.Magistrav, 1, "D9A47EFF", true },
-			new object[] { (string)ch.Name, (bool)ch.IsFemale, ch.Lineage, (int)ch.HairStyle, (string)ch.SkinColor, PersistenceManager.creatingNewGame });
+			new object[] { (string)ch.Name, ch.IsFemale, ch.Lineage, ch.HairStyle, ch.SkinColor, PersistenceManager.creatingNewGame });
 		Assert.Equal("design Lineage:Magistrav", GameAnalyticsSDK.GameAnalytics.sent.Last());
 	}
 
@@ -131,7 +131,7 @@ public class StartChatTests : GameTest
 		Program.Tap("ConfirmButton OnClick");
 		Engine.Frame(0.02f);
 		Assert.True(Engine.QuitRequested);
-		Assert.Equal(2, (int)PersistenceManager.LoadProfileBasicData(PersistenceManager.currentProfile).lvl);
+		Assert.Equal(2, PersistenceManager.LoadProfileBasicData(PersistenceManager.currentProfile).lvl);
 	}
 
 	[Fact]
