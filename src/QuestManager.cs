@@ -197,7 +197,7 @@ public class QuestManager : Singleton<QuestManager>
                 List<QuestPart> qps = new List<QuestPart>();
                 qps.Add(finishedQuestPart);
                 MessageHub.Publish<TinyNewQuestEventMessage>(new TinyNewQuestEventMessage(qid, qps));
-                Singleton<AnalyticsController>.Instance.QuestProgress((int)q.Id, (int)finishedQuestPart.Id, (int)Singleton<Character>.Instance.Level, QuestAnalyticEvent.Completed);
+                Singleton<AnalyticsController>.Instance.QuestProgress((int)q.Id, finishedQuestPart.Id, Singleton<Character>.Instance.Level, QuestAnalyticEvent.Completed);
             }
             else
             {
@@ -212,7 +212,7 @@ public class QuestManager : Singleton<QuestManager>
                     ms.goldData = finishedQuestPart.CoinGain;
                     ms.xpData = finishedQuestPart.XpGain;
                     msg.AddMessage(ms);
-                    Singleton<AnalyticsController>.Instance.QuestProgress((int)q.Id, (int)finishedQuestPart.Id, (int)Singleton<Character>.Instance.Level, QuestAnalyticEvent.Updated);
+                    Singleton<AnalyticsController>.Instance.QuestProgress((int)q.Id, finishedQuestPart.Id, Singleton<Character>.Instance.Level, QuestAnalyticEvent.Updated);
                 }
                 Singleton<Character>.Instance.AddGold(finishedQuestPart.CoinGain);
                 Singleton<Character>.Instance.AddXP(finishedQuestPart.XpGain);

@@ -210,7 +210,7 @@ public class KillQuestPart : QuestPart
     {
         // Progress grows by the kill count only when the killed list holds this monster; the
         // threshold test below still runs on any check.
-        if (questCheck.MonsterKilledId.Any(x => (int)x == (int)MonsterId))
+        if (questCheck.MonsterKilledId.Any(x => x == (int)MonsterId))
         {
             AddProgress(questCheck.AmountOfMonstersKilled);
         }

@@ -277,7 +277,7 @@ public class TalkArea : AreaInteractable
                 return;
             }
         }
-        this.questionMark = (Instantiate( Resources.Load<GameObject>("queststartermark")) as GameObject);
+        this.questionMark = Instantiate( Resources.Load<GameObject>("queststartermark"));
         this.questionMark.name = "queststartermark";
         // Scale and position are set before parenting, so the world position equals the talker's
         // origin and the offset is applied locally afterwards.

@@ -29,7 +29,7 @@ public class WorldInformationManager : Singleton<WorldInformationManager>
     /// </summary>
     public WorldInformation GetWorldInformation(int id)
     {
-        return worldinformationList.FirstOrDefault(x => (int)x.Id == id);
+        return worldinformationList.FirstOrDefault(x => x.Id == id);
     }
 
     /// <summary>

@@ -40,7 +40,7 @@ public class WorldSceneCreation : MonoBehaviour
             col2.size = new Vector2(width + 60, height + 60f);
             col2.tag = "WorldPartSceneOut";
             parentObject.transform.parent = GameObject.Find("WorldSceneLoader").transform;
-            parentObject.transform.position = (Vector2)new Vector2(x * width, y * height);
+            parentObject.transform.position = new Vector2(x * width, y * height);
             var drawComp = parentObject.AddComponent<DrawWorldPart>();
             drawComp.Init(x, y);
             x++;
