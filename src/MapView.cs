@@ -75,13 +75,12 @@ public class MapView : View {
     {
         var mapLocations = new List<string>();
         
-        foreach (var loc in locations.transform)
+        foreach (Transform location in locations.transform)
         {
-            var t = (Transform)loc;
             // activeInHierarchy leaves out the locations that Setup has hidden.
-            if (t.gameObject.activeInHierarchy)
+            if (location.gameObject.activeInHierarchy)
             {
-                mapLocations.Add(t.name);
+                mapLocations.Add(location.name);
             }
         }
         return mapLocations;

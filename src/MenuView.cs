@@ -16,9 +16,8 @@ public class MenuView : View
 
 
     public void Start() {
-		var soundSetting = H.getSoundSetting ();
 		// Sets startsActive so the music and chat toggles open showing the stored settings.
-		MusicToggle.startsActive = soundSetting;
+		MusicToggle.startsActive = H.getSoundSetting ();
 		ChatGlobalToggle.startsActive = H.getChatGlobalSetting ();
 		ChatMentionToggle.startsActive = H.getChatMentionSetting ();
 		AdminButton.SetActive (false);

@@ -37,14 +37,12 @@ public class PinchZoomMap : MonoBehaviour
 			// Find the magnitude of the vector (the distance) between the touches in each frame.
 			float prevTouchDeltaMag;
 			// Previous positions are rebuilt as the current position minus this frame's delta.
-			Vector2 vec = touchZeroPrevPos - touchOnePrevPos;
-			prevTouchDeltaMag = vec.magnitude;
+			prevTouchDeltaMag = (touchZeroPrevPos - touchOnePrevPos).magnitude;
 			float touchDeltaMag;
-			Vector2 vector2 = touchZero.position - touchOne.position;
 			// For example, a previous distance of 200 and a current one of 150 give a difference
 			// of 50. Times 0.05 that adds 2.5 to the orthographic size, which is then clamped to
 			// at most maxZoom.
-			touchDeltaMag = vector2.magnitude;
+			touchDeltaMag = (touchZero.position - touchOne.position).magnitude;
 
 
 			// Find the difference in the distances between each frame.

@@ -193,10 +193,9 @@ public class QuestManager : Singleton<QuestManager>
                 Singleton<Character>.Instance.AddXP(finishedQuestPart.XpGain);
                 TalkArea.CheckAlphaQuestionMarks();
 
-                QuestId qid = q.Id;
                 List<QuestPart> qps = new List<QuestPart>();
                 qps.Add(finishedQuestPart);
-                MessageHub.Publish<TinyNewQuestEventMessage>(new TinyNewQuestEventMessage(qid, qps));
+                MessageHub.Publish<TinyNewQuestEventMessage>(new TinyNewQuestEventMessage(q.Id, qps));
                 Singleton<AnalyticsController>.Instance.QuestProgress((int)q.Id, finishedQuestPart.Id, Singleton<Character>.Instance.Level, QuestAnalyticEvent.Completed);
             }
             else
@@ -217,10 +216,9 @@ public class QuestManager : Singleton<QuestManager>
                 Singleton<Character>.Instance.AddGold(finishedQuestPart.CoinGain);
                 Singleton<Character>.Instance.AddXP(finishedQuestPart.XpGain);
 
-                QuestId qid = q.Id;
                 List<QuestPart> qps = new List<QuestPart>();
                 qps.Add(finishedQuestPart);
-                MessageHub.Publish<TinyNewQuestEventMessage>(new TinyNewQuestEventMessage(qid, qps));
+                MessageHub.Publish<TinyNewQuestEventMessage>(new TinyNewQuestEventMessage(q.Id, qps));
             }
         }
         return finishedQuestPart;

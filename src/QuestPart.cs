@@ -149,7 +149,6 @@ public class InformationGatherQuestPart : QuestPart
             // Brings the progress up to the count of gathered items, so a repeated check adds none.
             AddProgress(currentWorldInformation.Count - GetProgress());
             int currentCount = Singleton<Character>.Instance.GetWorldInformation(_requiredWorldInformation).Count;
-            int requriedCount = Singleton<WorldInformationManager>.Instance.GetWorldInformation(_requiredWorldInformation).Count;
             // A positive required count passes once the player holds that many; otherwise, or when
             // too few are held, every listed item must be held.
             if (_requiredCount > 0)

@@ -23,7 +23,6 @@ public static class TimeHandler
 
     public static string ToTimeString(this ObscuredInt seconds)
     {
-        var duration = DateTime.Now - DateTime.Now.AddSeconds(seconds);
         // Seconds become a DateTime counted from zero, so 90 gives "01:30" and 3725 gives "01:02"
         // as hours:minutes; a day or more counts all its hours, 90000 giving "25:00".
         var timeSpan = TimeSpan.FromSeconds(seconds);

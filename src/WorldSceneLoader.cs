@@ -91,9 +91,8 @@ public class WorldSceneLoader : MonoBehaviour
         Vector3 currentPosition = CharacterMovement.Instance.transform.position;
         foreach (Transform part in allPartsOfMap)
         {
-            Vector3 directionToTarget = part.position;
             // This is a plain distance, not a squared one. Ties keep the first child in order.
-            float dSqrToTarget = Vector3.Distance(directionToTarget, currentPosition);
+            float dSqrToTarget = Vector3.Distance(part.position, currentPosition);
             if (dSqrToTarget < closestDistance)
             {
                 closestDistance = dSqrToTarget;
