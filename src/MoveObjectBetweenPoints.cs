@@ -5,18 +5,18 @@ public class MoveObjectBetweenPoints : MonoBehaviour
     public float secondsForOneLength;
     public float movementDistance;
     public float startOffset;
-    Vector3 frometh;
-    Vector3 untoeth;
+    Vector3 startPosition;
+    Vector3 endPosition;
 
     // Use this for initialization
     void Start()
     {
-        frometh = transform.localPosition + startOffset * Vector3.up;
-        // Also moves the object up by movementDistance straight away, so untoeth starts at the
+        startPosition = transform.localPosition + startOffset * Vector3.up;
+        // Also moves the object up by movementDistance straight away, so endPosition starts at the
         // raised position.
-        untoeth = transform.localPosition = transform.localPosition + Vector3.up * movementDistance;
+        endPosition = transform.localPosition = transform.localPosition + Vector3.up * movementDistance;
     
-        untoeth += startOffset * Vector3.up;
+        endPosition += startOffset * Vector3.up;
 
     }
 
@@ -27,7 +27,7 @@ public class MoveObjectBetweenPoints : MonoBehaviour
 
         // Eases back and forth once per secondsForOneLength; going through Vector2 drops z to 0,
         // and 0.75 is added to y.
-        transform.localPosition =Vector2.Lerp(frometh, untoeth, Mathf.SmoothStep(0f, 1f, Mathf.PingPong(Time.time / secondsForOneLength, 1))) + new Vector2(0,0.75f);
+        transform.localPosition =Vector2.Lerp(startPosition, endPosition, Mathf.SmoothStep(0f, 1f, Mathf.PingPong(Time.time / secondsForOneLength, 1))) + new Vector2(0,0.75f);
 
     }
 }

@@ -27,8 +27,8 @@ public class WorldCameraRestrictWidth : MonoBehaviour {
 
         // Width divided by aspect gives the view height, and orthographic size is half of that
         // height: 10 m at aspect 1.6 gives 6.25 / 2 = 3.125.
-        float distanceInPixels = metersX / Camera.main.aspect; //1.33333f
-        return distanceInPixels / 2f;
+        float viewHeight = metersX / Camera.main.aspect; //1.33333f
+        return viewHeight / 2f;
     }
 
 	void changeCameraToFitWidth()

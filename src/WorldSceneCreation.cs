@@ -23,22 +23,22 @@ public class WorldSceneCreation : MonoBehaviour
         while (true)
         {
             GameObject parentObject = new GameObject(x + "." + y);
-            GameObject child = new GameObject(x + "." + y + "In");
-            GameObject child2 = new GameObject(x + "." + y + "Out");
-            BoxCollider2D col = child.AddComponent<BoxCollider2D>();
-            col.isTrigger = true;
+            GameObject inside = new GameObject(x + "." + y + "In");
+            GameObject outside = new GameObject(x + "." + y + "Out");
+            BoxCollider2D insideCollider = inside.AddComponent<BoxCollider2D>();
+            insideCollider.isTrigger = true;
             // The child is parented before the part moves, so its box stays centred on the part:
             // In reaches 10 units past each edge and Out 30, overlapping neighbours.
-            col.transform.parent = parentObject.transform;
-            col.size = new Vector2(width + 20, height + 20f);
+            insideCollider.transform.parent = parentObject.transform;
+            insideCollider.size = new Vector2(width + 20, height + 20f);
             // Both tags must be defined in the project or assigning them throws.
-            col.tag = "WorldPartScene";
+            insideCollider.tag = "WorldPartScene";
 
-            BoxCollider2D col2 = child2.AddComponent<BoxCollider2D>();
-            col2.isTrigger = true;
-            col2.transform.parent = parentObject.transform;
-            col2.size = new Vector2(width + 60, height + 60f);
-            col2.tag = "WorldPartSceneOut";
+            BoxCollider2D outsideCollider = outside.AddComponent<BoxCollider2D>();
+            outsideCollider.isTrigger = true;
+            outsideCollider.transform.parent = parentObject.transform;
+            outsideCollider.size = new Vector2(width + 60, height + 60f);
+            outsideCollider.tag = "WorldPartSceneOut";
             parentObject.transform.parent = GameObject.Find("WorldSceneLoader").transform;
             parentObject.transform.position = new Vector2(x * width, y * height);
             var drawComp = parentObject.AddComponent<DrawWorldPart>();
@@ -78,13 +78,13 @@ public class WorldSceneCreation : MonoBehaviour
                 partWorlds.Add(part);
             }
         }
-        foreach (var gameobject in children)
+        foreach (var placed in children)
         {
             foreach (var part in partWorlds)
             {
-                if (part.ShouldContainGameObject(gameobject.position))
+                if (part.ShouldContainGameObject(placed.position))
                 {
-                    if (gameobject.name != "Placer")
+                    if (placed.name != "Placer")
                     {
                         Debug.Log(part.name);
                         // GetSceneByName finds only loaded scenes, so the part's scene must be
@@ -93,7 +93,7 @@ public class WorldSceneCreation : MonoBehaviour
                         var go = scene.GetRootGameObjects().First();
                         // Every descendant moves on its own, so nested objects land directly under
                         // the scene root; unclaimed ones stay under Placer.
-                        gameobject.parent = go.transform;
+                        placed.parent = go.transform;
                         break;
                     }
                 }

@@ -80,22 +80,22 @@ public class WorldSceneLoader : MonoBehaviour
     {
         var mapMaster = GameObject.Find("WorldSceneLoader");
 
-        List<Transform> listaen = new List<Transform>();
+        List<Transform> partList = new List<Transform>();
         foreach (Transform child in mapMaster.transform)
         {
-            listaen.Add(child);
+            partList.Add(child);
         }
-        Transform[] allPartsOfMap = listaen.ToArray();
+        Transform[] allPartsOfMap = partList.ToArray();
         Transform bestTarget = null;
         float closestDistance = Mathf.Infinity;
         Vector3 currentPosition = CharacterMovement.Instance.transform.position;
         foreach (Transform part in allPartsOfMap)
         {
             // This is a plain distance, not a squared one. Ties keep the first child in order.
-            float dSqrToTarget = Vector3.Distance(part.position, currentPosition);
-            if (dSqrToTarget < closestDistance)
+            float distanceToTarget = Vector3.Distance(part.position, currentPosition);
+            if (distanceToTarget < closestDistance)
             {
-                closestDistance = dSqrToTarget;
+                closestDistance = distanceToTarget;
                 bestTarget = part;
             }
         }
