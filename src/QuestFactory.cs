@@ -470,8 +470,8 @@ public class QuestFactory
         if (UnityEngine.Application.isEditor)
         {
             //Make sure every quest id is different
-            var duplicates = quests.GroupBy(p => p.Id).Select(p => p.First()).ToList();
-            if (duplicates.Count != quests.Count)
+            var distinctQuests = quests.GroupBy(p => p.Id).Select(p => p.First()).ToList();
+            if (distinctQuests.Count != quests.Count)
                 throw new Exception("Duplicates ids");
             
             // Part ids must be unique across all quests, not only within one quest. Dictionary.Add
@@ -512,17 +512,17 @@ public class QuestFactory
     private static KillQuestPart GetKillQuestPart(int id, string description, EnemyEnum monsterId, 
         int amountToKill, List<WorldObjectId> TalkAfterFightWith, int xpGain = 0, int goldGain = 0)
     {
-        var obj = new KillQuestPart(id, description, monsterId, amountToKill);
+        var questPart = new KillQuestPart(id, description, monsterId, amountToKill);
         // NoneImportant entries are removed, so no placeholder ever reaches
         // WorldObjectWillTalkAfterFight. A list holding only NoneImportant becomes empty.
         TalkAfterFightWith = TalkAfterFightWith.Where(x => x != WorldObjectId.NoneImportant).ToList();
-        obj.WorldObjectWillTalkAfterFight = TalkAfterFightWith;
+        questPart.WorldObjectWillTalkAfterFight = TalkAfterFightWith;
         
         // Gold comes first here, so the swapped order against the parameter list must be kept. For
         // example, xpGain 300 and goldGain 0 become SetGoldAndXp(0, 300).
-        obj.SetGoldAndXp(goldGain, xpGain);
+        questPart.SetGoldAndXp(goldGain, xpGain);
 
-        return obj;
+        return questPart;
     }
     
     /// <summary>
@@ -530,12 +530,12 @@ public class QuestFactory
     /// </summary>
     private static TalkQuestPart GetTalkQuestPart(int id, string description, WorldObjectId talkerId, int xpGain = 0, int goldGain = 0)
     {
-        var obj = new TalkQuestPart(id, description, talkerId);
+        var questPart = new TalkQuestPart(id, description, talkerId);
         // Arguments are swapped to gold, xp as SetGoldAndXp expects. GetTalkQuestPart(215, ...,
         // 45, 25) gives 45 xp and 25 gold.
-        obj.SetGoldAndXp(goldGain, xpGain);
+        questPart.SetGoldAndXp(goldGain, xpGain);
         
-        return obj;
+        return questPart;
     }
     
     /// <summary>
@@ -543,9 +543,9 @@ public class QuestFactory
     /// </summary>
     private static TravelToQuestPart GetTravelToQuestPart(int id, string description, WorldPartId worldPartId, int xpGain = 0, int goldGain = 0)
     {
-        var obj = new TravelToQuestPart(id, description, worldPartId);
-        obj.SetGoldAndXp(goldGain, xpGain);
-        return obj;
+        var questPart = new TravelToQuestPart(id, description, worldPartId);
+        questPart.SetGoldAndXp(goldGain, xpGain);
+        return questPart;
     }
     
     /// <summary>
@@ -554,9 +554,9 @@ public class QuestFactory
     /// </summary>
     private static PillarQuestPart GetPillarQuestPart(int id, string description, WorldObjectId objectId, int xpGain = 0, int goldGain = 0)
     {
-        var obj = new PillarQuestPart(id, objectId, description);
-        obj.SetGoldAndXp(goldGain, xpGain);
-        return obj;
+        var questPart = new PillarQuestPart(id, objectId, description);
+        questPart.SetGoldAndXp(goldGain, xpGain);
+        return questPart;
     }
     
     /// <summary>
@@ -565,9 +565,9 @@ public class QuestFactory
     /// </summary>
     private static InformationGatherQuestPart GetInformationGatherQuestPart(int id, string description, WorldInformationCategory requiredCategory, int requeiredItemWeight = 0, int requeiredCount = 0, int xpGain = 0, int goldGain = 0)
     {
-        var obj = new InformationGatherQuestPart(id, description, requiredCategory, requeiredItemWeight, requeiredCount);
-        obj.SetGoldAndXp(goldGain, xpGain);
-        return obj;
+        var questPart = new InformationGatherQuestPart(id, description, requiredCategory, requeiredItemWeight, requeiredCount);
+        questPart.SetGoldAndXp(goldGain, xpGain);
+        return questPart;
     }
     
     /// <summary>
@@ -576,8 +576,8 @@ public class QuestFactory
     /// </summary>
     private static EventQuestPart GetWorldIEventQuestPart(int id, string description, WorldEventId eventId, WorldEventStatus status = WorldEventStatus.None, int xpGain = 0, int goldGain = 0)
     {
-        var obj = new EventQuestPart(id, description, eventId, status);
-        obj.SetGoldAndXp(goldGain, xpGain);
-        return obj;
+        var questPart = new EventQuestPart(id, description, eventId, status);
+        questPart.SetGoldAndXp(goldGain, xpGain);
+        return questPart;
     }
 }

@@ -180,14 +180,14 @@ public class QuestManager : Singleton<QuestManager>
             {
                 if (hideQueueMessage == false)
                 {
-                    HUDMessageQueue msg = MonoSingleton<HUDMessageQueue>.Instance;
-                    HudMessage ms = new HudMessage();
-                    ms.Message = "Quest Completed!\n" + q.Name;
-                    ms.MessageType = HudMessageType.Quest;
-                    ms.goldData = finishedQuestPart.CoinGain;
-                    ms.xpData = finishedQuestPart.XpGain;
+                    HUDMessageQueue messageQueue = MonoSingleton<HUDMessageQueue>.Instance;
+                    HudMessage message = new HudMessage();
+                    message.Message = "Quest Completed!\n" + q.Name;
+                    message.MessageType = HudMessageType.Quest;
+                    message.goldData = finishedQuestPart.CoinGain;
+                    message.xpData = finishedQuestPart.XpGain;
 
-                    msg.AddMessage(ms);
+                    messageQueue.AddMessage(message);
                 }
                 Singleton<Character>.Instance.AddGold(finishedQuestPart.CoinGain);
                 Singleton<Character>.Instance.AddXP(finishedQuestPart.XpGain);
@@ -204,13 +204,13 @@ public class QuestManager : Singleton<QuestManager>
                 // notice and send no Updated analytics.
                 if (hideQueueMessage == false && q.HideInQuestMenu == false)
                 {
-                    HUDMessageQueue msg = MonoSingleton<HUDMessageQueue>.Instance;
-                    HudMessage ms = new HudMessage();
-                    ms.Message = "Quest Updated!\n" + q.Name;
-                    ms.MessageType = HudMessageType.Quest;
-                    ms.goldData = finishedQuestPart.CoinGain;
-                    ms.xpData = finishedQuestPart.XpGain;
-                    msg.AddMessage(ms);
+                    HUDMessageQueue messageQueue = MonoSingleton<HUDMessageQueue>.Instance;
+                    HudMessage message = new HudMessage();
+                    message.Message = "Quest Updated!\n" + q.Name;
+                    message.MessageType = HudMessageType.Quest;
+                    message.goldData = finishedQuestPart.CoinGain;
+                    message.xpData = finishedQuestPart.XpGain;
+                    messageQueue.AddMessage(message);
                     Singleton<AnalyticsController>.Instance.QuestProgress((int)q.Id, finishedQuestPart.Id, Singleton<Character>.Instance.Level, QuestAnalyticEvent.Updated);
                 }
                 Singleton<Character>.Instance.AddGold(finishedQuestPart.CoinGain);
@@ -229,7 +229,7 @@ public class QuestManager : Singleton<QuestManager>
     /// </summary>
     public int GetNumberOfFinishedQuestsSegments()
     {
-        int finsihedQuests = 0;
+        int finishedParts = 0;
         foreach (Quest q in questList)
         {
             foreach (QuestSegment qs in q.GetQuestSegments())
@@ -238,12 +238,12 @@ public class QuestManager : Singleton<QuestManager>
                 {
                     if (qp.Status == QuestStatus.Finished)
                     {
-                        finsihedQuests++;
+                        finishedParts++;
                     }
                 }
             }
         }
-        return finsihedQuests;
+        return finishedParts;
     }
     private void CheckForDepententQuests(int questPartId)
     {
@@ -256,10 +256,10 @@ public class QuestManager : Singleton<QuestManager>
             RemoveQuest(QuestId.PackageForGrandma);
         }
     }
-    private void RemoveQuest(QuestId questPartId)
+    private void RemoveQuest(QuestId questId)
     {
         // GetQuest throws if the id is not present.
-        Quest q = GetQuest(questPartId);
+        Quest q = GetQuest(questId);
         foreach (QuestSegment qs in q.GetQuestSegments())
         {
             // NotStarted parts are not Active, so SetQuestPartFinished only logs for them and they

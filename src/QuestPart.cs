@@ -28,9 +28,9 @@ public class QuestPart
     /// <summary>
     /// Every call saves, so repeated small increments each cost a full save.
     /// </summary>
-    public void AddProgress(int newValue)
+    public void AddProgress(int amount)
     {
-        Progress = Progress + newValue;
+        Progress = Progress + amount;
         PersistenceManager.SaveData();
     }
 
@@ -282,9 +282,9 @@ public class TravelToQuestPart : QuestPart
     {
         WorldPartToTravelTo = worldPartToTravelTo;
     }
-    public TravelToQuestPart(int id, string description, WorldObjectId worldPartToTravelTo) : base(id, description)
+    public TravelToQuestPart(int id, string description, WorldObjectId worldObjectToTravelTo) : base(id, description)
     {
-        WorldObjectToTravelTo = worldPartToTravelTo;
+        WorldObjectToTravelTo = worldObjectToTravelTo;
     }
 
     public override bool CheckIfPlayerFinishedAQuest(QuestCheck questCheck)

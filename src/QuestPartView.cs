@@ -35,11 +35,11 @@ public class QuestPartView : PartialView
 		// OrderByDescending on a bool sorts true before false and the sort is stable.
 		activeQuests = activeQuests.OrderByDescending (x => x.Id == QuestId.Chat).ToList();
         SetQuests(activeQuests);
-		VampireView vv = MonoSingleton<ViewManager>.Instance.AccessView(ViewType.Vampire) as VampireView;
+		VampireView vampireView = MonoSingleton<ViewManager>.Instance.AccessView(ViewType.Vampire) as VampireView;
         
 		// In the tutorial the Thirst quest is selected on the first grid row. This assumes the
 		// grid has at least one child, and that child is Chat when Chat is active.
-		if (vv.IsTutorial) {
+		if (vampireView.IsTutorial) {
 			var q = Singleton<QuestManager>.Instance.GetQuest(QuestId.Thirst);
             SetActiveQuest(q, questGrid.GetChild(0).GetComponentInChildren<UIButton>());
         }
@@ -103,7 +103,7 @@ public class QuestPartView : PartialView
         activeQuestButton = button;
         activeQuestButton.normalSprite = "quest selected";
         activeQuestButton.transform.parent.Find("Things").gameObject.SetActive(true);
-        int done = 0;
+        int nextPartIndex = 0;
         string questText = string.Empty;
         QuestSegment firstSegment = q.GetFirstActiveQuestSegment();
         // A quest with no active segment stays highlighted but leaves the header and text as they
@@ -121,9 +121,9 @@ public class QuestPartView : PartialView
 
         foreach (QuestPart part in parts) {
 
-            // done is the index of the next part, so parts[done] below is the part after the
+            // Raised first, so parts[nextPartIndex] below is the part after the
             // current one.
-            done++;
+            nextPartIndex++;
 
             if (part.Status == QuestStatus.Finished) {
                 questText += "-[s]" + part.Description + "[/s]\n";
@@ -134,8 +134,8 @@ public class QuestPartView : PartialView
             // In a pick-one segment, --OR-- goes between parts but not after the last part, and
             // not before a part with no description. With three described parts you get A, OR, B,
             // OR, C.
-            if (part.Segment.CanOnlyDoOnePart && done < q.GetFirstActiveQuestSegment().parts.Count &&
-                !(string.IsNullOrEmpty(parts[done].Description))) {
+            if (part.Segment.CanOnlyDoOnePart && nextPartIndex < q.GetFirstActiveQuestSegment().parts.Count &&
+                !(string.IsNullOrEmpty(parts[nextPartIndex].Description))) {
                 questText += ("      --OR--\n");
             }
         }

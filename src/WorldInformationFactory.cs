@@ -67,8 +67,8 @@ public class WorldInformationFactory
         {
             // Keeping only the first item of each id group gives the count of distinct ids; a
             // shorter list means at least one id repeats.
-            var list = worldinformation.GroupBy(p => p.Id).Select(p => p.First()).ToList();
-            if(list.Count != worldinformation.Count)
+            var distinctInformation = worldinformation.GroupBy(p => p.Id).Select(p => p.First()).ToList();
+            if(distinctInformation.Count != worldinformation.Count)
             {
                 throw new System.Exception("Duplicates ids");
             }
