@@ -53,9 +53,9 @@ public class MapView : View {
         this.scrollpanel.transform.localPosition = new Vector3(cp.x * this.offsetXPanning, cp.y * this.offsetYPanning);
 
 
-        foreach (Transform transform in this.locations.transform)
+        foreach (Transform child in this.locations.transform)
         {
-            Location location = transform.GetComponent<Location>();
+            Location location = child.GetComponent<Location>();
             if (location != null)
             {
                 location.Setup();

@@ -16,28 +16,28 @@ public class ParticleSequence : AnimationSequence
     public override IEnumerator PlaySequence(SequenceJumper sequenceJumper)
     {
         // A new instance is made on every play, and this step never destroys it.
-        GameObject ps = Object.Instantiate(particlesPrefab);
+        GameObject particlesObject = Object.Instantiate(particlesPrefab);
 
-        ps.transform.position = this.position;
-        ParticleSystem pss = ps.GetComponent<ParticleSystem>();
-        pss = ps.GetComponent<ParticleSystem>();
+        particlesObject.transform.position = this.position;
+        ParticleSystem particles = particlesObject.GetComponent<ParticleSystem>();
+        particles = particlesObject.GetComponent<ParticleSystem>();
 
         // On the character, the spawn point is the character's position plus OnCharacterOffset;
         // otherwise it is the position field.
         if (IsOnCharacter)
         {
-            ps.transform.position = MonoSingleton<CharacterMovement>.Instance.transform.position;
-            ps.transform.position = ps.transform.position + OnCharacterOffset;
+            particlesObject.transform.position = MonoSingleton<CharacterMovement>.Instance.transform.position;
+            particlesObject.transform.position = particlesObject.transform.position + OnCharacterOffset;
         }
         else
         {
-            ps.transform.position = position;
+            particlesObject.transform.position = position;
         }
 
         // A prefab without a ParticleSystem is still placed but not played.
-        if (pss != null)
+        if (particles != null)
         {
-            pss.Play();
+            particles.Play();
         }
         sequenceDone = true;
 

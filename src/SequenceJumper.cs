@@ -10,8 +10,8 @@ public class SequenceJumper
 
     public List<int> indexesPlayed = new List<int>();
 
-    internal void AddSequencePlayed(int indexToJumpTo)
+    internal void AddSequencePlayed(int indexPlayed)
     {
-        indexesPlayed.Add(indexToJumpTo);
+        indexesPlayed.Add(indexPlayed);
     }
 }
