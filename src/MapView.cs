@@ -53,9 +53,9 @@ public class MapView : View {
         this.scrollpanel.transform.localPosition = new Vector3(cp.x * this.offsetXPanning, cp.y * this.offsetYPanning);
 
 
-        foreach (Transform transform in this.locations.transform)
+        foreach (Transform child in this.locations.transform)
         {
-            Location location = transform.GetComponent<Location>();
+            Location location = child.GetComponent<Location>();
             if (location != null)
             {
                 location.Setup();
@@ -75,13 +75,12 @@ public class MapView : View {
     {
         var mapLocations = new List<string>();
         
-        foreach (var loc in locations.transform)
+        foreach (Transform location in locations.transform)
         {
-            var t = (Transform)loc;
             // activeInHierarchy leaves out the locations that Setup has hidden.
-            if (t.gameObject.activeInHierarchy)
+            if (location.gameObject.activeInHierarchy)
             {
-                mapLocations.Add(t.name);
+                mapLocations.Add(location.name);
             }
         }
         return mapLocations;

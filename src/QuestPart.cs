@@ -28,9 +28,9 @@ public class QuestPart
     /// <summary>
     /// Every call saves, so repeated small increments each cost a full save.
     /// </summary>
-    public void AddProgress(int newValue)
+    public void AddProgress(int amount)
     {
-        Progress = Progress + newValue;
+        Progress = Progress + amount;
         PersistenceManager.SaveData();
     }
 
@@ -149,7 +149,6 @@ public class InformationGatherQuestPart : QuestPart
             // Brings the progress up to the count of gathered items, so a repeated check adds none.
             AddProgress(currentWorldInformation.Count - GetProgress());
             int currentCount = Singleton<Character>.Instance.GetWorldInformation(_requiredWorldInformation).Count;
-            int requriedCount = Singleton<WorldInformationManager>.Instance.GetWorldInformation(_requiredWorldInformation).Count;
             // A positive required count passes once the player holds that many; otherwise, or when
             // too few are held, every listed item must be held.
             if (_requiredCount > 0)
@@ -210,7 +209,7 @@ public class KillQuestPart : QuestPart
     {
         // Progress grows by the kill count only when the killed list holds this monster; the
         // threshold test below still runs on any check.
-        if (questCheck.MonsterKilledId.Any(x => (int)x == (int)MonsterId))
+        if (questCheck.MonsterKilledId.Any(x => x == (int)MonsterId))
         {
             AddProgress(questCheck.AmountOfMonstersKilled);
         }
@@ -283,9 +282,9 @@ public class TravelToQuestPart : QuestPart
     {
         WorldPartToTravelTo = worldPartToTravelTo;
     }
-    public TravelToQuestPart(int id, string description, WorldObjectId worldPartToTravelTo) : base(id, description)
+    public TravelToQuestPart(int id, string description, WorldObjectId worldObjectToTravelTo) : base(id, description)
     {
-        WorldObjectToTravelTo = worldPartToTravelTo;
+        WorldObjectToTravelTo = worldObjectToTravelTo;
     }
 
     public override bool CheckIfPlayerFinishedAQuest(QuestCheck questCheck)
