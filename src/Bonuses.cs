@@ -357,7 +357,7 @@ public class ItemBonusHealth : ItemBonus
 
     public override void SetBonusFromItemTool(float value)
     {
-        HealthBonus = (float)value;
+        HealthBonus = value;
     }
 
     public override float GetBonusValue()

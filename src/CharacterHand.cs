@@ -36,8 +36,8 @@ public class CharacterHand : MonoBehaviour
 
         // Two separate instances are made from one prefab: one in the hand, and a detached copy.
         // Only the one in the hand is tracked as handheldInScene.
-        var item = Instantiate(Resources.Load(getPrefabstringFromHandheld(handHeld)) as GameObject, this.transform, false) as GameObject;
-        var detachedItem = Instantiate(Resources.Load(getPrefabstringFromHandheld(handHeld)) as GameObject, this.detachedTransform, false) as GameObject;
+        var item = Instantiate(Resources.Load(getPrefabstringFromHandheld(handHeld)) as GameObject, this.transform, false);
+        var detachedItem = Instantiate(Resources.Load(getPrefabstringFromHandheld(handHeld)) as GameObject, this.detachedTransform, false);
 
         this.handheldInScene = item.GetComponent<HandHeldInScene>();
 

@@ -101,7 +101,7 @@ public class CharacterPartView : PartialView
         this.xpBar.value = xpInTheLevel / (float)xpDiffBetweenLevels;
         // Health is cast to int before dividing, so any fractional part is dropped from the bar.
         this.healthBar.value = (int)Singleton<Character>.Instance.Health /(float) Singleton<Character>.Instance.MaxHealth;
-        this.weightBar.value = Singleton<Character>.Instance.CurrentEquipmentWeight / (float)Singleton<Character>.Instance.MaxEquipmentWeight;
+        this.weightBar.value = Singleton<Character>.Instance.CurrentEquipmentWeight / Singleton<Character>.Instance.MaxEquipmentWeight;
 
         SetWeight(weightLabel, weightPeneltyLabel, weightSprite);
     }
@@ -194,7 +194,7 @@ public class CharacterPartView : PartialView
     public static void SetWeight(UILabel weightLabel, UILabel weightPeneltyLabel, UISprite weightSprite)
     {
 
-        weightLabel.text = Singleton<Character>.Instance.CurrentEquipmentWeight + "/" + (float)Singleton<Character>.Instance.MaxEquipmentWeight;
+        weightLabel.text = Singleton<Character>.Instance.CurrentEquipmentWeight + "/" + Singleton<Character>.Instance.MaxEquipmentWeight;
         string weightText = string.Empty;
 
         // A penalty factor of 1 means no penalty, so no text is shown.

@@ -36,7 +36,7 @@ public class HandHeldAction
         }
         else
         {
-			calculatedValue = ((float)hh.DamagePer10SP) * (((float)StaminaCost) / 10f) * DamageModifier;
+			calculatedValue = ((float)hh.DamagePer10SP) * (StaminaCost / 10f) * DamageModifier;
 		}
 		if (BattleActClass == BattleActClass.Punch)
 		{

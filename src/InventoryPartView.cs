@@ -197,7 +197,7 @@ public class InventoryPartView : PartialView
 
     public GUIItem CreateGuiItem(GameObject slot)
     {
-        GameObject sprite = GameObject.Instantiate(guiItemPrefab) as GameObject;
+        GameObject sprite = GameObject.Instantiate(guiItemPrefab);
         GUIItem item = sprite.GetComponent<GUIItem>();
         
         // Parents to the slot and copies its world position, so the item sits on the slot centre.

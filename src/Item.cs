@@ -36,8 +36,8 @@ public class Item : ICloneable
                 tempCost = 0;
                 // Armor weighs most: 10 armor contributes about 83.
                 tempCost += (float) Math.Pow(Armor, 1.92f);
-                tempCost += ((int)Bonuses.Count * (int)ItemLevel * (float)GetItemBonusModifier());
-                tempCost += (Resistances.Sum(x => (float)x.Amount) * 1.5f);
+                tempCost += (Bonuses.Count * (int)ItemLevel * (float)GetItemBonusModifier());
+                tempCost += (Resistances.Sum(x => x.Amount) * 1.5f);
                 tempCost += ItemSpecificValue();
                 tempCost *= WeightModifier();
 
@@ -133,7 +133,7 @@ public class Item : ICloneable
         public bool HasAnyResistanceValues()
         {
             // Any resistance with a positive amount counts.
-            return (Resistances != null && Resistances.Count > 0 && Resistances.Any(x => (float)x.Amount > 0f));
+            return (Resistances != null && Resistances.Count > 0 && Resistances.Any(x => x.Amount > 0f));
         }
 
         public bool IsGenderDependant()
@@ -200,7 +200,7 @@ public class Item : ICloneable
             // missing.
             this.PrimaryType = H.ParseEnum<PrimaryType>(data["ItemType"].str);
             this.Armor = H.GetJsonInt(data, "armor", 0);
-            this.Weight = (float)H.GetJsonFloat(data, "weight", 0);
+            this.Weight = H.GetJsonFloat(data, "weight", 0);
             this.ItemLevel = H.GetJsonInt(data, "itemLevel", 0);
 			this.Rarity = H.ParseEnum<ItemRarity>(H.GetJsonString(data, "rarity", "0"));
             if (data.keys.Contains("bonuses"))

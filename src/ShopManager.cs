@@ -15,8 +15,8 @@ public class ShopManager : Singleton<ShopManager> {
     public void LoadStore(List<PersistenceStore> storesToLoad) {
         foreach (PersistenceStore store in storesToLoad) {
             Store newStore = new Store();
-            newStore.lastLevelChange = (ObscuredInt)store.lastLevelChange;
-            newStore.lastQuestChange = (ObscuredInt)store.lastQuestChange;
+            newStore.lastLevelChange = store.lastLevelChange;
+            newStore.lastQuestChange = store.lastQuestChange;
             foreach (PersistenceItem item in store.items) {
                 // Items are looked up by ID, so the saved store keeps only each item's identity.
                 var storeItem = Singleton<ItemRepository>.Instance.GetItem(item.Id);
