@@ -120,14 +120,12 @@ public class CharacterEquipment : Singleton<CharacterEquipment>
 	/// </summary>
 	private HandHeld GetWeaponRightHand()
 	{
-		HandHeld handheld = (HandHeld) GetEquipedItem(ItemSlotType.HandRight);
-		return handheld;
+		return (HandHeld) GetEquipedItem(ItemSlotType.HandRight);
 	}
 
 	private HandHeld GetWeaponLeftHand()
 	{
-		HandHeld handheld = (HandHeld) GetEquipedItem(ItemSlotType.HandLeft);
-		return handheld;
+		return (HandHeld) GetEquipedItem(ItemSlotType.HandLeft);
 	}
 
 	public bool HasAnythingEquipped(ItemSlotType where)

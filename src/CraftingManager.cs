@@ -194,7 +194,6 @@ public class CraftingManager : MonoSingleton<CraftingManager> {
 
     public void AddCraft(ChooseRecepitButton craftButton) {
         Craft craft = new Craft();
-        DateTime time = DateTime.UtcNow;
         // Needs a slot chosen through PressCraftButton; activeCraftingObject is null otherwise.
         CraftPresentation presentation = craftPresentations[this.activeCraftingObject.craftButtonId];
         if (presentation.craft != null) {

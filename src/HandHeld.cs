@@ -67,7 +67,7 @@ public class HandHeld : Item
 	public void createHandHeldDefaultAction()
 		{
 			var firstStandardAction = actions[0];
-			var defaultAction = new HandHeldAction
+			this.defaultAction = new HandHeldAction
 			{ 
 				ActionName = Name,
 				BattleActClass = firstStandardAction.BattleActClass,
@@ -76,7 +76,6 @@ public class HandHeld : Item
 				DamageType = firstStandardAction.DamageType,
 				isDefaultAction = true 				
 			};
-			this.defaultAction = defaultAction;
 		}
 
 		public override void LoadFromJson(JSONObject data)

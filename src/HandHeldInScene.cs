@@ -88,11 +88,10 @@ public class HandHeldInScene : MonoBehaviour {
         {
             defaultMaterial = new Material(Shader.Find("Sprites/Default")); //this is the default shader for 2d objects
         }
-        Material m = defaultMaterial;
         SpriteRenderer[] renders = transform.GetComponentsInChildren<SpriteRenderer>();
         foreach (SpriteRenderer rend in renders)
         {
-            rend.material = m;
+            rend.material = defaultMaterial;
         }
     }
 }

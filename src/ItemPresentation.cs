@@ -65,9 +65,7 @@ public class ItemPresentation {
     }
 
     private string GetArmorString() {
-        string presentation = string.Empty;
-        presentation = "Armor: " + item.Armor;
-        return presentation;
+        return "Armor: " + item.Armor;
     }
 
     private string GetWeaponString() {
