@@ -46,7 +46,7 @@ public class CraftPresentation {
         }
         // 10000000 ticks is one second, so a craft counts as done one second before its finish
         // time.
-        if(craft.FinishTime - 10000000 < System.DateTime.UtcNow.Ticks) {
+        if(craft.FinishTime - System.TimeSpan.TicksPerSecond < System.DateTime.UtcNow.Ticks) {
             this.doneButtons.SetActive(true);
             this.isDone = true;
             timeLabel.text = "Done!";

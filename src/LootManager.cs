@@ -89,7 +89,7 @@ public class LootManager : Singleton<LootManager> {
     List<Item> DoFightSpecialItems(EnemyData enemyData) {
         List<Item> returningItems = new List<Item>();
         // Enemy 999 always drops item 4, when it exists.
-        if (enemyData.enemyId == 999) {
+        if (enemyData.enemyId == (int)EnemyEnum.STARTINGRAT) {
             var questItem = Singleton<ItemRepository>.Instance.GetItem(4);
             if (questItem != null)
                 returningItems.Add(questItem);
