@@ -3,7 +3,7 @@ using UnityEngine;
 public class LegArmor : Item {
 
     public LegArmor() {
-        PrimaryType = global::PrimaryType.LegArmor;
+        PrimaryType = PrimaryType.LegArmor;
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public class Necklace : Item {
 
     public Necklace() {
-        PrimaryType = global::PrimaryType.Necklace;
+        PrimaryType = PrimaryType.Necklace;
     }
     
     /// <summary>

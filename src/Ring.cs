@@ -4,7 +4,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public class Ring : Item {
 
     public Ring() {
-        PrimaryType = global::PrimaryType.Ring;
+        PrimaryType = PrimaryType.Ring;
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ public class UsableItem : Item
 {
     public UsableItem()
     {
-        PrimaryType = global::PrimaryType.UsableItem;
+        PrimaryType = PrimaryType.UsableItem;
         // Runs after the base constructor, so Prefab takes whatever Name holds at that point, not
         // a name loaded later.
         Prefab = Name;
