@@ -158,9 +158,9 @@ public class CharacterEquipment : Singleton<CharacterEquipment>
 	public int GetTotalArmorPoints()
 	{
 		int armorPts = 0;
-		foreach (ItemSlot item in slots)
+		foreach (ItemSlot slot in slots)
 		{
-			Item currentItem = item.EquipedItem;
+			Item currentItem = slot.EquipedItem;
 			if (currentItem == null)
 			{
 				continue;
@@ -181,11 +181,11 @@ public class CharacterEquipment : Singleton<CharacterEquipment>
 
 	public int GetTotalResistancePoints(DamageType damageType)
 	{
-		var armorPts = 0;
-		foreach (ItemSlot item in slots)
+		var resistancePts = 0;
+		foreach (ItemSlot slot in slots)
 		{
 
-			Item currentItem = item.EquipedItem;
+			Item currentItem = slot.EquipedItem;
 			if (currentItem == null)
 			{
 				continue;
@@ -196,18 +196,18 @@ public class CharacterEquipment : Singleton<CharacterEquipment>
 			Resistance res = currentItem.Resistances.FirstOrDefault(x => x.DamageType == damageType);
 
 			if (res != null)
-				armorPts += (int)res.Amount;
+				resistancePts += (int)res.Amount;
 
 		}
-		return armorPts;
+		return resistancePts;
 	}
 
 	public float GetEquippedGearWeight()
 	{
 		var equippedWeight = 0f;
-		foreach (ItemSlot item in slots)
+		foreach (ItemSlot slot in slots)
 		{
-			Item currentItem = item.EquipedItem;
+			Item currentItem = slot.EquipedItem;
 			if (currentItem == null)
 			{
 				continue;
@@ -283,8 +283,8 @@ public class CharacterEquipment : Singleton<CharacterEquipment>
 	/// </summary>
 	public void DeEquipItem(Item item)
 	{
-		IEnumerable<ItemSlot> itemsLoaded = slots.Where(x => x.EquipedItem == item);
-		ItemSlot itemSlot = itemsLoaded.FirstOrDefault();
+		IEnumerable<ItemSlot> slotsHoldingItem = slots.Where(x => x.EquipedItem == item);
+		ItemSlot itemSlot = slotsHoldingItem.FirstOrDefault();
 		if (itemSlot != null)
 		{
 			itemSlot.EquipedItem = null;

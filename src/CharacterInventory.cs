@@ -218,14 +218,14 @@ public class CharacterInventory : Singleton<CharacterInventory>
 	{
 		foreach (var item in characterItems)
 		{
-			var i = ItemRepository.Instance.GetItem(item.Id);
+			var loadedItem = ItemRepository.Instance.GetItem(item.Id);
 			// Zero means the item was not in any slot.
 			if (item.equipiedSlot != 0)
 			{
-				CharacterEquipment.Instance.EquipItem(i, (ItemSlotType)item.equipiedSlot);
+				CharacterEquipment.Instance.EquipItem(loadedItem, (ItemSlotType)item.equipiedSlot);
 			}
-			i.InventorySlotPlace = item.InventorySlotPlace;
-			this.TryAddItem(i);
+			loadedItem.InventorySlotPlace = item.InventorySlotPlace;
+			this.TryAddItem(loadedItem);
 		}
 	}
 }
