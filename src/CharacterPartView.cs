@@ -219,8 +219,8 @@ public class CharacterPartView : PartialView
             if (Singleton<Character>.Instance.EquipLoad == EquipLoad.Overwhelmed)
             {
                 // When overwhelmed, half of focus regen is shown as lost, e.g. regen 4 gives "-2".
-                float resistancePenalty = Singleton<Character>.Instance.FocusRegen * 0.5f;
-                weightText += "\nFocus Regen:\n-" + resistancePenalty;
+                float focusRegenPenalty = Singleton<Character>.Instance.FocusRegen * 0.5f;
+                weightText += "\nFocus Regen:\n-" + focusRegenPenalty;
             }
 
         }

@@ -104,9 +104,8 @@ public class CraftingManager : MonoSingleton<CraftingManager> {
     }
 
     private void UpdateCrafting() {
-        // Set when any checked slot is empty, not only when all are; this drives the exclamation
-        // mark.
-        bool allCraftsAreEmpty = false;
+        // Set when any checked slot is empty; this drives the exclamation mark.
+        bool someCraftIsEmpty = false;
         bool someCraftsIsDone = false;
         int i = 1;
         foreach (var craftPresentation in craftPresentations) {
@@ -124,12 +123,12 @@ public class CraftingManager : MonoSingleton<CraftingManager> {
                 }
             }
             else {
-                allCraftsAreEmpty = true;
+                someCraftIsEmpty = true;
             }
             i++;
         }
 
-        if (allCraftsAreEmpty) {
+        if (someCraftIsEmpty) {
             this.exlamationSprite.gameObject.SetActive(true);
             potionTexture.alpha = 0.25f;
             this.potionTexture.gameObject.transform.localPosition = new Vector3(8.3f, -1.1f, 0.0f);
@@ -192,7 +191,7 @@ public class CraftingManager : MonoSingleton<CraftingManager> {
         }
     }
 
-    public void AddCraft(ChooseRecepitButton craftButton) {
+    public void AddCraft(ChooseRecepitButton recipeButton) {
         Craft craft = new Craft();
         // Needs a slot chosen through PressCraftButton; activeCraftingObject is null otherwise.
         CraftPresentation presentation = craftPresentations[this.activeCraftingObject.craftButtonId];
@@ -200,10 +199,10 @@ public class CraftingManager : MonoSingleton<CraftingManager> {
             return;
         }
         // Stored as a UTC absolute time, so brewing continues while the game is closed.
-        craft.FinishTime = DateTime.UtcNow.AddSeconds(craftButton.secondsToCraft).Ticks;
+        craft.FinishTime = DateTime.UtcNow.AddSeconds(recipeButton.secondsToCraft).Ticks;
         craft.Index = presentation.Index;
         presentation.craft = craft;
-        ObscuredInt itemID = craftButton.GetComponent<ChooseRecepitButton>().itemId;
+        ObscuredInt itemID = recipeButton.GetComponent<ChooseRecepitButton>().itemId;
         craft.ItemId = itemID;
         presentation.SetPresentation(itemID);
         Singleton<Character>.Instance.AddCraft(craft);

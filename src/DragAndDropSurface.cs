@@ -26,8 +26,8 @@ public class DragAndDropSurface : MonoBehaviour
 		// enabled.
 		if (inventoryManager == null)
 		{
-			VampireView viewManager = MonoSingleton<ViewManager>.Instance.AccessView(ViewType.Vampire) as VampireView;
-			inventoryManager = viewManager.inventoryPartView;
+			VampireView vampireView = MonoSingleton<ViewManager>.Instance.AccessView(ViewType.Vampire) as VampireView;
+			inventoryManager = vampireView.inventoryPartView;
 		}
 		if (itemSurfaceType == PrimaryType.None)
 		{
@@ -42,8 +42,8 @@ public class DragAndDropSurface : MonoBehaviour
 		GUIItem guiItem = transform.GetComponentInChildren<GUIItem>();
 		if (guiItem == null)
 		{
-			VampireView viewManager = MonoSingleton<ViewManager>.Instance.AccessView(ViewType.Vampire) as VampireView;
-			guiItem = viewManager.inventoryPartView.CreateGuiItem(gameObject);
+			VampireView vampireView = MonoSingleton<ViewManager>.Instance.AccessView(ViewType.Vampire) as VampireView;
+			guiItem = vampireView.inventoryPartView.CreateGuiItem(gameObject);
 			guiItem.SetGuiItem(item, this);
 		}
 

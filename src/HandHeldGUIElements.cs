@@ -47,14 +47,14 @@ public class HandHeldGUIElements : MonoBehaviour
 	public void setHandHeldActions(HandHeld hh, bool justThrewRight = false)
 	{
 		// Indices of slots that got an action, so the final loop hides the rest.
-		var list = new List<int>();
+		var filledSlots = new List<int>();
 		if (hh == null)
 		{
 			// Unarmed shows one Punch in the first slot. A second fist, built with its default
 			// action, feeds the attack button.
 			var punch = getPunchHandHeld();
 			bindHandHeldActionToGUI(punch, punch.actions[0], GUIElements[0]);
-			list.Add(0);
+			filledSlots.Add(0);
 			var fistHH = getPunchHandHeld(true);
 			setDefaultWeaponAction(fistHH, attackLabelDamage, justThrewRight);
 
@@ -68,9 +68,9 @@ public class HandHeldGUIElements : MonoBehaviour
 				{
 					bindHandHeldActionToGUI(hh, hh.actions[i], GUIElements[i]);
 				}
-				if (!list.Contains(i))
+				if (!filledSlots.Contains(i))
 				{
-					list.Add(i);
+					filledSlots.Add(i);
 				}
 			}
 			setDefaultWeaponAction(hh, attackLabelDamage, justThrewRight);
@@ -78,7 +78,7 @@ public class HandHeldGUIElements : MonoBehaviour
 
 		for (int i = 0; i < numberOfHHActions; i++)
 		{
-			if (!list.Contains(i))
+			if (!filledSlots.Contains(i))
 			{
 				GUIElements[i].handHeldActionButton.gameObject.SetActive(false);
 			}
@@ -125,21 +125,21 @@ public class HandHeldGUIElements : MonoBehaviour
 		}
 		else
 		{
-			var hhLeft = Singleton<CharacterEquipment>.Instance.GetEquipedItem(ItemSlotType.HandRight) as HandHeld;
+			var hhRight = Singleton<CharacterEquipment>.Instance.GetEquipedItem(ItemSlotType.HandRight) as HandHeld;
 			// After justThrewRightWeapon the right-hand item is ignored and a fist is used.
-			if (hhLeft == null || justThrewRightWeapon)
+			if (hhRight == null || justThrewRightWeapon)
 			{
-				hhLeft = getPunchHandHeld(true);
+				hhRight = getPunchHandHeld(true);
 			}
 
-			primarySprite.mainTexture = GetTextureFromHandHeld(hhLeft);
+			primarySprite.mainTexture = GetTextureFromHandHeld(hhRight);
 
             secondarySprite.mainTexture = GetTextureFromHandHeld(hh);
 
             costLabel.text = GameConstants.SPCostDualStrike.ToString();
             // Dual damage adds both default ranges: 2-3 plus 4-6 gives "6-9 DMG".
-            int minDmg = hh.defaultAction.GetMinDamage(hh) + hhLeft.defaultAction.GetMinDamage(hhLeft);
-			int maxDmg = hh.defaultAction.GetMaxDamage(hh) + hhLeft.defaultAction.GetMaxDamage(hhLeft);
+            int minDmg = hh.defaultAction.GetMinDamage(hh) + hhRight.defaultAction.GetMinDamage(hhRight);
+			int maxDmg = hh.defaultAction.GetMaxDamage(hh) + hhRight.defaultAction.GetMaxDamage(hhRight);
 			if (minDmg == maxDmg)
 			{
 				attackLabelDamage.text = maxDmg + " DMG";
@@ -149,9 +149,9 @@ public class HandHeldGUIElements : MonoBehaviour
 				attackLabelDamage.text = minDmg + "-" + maxDmg + " DMG";
 			}
 
-			var primaryBattleAct = (BattleAct)gameObject.AddComponent(Type.GetType(hhLeft.defaultAction.BattleActClass.ToString()));
-			primaryBattleAct.handHeld = hhLeft;
-			primaryBattleAct.handHeldAction = hhLeft.defaultAction;
+			var primaryBattleAct = (BattleAct)gameObject.AddComponent(Type.GetType(hhRight.defaultAction.BattleActClass.ToString()));
+			primaryBattleAct.handHeld = hhRight;
+			primaryBattleAct.handHeldAction = hhRight.defaultAction;
 			primaryBattleAct.inHand = HeldInHand.Right;
 
 			attackButton.onClick.Clear();

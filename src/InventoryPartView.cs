@@ -197,8 +197,8 @@ public class InventoryPartView : PartialView
 
     public GUIItem CreateGuiItem(GameObject slot)
     {
-        GameObject sprite = GameObject.Instantiate(guiItemPrefab);
-        GUIItem item = sprite.GetComponent<GUIItem>();
+        GameObject guiItemObject = GameObject.Instantiate(guiItemPrefab);
+        GUIItem item = guiItemObject.GetComponent<GUIItem>();
         
         // Parents to the slot and copies its world position, so the item sits on the slot centre.
         item.transform.parent = slot.transform;
@@ -260,12 +260,12 @@ public class InventoryPartView : PartialView
         }
         else if (item.PrimaryType == PrimaryType.HandHeld)
         {
-            HandHeld i = item as HandHeld;
-            if (i.heldInHand == HeldInHand.Left)
+            HandHeld handHeld = item as HandHeld;
+            if (handHeld.heldInHand == HeldInHand.Left)
             {
                 SetHiglightSprite(equipAreaWeaponLeft, item.PrimaryType);
             }
-            else if (i.heldInHand == HeldInHand.Right || vampireView.IsTutorial)
+            else if (handHeld.heldInHand == HeldInHand.Right || vampireView.IsTutorial)
             {
                 SetHiglightSprite(equipAreaWeaponRight, item.PrimaryType);
             }
