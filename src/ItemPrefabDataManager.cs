@@ -137,7 +137,7 @@ public class ItemPrefabDataManager : MonoBehaviour
     public List<int> extractNumbersFromFiles(List<string> names) {
         // Takes the first run of digits in each name, so "chest_0007_f" gives 7, and removes
         // duplicates. A name with no digits makes int.Parse throw a FormatException.
-        return (from nbr in names select int.Parse(Regex.Match(nbr, @"\d+").Value)).Distinct().ToList(); 
+        return (from spriteName in names select int.Parse(Regex.Match(spriteName, @"\d+").Value)).Distinct().ToList(); 
     }
 
     public IEnumerator processAllPrefabData() {

@@ -15,20 +15,20 @@ public class LootManager : Singleton<LootManager> {
         List<Item> newItems = new List<Item>();
         if (enemyData == null || enemyData.Count == 0)
             return newItems;
-        var number = UnityEngine.Random.Range(0, 100);
+        var roll = UnityEngine.Random.Range(0, 100);
         var amountOfItems = 0;
 
         // The drop bonus shifts the roll upward; a roll of 50 with a bonus of 10 moves from zero
         // items to one.
-        number += Singleton<Character>.Instance.ItemDropRateBonus();
+        roll += Singleton<Character>.Instance.ItemDropRateBonus();
         EnemyData enemy = enemyData.OrderByDescending(x => x.Level).First();
 
         // Base chances for rolls 0–99: 56% none, 30% one, 11% two, 3% three.
-        if (number <= 55)
+        if (roll <= 55)
             amountOfItems = 0;
-        else if (number <= 85)
+        else if (roll <= 85)
             amountOfItems = 1;
-        else if (number <= 96)
+        else if (roll <= 96)
             amountOfItems = 2;
         else
             amountOfItems = 3;
@@ -38,8 +38,8 @@ public class LootManager : Singleton<LootManager> {
             ItemsFilter filter = new ItemsFilter();
 
             // Highest enemy level divided by 2.5, rounded up: level 6 allows items up to level 3.
-            var itemRarity = (int)System.Math.Ceiling((decimal)(enemy.Level / 2.50f));
-            items = Singleton<ItemRepository>.Instance.GetItems().Where(x => x.ItemLevel <= itemRarity).Where(x => x.Rarity < ItemRarity.Set).ToList();
+            var maxItemLevel = (int)System.Math.Ceiling((decimal)(enemy.Level / 2.50f));
+            items = Singleton<ItemRepository>.Instance.GetItems().Where(x => x.ItemLevel <= maxItemLevel).Where(x => x.Rarity < ItemRarity.Set).ToList();
             // Usable items are excluded except these three IDs.
             items = items.Where(x => x.PrimaryType != PrimaryType.UsableItem || x.ID == 33 || x.ID == 118 || x.ID == 119).ToList();
         }

@@ -128,14 +128,14 @@ public class ShopManager : Singleton<ShopManager> {
     /// </summary>
     public List<PersistenceStore> GetDataAsPersistenceItems() {
         List<PersistenceStore> newStores = new List<PersistenceStore>();
-        foreach (var item in stores) {
+        foreach (var store in stores) {
             PersistenceStore newStore = new PersistenceStore();
-            newStore.lastQuestChange = item.Value.lastQuestChange;
-            newStore.lastLevelChange = item.Value.lastLevelChange;
+            newStore.lastQuestChange = store.Value.lastQuestChange;
+            newStore.lastLevelChange = store.Value.lastLevelChange;
             newStore.items = new List<PersistenceItem>();
-            newStore.storeId = (int)item.Key;
-            foreach (Item inneritem in item.Value.items) {
-                newStore.items.Add(new PersistenceItem(inneritem));
+            newStore.storeId = (int)store.Key;
+            foreach (Item item in store.Value.items) {
+                newStore.items.Add(new PersistenceItem(item));
             }
 
             newStores.Add(newStore);
