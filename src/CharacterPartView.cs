@@ -101,7 +101,7 @@ public class CharacterPartView : PartialView
         this.xpBar.value = xpInTheLevel / (float)xpDiffBetweenLevels;
         // Health is cast to int before dividing, so any fractional part is dropped from the bar.
         this.healthBar.value = (int)Singleton<Character>.Instance.Health /(float) Singleton<Character>.Instance.MaxHealth;
-        this.weightBar.value = Singleton<Character>.Instance.CurrentEquipmentWeight / (float)Singleton<Character>.Instance.MaxEquipmentWeight;
+        this.weightBar.value = Singleton<Character>.Instance.CurrentEquipmentWeight / Singleton<Character>.Instance.MaxEquipmentWeight;
 
         SetWeight(weightLabel, weightPeneltyLabel, weightSprite);
     }
@@ -194,7 +194,7 @@ public class CharacterPartView : PartialView
     public static void SetWeight(UILabel weightLabel, UILabel weightPeneltyLabel, UISprite weightSprite)
     {
 
-        weightLabel.text = Singleton<Character>.Instance.CurrentEquipmentWeight + "/" + (float)Singleton<Character>.Instance.MaxEquipmentWeight;
+        weightLabel.text = Singleton<Character>.Instance.CurrentEquipmentWeight + "/" + Singleton<Character>.Instance.MaxEquipmentWeight;
         string weightText = string.Empty;
 
         // A penalty factor of 1 means no penalty, so no text is shown.
@@ -219,8 +219,8 @@ public class CharacterPartView : PartialView
             if (Singleton<Character>.Instance.EquipLoad == EquipLoad.Overwhelmed)
             {
                 // When overwhelmed, half of focus regen is shown as lost, e.g. regen 4 gives "-2".
-                float resistancePenalty = Singleton<Character>.Instance.FocusRegen * 0.5f;
-                weightText += "\nFocus Regen:\n-" + resistancePenalty;
+                float focusRegenPenalty = Singleton<Character>.Instance.FocusRegen * 0.5f;
+                weightText += "\nFocus Regen:\n-" + focusRegenPenalty;
             }
 
         }

@@ -15,8 +15,8 @@ public class ShopManager : Singleton<ShopManager> {
     public void LoadStore(List<PersistenceStore> storesToLoad) {
         foreach (PersistenceStore store in storesToLoad) {
             Store newStore = new Store();
-            newStore.lastLevelChange = (ObscuredInt)store.lastLevelChange;
-            newStore.lastQuestChange = (ObscuredInt)store.lastQuestChange;
+            newStore.lastLevelChange = store.lastLevelChange;
+            newStore.lastQuestChange = store.lastQuestChange;
             foreach (PersistenceItem item in store.items) {
                 // Items are looked up by ID, so the saved store keeps only each item's identity.
                 var storeItem = Singleton<ItemRepository>.Instance.GetItem(item.Id);
@@ -128,14 +128,14 @@ public class ShopManager : Singleton<ShopManager> {
     /// </summary>
     public List<PersistenceStore> GetDataAsPersistenceItems() {
         List<PersistenceStore> newStores = new List<PersistenceStore>();
-        foreach (var item in stores) {
+        foreach (var store in stores) {
             PersistenceStore newStore = new PersistenceStore();
-            newStore.lastQuestChange = item.Value.lastQuestChange;
-            newStore.lastLevelChange = item.Value.lastLevelChange;
+            newStore.lastQuestChange = store.Value.lastQuestChange;
+            newStore.lastLevelChange = store.Value.lastLevelChange;
             newStore.items = new List<PersistenceItem>();
-            newStore.storeId = (int)item.Key;
-            foreach (Item inneritem in item.Value.items) {
-                newStore.items.Add(new PersistenceItem(inneritem));
+            newStore.storeId = (int)store.Key;
+            foreach (Item item in store.Value.items) {
+                newStore.items.Add(new PersistenceItem(item));
             }
 
             newStores.Add(newStore);
