@@ -41,9 +41,9 @@ public class ChatEntryRow : MonoBehaviour
         // Compares now minus one day with midnight of the message's local day. Example: for a
         // message from yesterday, now minus a day is later than yesterday's midnight, so the date
         // is shown. A message from today always shows HH:mm.
-        bool tenDaysAgo = DateTime.Now.AddDays(-1) > dtLocel.Date;
+        bool sentBeforeToday = DateTime.Now.AddDays(-1) > dtLocel.Date;
         string dateTimeString = String.Empty;
-        if (tenDaysAgo)
+        if (sentBeforeToday)
         {
             dateTimeString = dtLocel.ToString("yyyy-MM-dd");
         }

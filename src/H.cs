@@ -346,9 +346,9 @@ public class H
 		int rangeAmount = Mathf.RoundToInt (baseValue * range);
 		// Random.Range with ints excludes its upper bound, hence the +1; extraMaxRange widens only
 		// the top. E.g. base 10, range 0.2 gives 8 to 12.
-		int min = baseValue + rangeAmount + 1 + extraMaxRange;
-		int max = baseValue - rangeAmount;
-		return UnityEngine.Random.Range (max, min);
+		int max = baseValue + rangeAmount + 1 + extraMaxRange;
+		int min = baseValue - rangeAmount;
+		return UnityEngine.Random.Range (min, max);
 	}
 
 	public static bool rollForNumber (int chance)
