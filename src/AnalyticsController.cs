@@ -17,15 +17,15 @@ public class AnalyticsController : Singleton<AnalyticsController>, IAnalyticsCon
 {
     public void QuestProgress(int questId, int questSegmentId, int playerLevel, QuestAnalyticEvent qae)
     {
-        var countyKeyPostFix = string.Empty;
-        if(qae == QuestAnalyticEvent.Started)           countyKeyPostFix = "started";
-        else if(qae == QuestAnalyticEvent.Completed)    countyKeyPostFix = "completed";
-        else if(qae == QuestAnalyticEvent.Updated)      countyKeyPostFix = "updated";
+        var keyPostFix = string.Empty;
+        if(qae == QuestAnalyticEvent.Started)           keyPostFix = "started";
+        else if(qae == QuestAnalyticEvent.Completed)    keyPostFix = "completed";
+        else if(qae == QuestAnalyticEvent.Updated)      keyPostFix = "updated";
 
         // The key depends only on segment and event, not on quest id; for example, segment 7
         // completed gives QPBETA-7-completed. An event that matches none of the three leaves an
         // empty suffix, giving QPBETA-7-.
-        var key = "QPBETA-" + questSegmentId + "-" + countyKeyPostFix;
+        var key = "QPBETA-" + questSegmentId + "-" + keyPostFix;
 
         var requestdata = new GSRequestData();
         requestdata.AddNumber("questId", questId);

@@ -50,14 +50,14 @@ public class GameSlotGUIElenent : MonoBehaviour
         lvlLabel.gameObject.SetActive(true);
 
         // The picture bytes are stored under the profile id followed by "pic".
-        byte[] tempbytes = ObscuredPrefs.GetByteArray(profileBasicData.profileID + "pic");
-        H.print("read bytes for profile " + profileBasicData.profileID + ": " + tempbytes.Length);
+        byte[] pictureBytes = ObscuredPrefs.GetByteArray(profileBasicData.profileID + "pic");
+        H.print("read bytes for profile " + profileBasicData.profileID + ": " + pictureBytes.Length);
         if (ObscuredPrefs.HasKey(profileBasicData.profileID + "pic"))
         {
             // The texture is 256x256 ARGB32 without mipmaps, so LoadRawTextureData expects exactly
             // 256*256*4 = 262144 bytes in that format.
             Texture2D texture = new Texture2D(256, 256, TextureFormat.ARGB32, false); //add extra parameter. false will remove mipmaps
-            texture.LoadRawTextureData(tempbytes);
+            texture.LoadRawTextureData(pictureBytes);
             texture.Apply();
             profileTexture.mainTexture = texture;
         }

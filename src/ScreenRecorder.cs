@@ -68,12 +68,12 @@ public class ScreenRecorder : MonoBehaviour
                 string mask = string.Format("screen_{0}x{1}*.{2}", width, height, format.ToString().ToLower());
             }
 
-            string path2 = string.Format("{0}/{1}.{2}", folder, name,
+            string path = string.Format("{0}/{1}.{2}", folder, name,
 
                 format.ToString().ToLower());
-            path2 = Path.GetFullPath(path2);
-            H.print("filename: " + path2);
-            return path2;
+            path = Path.GetFullPath(path);
+            H.print("filename: " + path);
+            return path;
         }
     }
 
@@ -83,20 +83,20 @@ public class ScreenRecorder : MonoBehaviour
     /// writeToFile to succeed.
     /// </summary>
     public string getPath(ItemPrefab itemPrefab) {
-        string path2 = string.Format("/Resources/ItemIcons/{0}/{1}.{2}", itemPrefab.type.ToString(), itemPrefab.gameObject.name,
+        string path = string.Format("/Resources/ItemIcons/{0}/{1}.{2}", itemPrefab.type.ToString(), itemPrefab.gameObject.name,
 
                 format.ToString().ToLower());
-        path2 = Path.GetFullPath(Application.dataPath + path2);
-        return path2;
+        path = Path.GetFullPath(Application.dataPath + path);
+        return path;
     }
 
     public string getHandHeldPath(string hhname)
     {
-        string path2 = string.Format("/Resources/ItemIcons/HandHeld/{0}.{1}", hhname,
+        string path = string.Format("/Resources/ItemIcons/HandHeld/{0}.{1}", hhname,
 
                 format.ToString().ToLower());
-        path2 = Path.GetFullPath(Application.dataPath + path2);
-        return path2;
+        path = Path.GetFullPath(Application.dataPath + path);
+        return path;
     }
 
     // capture asap

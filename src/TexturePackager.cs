@@ -241,17 +241,17 @@ public class TexturePackager : MonoBehaviour
                 if (spriteRenderer != null && !worldPartAtlases[currentKey].spritePackings.Any(x => x.spritename == spriteRenderer.sprite.name))
                 {
 
-                    var texture = spriteRenderer.sprite.textureRect;
+                    var textureRect = spriteRenderer.sprite.textureRect;
                     // Only the sprite's region is copied; GetPixels throws unless the source
                     // texture is readable, and the catch logs it and moves on.
-                    Color[] pixels = spriteRenderer.sprite.texture.GetPixels((int)texture.x, (int)texture.y, (int)texture.width, (int)texture.height);
+                    Color[] pixels = spriteRenderer.sprite.texture.GetPixels((int)textureRect.x, (int)textureRect.y, (int)textureRect.width, (int)textureRect.height);
 
-                    Texture2D newTex = new Texture2D((int)texture.width, (int)texture.height);
+                    Texture2D newTex = new Texture2D((int)textureRect.width, (int)textureRect.height);
                     newTex.SetPixels(pixels);
                     newTex.Apply();
                     worldPartAtlases[currentKey].textures.Add(newTex);
                     worldPartAtlases[currentKey].spritePackings.Add(new
-                        SpritePacking { spritename = spriteRenderer.sprite.name, rect = texture });
+                        SpritePacking { spritename = spriteRenderer.sprite.name, rect = textureRect });
                     totalCount++;
                 }
             }
