@@ -130,9 +130,9 @@ public class PersistenceData
 	/// </summary>
 	public void LoadData ()
 	{
-		Singleton<Character>.Instance.AddGold((int) Gold);
-		Singleton<Character>.Instance.AddXP((int)Xp, true);
-		Singleton<Character>.Instance.SetLevel ((int)Level);
+		Singleton<Character>.Instance.AddGold(Gold);
+		Singleton<Character>.Instance.AddXP(Xp, true);
+		Singleton<Character>.Instance.SetLevel (Level);
 		Singleton<Character>.Instance.LoadWorldEvents (worldEvents);
 		Singleton<Character>.Instance.LoadWorldInformation (worldInformation);
         Singleton<Character>.Instance.SkinColor = SkinColor;

@@ -59,8 +59,7 @@ public class ScreenRecorder : MonoBehaviour
                 folder = Application.dataPath;
                 if (Application.isEditor)
                 {
-                    string stringPath = folder;
-                    folder = Path.GetFullPath(stringPath);
+                    folder = Path.GetFullPath(folder);
                 }
                 H.print(folder);
                 Directory.CreateDirectory(folder);

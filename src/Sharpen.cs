@@ -24,7 +24,7 @@ public class Sharpen : BattleAct {
 		ReduceFocus (characterController.PlayerData);
 		yield return new WaitForSeconds (0.8f);
 		IncreaseWeaponDamageEffect ote = new IncreaseWeaponDamageEffect ();	
-		ote.increaseBy = (int) ability.GetBaseValue1();
+		ote.increaseBy = ability.GetBaseValue1();
 		ote.overTurns = (int) ability.BaseValue2;
 		// This manager's addEffect is called directly, not run as a coroutine.
 		characterController.owaeManager.addEffect (enemyController.EnemyData, characterController.PlayerData, ote);
