@@ -36,7 +36,7 @@ public class Tests : MonoBehaviour
     void TestLoot(int level)
     {
         List<EnemyData> enemies = new List<EnemyData>();
-        enemies.Add(new EnemyData() { Level = level, enemyId=12 });
+        enemies.Add(new EnemyData() { Level = level, enemyId=(int)EnemyEnum.BEAST_02 });
 
         int loot1 = 0;
         int loot2 = 0;
