@@ -17,17 +17,17 @@ public class AnimationSequenceHandler : MonoSingleton<AnimationSequenceHandler>
         if (Application.isEditor)
         {
             var sequences = new List<AnimationSequence>();
-            foreach (Transform transform in transform)
+            foreach (Transform child in transform)
             {
-                var aseqenceList = transform.GetComponent<AnimationSequencePlayer>().GetSequences();
-                foreach (var aseq in aseqenceList)
+                var childSequences = child.GetComponent<AnimationSequencePlayer>().GetSequences();
+                foreach (var sequence in childSequences)
                 {
                     // Contains compares references, so the same asset used in two players, or
                     // twice in one, throws.
-                    if (sequences.Contains(aseq))
+                    if (sequences.Contains(sequence))
                         throw new Exception("Warning duplicate sequences!");
 
-                    sequences.Add(aseq);
+                    sequences.Add(sequence);
                 }
             }
         }
@@ -36,11 +36,11 @@ public class AnimationSequenceHandler : MonoSingleton<AnimationSequenceHandler>
     public void StartAnimationSequence(string animationObjectName)
 	{
 		// Only the first direct child with a matching name plays, and an unknown name throws.
-		foreach (Transform transform in transform)
+		foreach (Transform child in transform)
 		{
-            if (transform.name == animationObjectName)
+            if (child.name == animationObjectName)
 			{
-				transform.GetComponent<AnimationSequencePlayer>().PlaySequence();
+				child.GetComponent<AnimationSequencePlayer>().PlaySequence();
 				return;
 			}
 		}
