@@ -26,7 +26,6 @@ public class AnimationSequencePlayer : MonoBehaviour
 
     public void DeleteAtIndex(int i)
     {
-        AnimationSequence seqToDelete = Sequences[i];
         Sequences.RemoveAt(i);
     }
 
