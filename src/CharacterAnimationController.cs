@@ -408,9 +408,9 @@ public class CharacterAnimationController : MonoBehaviour
             foreach (var rend in rends)
             {
                 // Alpha falls linearly from 1 to 0 over inTime; at half of inTime it is 0.5.
-                float newY = 1F - (timePassed / inTime);
+                float alpha = 1F - (timePassed / inTime);
 
-                rend.color = new Color(rend.color.r, rend.color.g, rend.color.b, newY);
+                rend.color = new Color(rend.color.r, rend.color.g, rend.color.b, alpha);
             }
 
             yield return null;
