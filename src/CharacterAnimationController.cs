@@ -188,7 +188,7 @@ public class CharacterAnimationController : MonoBehaviour
         // idling.
         animator.speed = 1;
         animator.SetTrigger("CombatIdle");
-        flipPlayer(!(!orgFacingLeft));
+        flipPlayer(orgFacingLeft);
     }
 
     public void flipPlayer(bool flip)
@@ -374,8 +374,7 @@ public class CharacterAnimationController : MonoBehaviour
         throwThis.simulated = true;
         // Torque is scaled by one tenth of the mass; a weight of 10 gives -400 torque. Mass comes
         // from the item's Weight in CharacterHand.
-        float massFactor = (float)(throwThis.mass / 10);
-        var gravity = new Vector2(19.0F, 0);
+        float massFactor = throwThis.mass / 10;
         throwThis.velocity = throwSpeed;
         throwThis.AddTorque(-400.0F * massFactor);
     }
