@@ -43,9 +43,9 @@ public class CoinMovement : MonoBehaviour
     {
         //Quadratic Bezier Curve
         float u = 1f - t;
-        float tt = u * u;
+        float uu = u * u;
 
-        Vector3 p = tt * startPosition;
+        Vector3 p = uu * startPosition;
         p += 2 * u * t * controlPoint;
         p += t * t * endPosition;
 
@@ -55,32 +55,32 @@ public class CoinMovement : MonoBehaviour
     Vector3 GetControlPosition()
     {
         // Random.Range with ints excludes 7, so only values 1 to 6 are drawn.
-        var num = Random.Range(1, 7);
-        if (num == 1)
+        var roll = Random.Range(1, 7);
+        if (roll == 1)
         {
             return new Vector3(0, -200, 0);
         }
-        else if (num == 2)
+        else if (roll == 2)
         {
             return new Vector3(0, -175, 0);
         }
-        else if (num == 3)
+        else if (roll == 3)
         {
             return new Vector3(0, -150, 0);
         }
-        else if (num == 4)
+        else if (roll == 4)
         {
             return new Vector3(0, -100, 0);
         }
-        else if (num == 5)
+        else if (roll == 5)
         {
             return new Vector3(0, -50, 0);
         }
-        else if (num == 6)
+        else if (roll == 6)
         {
             return new Vector3(0, -250, 0);
         }
-        else if (num == 7)
+        else if (roll == 7)
         {
             return new Vector3(0, 0, 0);
         }
