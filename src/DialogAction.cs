@@ -81,18 +81,18 @@ public class HealAction : DialogAction
     {
         // data is a multiplier of max health: 0 or 1 heals to full, 2 sets health to twice the
         // maximum. Health above the target is never lowered.
-        int number = 0;
+        int targetHealth = 0;
         if (dialog.data == 0)
         {
-            number = Singleton<Character>.Instance.MaxHealth;
+            targetHealth = Singleton<Character>.Instance.MaxHealth;
         }
         else
         {
-            number = Singleton<Character>.Instance.MaxHealth * dialog.data;
+            targetHealth = Singleton<Character>.Instance.MaxHealth * dialog.data;
         }
-        if (Singleton<Character>.Instance.Health < number)
+        if (Singleton<Character>.Instance.Health < targetHealth)
         {
-            Singleton<Character>.Instance.SetHealthTo(number);
+            Singleton<Character>.Instance.SetHealthTo(targetHealth);
         }
         return true;
     }
