@@ -171,7 +171,7 @@ public class TalkQuestInteraction : DialogAction
         QuestCheck questCheck = new QuestCheck();
         questCheck.TalkerId = dialogAnswer.TalkerId;
         // Only the side effect of the quest check matters; the returned part is not used.
-        QuestPart part = Singleton<QuestManager>.Instance.QuestFinsihedCheckOne(questCheck, false);
+        Singleton<QuestManager>.Instance.QuestFinsihedCheckOne(questCheck, false);
         return true;
     }
 }
