@@ -175,9 +175,7 @@ public class DialogView : View
 	/// </summary>
 	private static List<string> Split(string str, int chunkSize)
 	{
-		var maxSizePerRow = chunkSize;
-		var fullText = str;
-		var parts = fullText.Split(' ');
+		var parts = str.Split(' ');
 		var linesOfText = new Dictionary<int, string>();
 		var currentString = string.Empty;
 		var currentlyCreatedPart = 0;
@@ -187,7 +185,7 @@ public class DialogView : View
 		{
 			// A one-letter word always pulls the next word onto the same chunk, so a chunk can run
 			// past chunkSize.
-			if(singleLetterLastPart ||  currentString.Length + part.Length < maxSizePerRow)
+			if(singleLetterLastPart ||  currentString.Length + part.Length < chunkSize)
 			{
 				currentString += !string.IsNullOrEmpty(currentString) ? " " + part : part;
 			}
