@@ -213,9 +213,9 @@ public class DialogView : View
 		// The last chunk is always added, so an empty string yields one empty part.
 		linesOfText.Add(currentlyCreatedPart, currentString);
 		var text = new List<string>();
-		foreach(var parr in linesOfText)
+		foreach(var line in linesOfText)
 		{
-			text.Add(parr.Value);
+			text.Add(line.Value);
 		}
 		return text;
 	}
