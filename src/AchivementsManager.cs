@@ -48,7 +48,7 @@ public class AchivementsManager : Singleton<AchivementsManager>
 
         if(achivment.Type == AchivementType.WorldInformation)
         {
-            return Character.Instance.HasWorldInformation((int)achivment.WorldInformationId);
+            return Character.Instance.HasWorldInformation(achivment.WorldInformationId);
         }
         
         return false;

@@ -457,7 +457,7 @@ public class Character : Singleton<Character>
     {
         get
         {
-            int dodgeChance = (int)GameConstants.DodgeChance;
+            int dodgeChance = GameConstants.DodgeChance;
 
 
             int bonus = (int)Singleton<CharacterEquipment>.Instance.GetAllEquippedItemBonuses()
@@ -588,7 +588,7 @@ public class Character : Singleton<Character>
             Level++;
             // Level is raised first so MaxHealth already includes the new level's health when the
             // Health setter clamps this addition.
-            Health += (int)GameConstants.HealthIncreasePerLevel;
+            Health += GameConstants.HealthIncreasePerLevel;
 
             if (!disableHud)
             {
@@ -718,7 +718,7 @@ public class Character : Singleton<Character>
         {
             // Reads the entry again by key; item.Value holds the same event.
             var worldEvent = worldEvents[item.Key];
-            retVal.Add(new PersistenceWorldEvent((int)worldEvent.Id, worldEvent.Status));
+            retVal.Add(new PersistenceWorldEvent(worldEvent.Id, worldEvent.Status));
         }
         return retVal;
 

@@ -50,7 +50,7 @@ public class CharacterAnimationController : MonoBehaviour
 
     public void gotHit(PlayerData playerData)
     {
-        animator.SetInteger("Health", (int)playerData.Health);
+        animator.SetInteger("Health", playerData.Health);
         animator.SetTrigger("GetHit");
     }
 

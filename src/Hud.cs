@@ -164,7 +164,7 @@ public class Hud : MonoSingleton<Hud>
     {
         // Seeds the fake counter for a count-up display. For example, with 100 gold,
         // AddFakeGold(5) twice shows 105 and then 110.
-        fakeGoldAmount = (int)Singleton<Character>.Instance.Gold;
+        fakeGoldAmount = Singleton<Character>.Instance.Gold;
     }
 
     public void AddFakeGold(int value)
