@@ -259,9 +259,9 @@ public class CharacterMovement : MonoSingleton<CharacterMovement>
 	/// Uses local position, like GetPosition, so stored and restored positions share the parent's
 	/// space.
 	/// </summary>
-	public void SetCharacterAtPostion(Vector3 t)
+	public void SetCharacterAtPostion(Vector3 position)
 	{
-		transform.localPosition = t;
+		transform.localPosition = position;
 	}
 
 	public void SetCurrentWorldPartId(WorldPartId newWorldPartId, bool isValidDeathTravelPlace)
