@@ -22,8 +22,8 @@ public class CharacterStartSettings : MonoBehaviour {
     Singleton<CharacterInventory>.Instance.TryAddItem(leatherLegs);
     Singleton<CharacterInventory>.Instance.TryAddItem(leatherBoots);    
 
-    Singleton<CharacterEquipment>.Instance.EquipItem(leatherArmor , global::ItemSlotType.Body);
-    Singleton<CharacterEquipment>.Instance.EquipItem(leatherLegs , global::ItemSlotType.Legs);
-    Singleton<CharacterEquipment>.Instance.EquipItem(leatherBoots , global::ItemSlotType.Feet);
+    Singleton<CharacterEquipment>.Instance.EquipItem(leatherArmor , ItemSlotType.Body);
+    Singleton<CharacterEquipment>.Instance.EquipItem(leatherLegs , ItemSlotType.Legs);
+    Singleton<CharacterEquipment>.Instance.EquipItem(leatherBoots , ItemSlotType.Feet);
   }
 }
