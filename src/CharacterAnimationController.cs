@@ -50,7 +50,7 @@ public class CharacterAnimationController : MonoBehaviour
 
     public void gotHit(PlayerData playerData)
     {
-        animator.SetInteger("Health", (int)playerData.Health);
+        animator.SetInteger("Health", playerData.Health);
         animator.SetTrigger("GetHit");
     }
 
@@ -188,7 +188,7 @@ public class CharacterAnimationController : MonoBehaviour
         // idling.
         animator.speed = 1;
         animator.SetTrigger("CombatIdle");
-        flipPlayer(!(!orgFacingLeft));
+        flipPlayer(orgFacingLeft);
     }
 
     public void flipPlayer(bool flip)
@@ -374,8 +374,7 @@ public class CharacterAnimationController : MonoBehaviour
         throwThis.simulated = true;
         // Torque is scaled by one tenth of the mass; a weight of 10 gives -400 torque. Mass comes
         // from the item's Weight in CharacterHand.
-        float massFactor = (float)(throwThis.mass / 10);
-        var gravity = new Vector2(19.0F, 0);
+        float massFactor = throwThis.mass / 10;
         throwThis.velocity = throwSpeed;
         throwThis.AddTorque(-400.0F * massFactor);
     }
@@ -408,9 +407,9 @@ public class CharacterAnimationController : MonoBehaviour
             foreach (var rend in rends)
             {
                 // Alpha falls linearly from 1 to 0 over inTime; at half of inTime it is 0.5.
-                float newY = 1F - (timePassed / inTime);
+                float alpha = 1F - (timePassed / inTime);
 
-                rend.color = new Color(rend.color.r, rend.color.g, rend.color.b, newY);
+                rend.color = new Color(rend.color.r, rend.color.g, rend.color.b, alpha);
             }
 
             yield return null;

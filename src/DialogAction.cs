@@ -81,18 +81,18 @@ public class HealAction : DialogAction
     {
         // data is a multiplier of max health: 0 or 1 heals to full, 2 sets health to twice the
         // maximum. Health above the target is never lowered.
-        int number = 0;
+        int targetHealth = 0;
         if (dialog.data == 0)
         {
-            number = Singleton<Character>.Instance.MaxHealth;
+            targetHealth = Singleton<Character>.Instance.MaxHealth;
         }
         else
         {
-            number = Singleton<Character>.Instance.MaxHealth * dialog.data;
+            targetHealth = Singleton<Character>.Instance.MaxHealth * dialog.data;
         }
-        if (Singleton<Character>.Instance.Health < number)
+        if (Singleton<Character>.Instance.Health < targetHealth)
         {
-            Singleton<Character>.Instance.SetHealthTo(number);
+            Singleton<Character>.Instance.SetHealthTo(targetHealth);
         }
         return true;
     }
@@ -171,7 +171,7 @@ public class TalkQuestInteraction : DialogAction
         QuestCheck questCheck = new QuestCheck();
         questCheck.TalkerId = dialogAnswer.TalkerId;
         // Only the side effect of the quest check matters; the returned part is not used.
-        QuestPart part = Singleton<QuestManager>.Instance.QuestFinsihedCheckOne(questCheck, false);
+        Singleton<QuestManager>.Instance.QuestFinsihedCheckOne(questCheck, false);
         return true;
     }
 }

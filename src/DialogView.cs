@@ -175,9 +175,7 @@ public class DialogView : View
 	/// </summary>
 	private static List<string> Split(string str, int chunkSize)
 	{
-		var maxSizePerRow = chunkSize;
-		var fullText = str;
-		var parts = fullText.Split(' ');
+		var parts = str.Split(' ');
 		var linesOfText = new Dictionary<int, string>();
 		var currentString = string.Empty;
 		var currentlyCreatedPart = 0;
@@ -187,7 +185,7 @@ public class DialogView : View
 		{
 			// A one-letter word always pulls the next word onto the same chunk, so a chunk can run
 			// past chunkSize.
-			if(singleLetterLastPart ||  currentString.Length + part.Length < maxSizePerRow)
+			if(singleLetterLastPart ||  currentString.Length + part.Length < chunkSize)
 			{
 				currentString += !string.IsNullOrEmpty(currentString) ? " " + part : part;
 			}
@@ -215,9 +213,9 @@ public class DialogView : View
 		// The last chunk is always added, so an empty string yields one empty part.
 		linesOfText.Add(currentlyCreatedPart, currentString);
 		var text = new List<string>();
-		foreach(var parr in linesOfText)
+		foreach(var line in linesOfText)
 		{
-			text.Add(parr.Value);
+			text.Add(line.Value);
 		}
 		return text;
 	}
