@@ -342,10 +342,10 @@ public class BattleController : MonoBehaviour {
             gui.removeActButtonFromQueueGUI(button);
             // This holds the negated sum of queued stamina costs. The preview value is maxStamina
             // + queued - Stamina. With max 10, stamina 8 and 3 queued, it is 10 + 3 - 8 = 5.
-            var currentFightStamina = -actsQueue.Sum(x => x.act.StaminaCost);
+            var negatedQueuedStaminaCost = -actsQueue.Sum(x => x.act.StaminaCost);
             gui.setSliderInstant(gui.playerStaminaPreviewSlider,
               null,
-              playerData.maxStamina - currentFightStamina - playerData.Stamina,
+              playerData.maxStamina - negatedQueuedStaminaCost - playerData.Stamina,
               playerData.maxStamina, false);
             gui.setSliderInstant(gui.playerFocusPreviewSlider,
               gui.playerFocusLabel,

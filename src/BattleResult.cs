@@ -23,12 +23,12 @@ public class BattleResult
 			try {
 				foreach (ObscuredInt enemy in enemies) {
 					
-					EnemyData tmpEnemy = Singleton<MonsterManager>.Instance
+					EnemyData enemyData = Singleton<MonsterManager>.Instance
                         .GetMonster((EnemyEnum)(int)enemy)
                         .GetComponent<EnemyController>().EnemyData;
 					// Overwrites the id on the EnemyData taken from the monster's controller.
-					tmpEnemy.enemyId = enemy;
-					enemyDefeated.Add (tmpEnemy);
+					enemyData.enemyId = enemy;
+					enemyDefeated.Add (enemyData);
 				}
 			} catch (Exception) {
 				Debug.LogWarning ("Could not find enemy");

@@ -171,9 +171,9 @@ public class FightInitializer
             Singleton<Character>.Instance.AddWorldInformation(wi);
 
             //Analytics for achivement
-            Achivement a = Singleton<AchivementsManager>.Instance.GetAchivementWorldInformation(wi);
-            if (a != null)
-                Singleton<AnalyticsController>.Instance.Achivement((int)a.Id, (int)Singleton<Character>.Instance.Level);
+            Achivement achivement = Singleton<AchivementsManager>.Instance.GetAchivementWorldInformation(wi);
+            if (achivement != null)
+                Singleton<AnalyticsController>.Instance.Achivement((int)achivement.Id, (int)Singleton<Character>.Instance.Level);
         }
     }
 

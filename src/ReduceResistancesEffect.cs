@@ -35,8 +35,8 @@ public class ReduceResistancesEffect : OverTurnsEffect
         {
             // Each listed type needs an entry in the target's resistances. The same entry is
             // looked up again in effectEnd to undo the change.
-            Resistance _r = target.GetResistances().Where(x => x.DamageType == dt).FirstOrDefault();
-            _r.Offset -= reduceBy;
+            Resistance resistance = target.GetResistances().Where(x => x.DamageType == dt).FirstOrDefault();
+            resistance.Offset -= reduceBy;
         }
         yield break;
     }
@@ -46,10 +46,10 @@ public class ReduceResistancesEffect : OverTurnsEffect
         H.print("effectEnd in ReduceResistancesEffect. turnsLeft: " + turnsLeft);
         foreach (DamageType dt in resistances)
         {
-            Resistance _r = target.GetResistances().Where(x => x.DamageType == dt).FirstOrDefault();
+            Resistance resistance = target.GetResistances().Where(x => x.DamageType == dt).FirstOrDefault();
             // This adds back exactly what start subtracted, so one start paired with one end
             // leaves Offset where it began.
-            _r.Offset += reduceBy;
+            resistance.Offset += reduceBy;
         }
         yield break;
     }

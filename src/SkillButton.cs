@@ -12,8 +12,8 @@ public class SkillButton : MonoBehaviour {
 	public void OnPress(bool IsDown)
 	{
 		if (IsDown) {
-			VampireView ven = MonoSingleton<ViewManager>.Instance.AccessView (ViewType.Vampire) as VampireView;
-			ven.skillPartView.SetSkillInfo ((int)this.skillId, GetComponent<UIButton> ().normalSprite);
+			VampireView vampireView = MonoSingleton<ViewManager>.Instance.AccessView (ViewType.Vampire) as VampireView;
+			vampireView.skillPartView.SetSkillInfo ((int)this.skillId, GetComponent<UIButton> ().normalSprite);
 		}
 	}
 }

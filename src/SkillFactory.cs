@@ -69,10 +69,10 @@ public class SkillFactory {
 
 	private static void AddSkill(SkillId id, string name, float modifier, int max, SkillCategory category, string description, int dependantSkillPointsRequired, List<SkillId> dependantSkills, float modifierTwo = 0)
 	{
-		Skill s = new Skill(id, name, max, dependantSkillPointsRequired,modifier, category, description);
-		s.SetDependentSkill (dependantSkills);
-		s.ModifierTwo = modifierTwo;
+		Skill skill = new Skill(id, name, max, dependantSkillPointsRequired,modifier, category, description);
+		skill.SetDependentSkill (dependantSkills);
+		skill.ModifierTwo = modifierTwo;
 		// Goes through SkillManager, which rejects a second skill with the same id.
-		Singleton<SkillManager>.Instance.AddSkill(s);
+		Singleton<SkillManager>.Instance.AddSkill(skill);
 	}
 }

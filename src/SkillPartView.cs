@@ -156,7 +156,7 @@ public class SkillPartView : PartialView
         Transform buttons = tree.transform.Find("Buttons");
         Transform lines = tree.transform.Find("Lines");
         foreach (Transform button in buttons) {
-            UIButton b = button.GetComponent<UIButton>();
+            UIButton uiButton = button.GetComponent<UIButton>();
             SkillButton sb = button.GetComponent<SkillButton>();
             if (sb.skillId == 0)
                 continue;
@@ -174,10 +174,10 @@ public class SkillPartView : PartialView
 
             // A locked skill shows how many points are still missing and hides its rank.
             if (!skill.IsRequirmentFullfilled()) {
-                UILabel lvlLabel = b.transform.Find("LevelReq").GetComponent<UILabel>();
+                UILabel lvlLabel = uiButton.transform.Find("LevelReq").GetComponent<UILabel>();
                 int missing = skill.GetMissingPoints();
                 lvlLabel.text = missing.ToString();
-                b.transform.Find("SkillRank").GetComponent<UILabel>().text =
+                uiButton.transform.Find("SkillRank").GetComponent<UILabel>().text =
                     string.Empty;
                 UIButton parent = button.transform.GetComponent<UIButton>();
                 // The "locked" check keeps the suffix from being added twice when the tree is
@@ -189,7 +189,7 @@ public class SkillPartView : PartialView
                 // Lines are recolored once per button. The result is the same each time.
                 SetLines(lines);
             } else {
-                b.transform.Find("LevelReq").gameObject.SetActive(false);
+                uiButton.transform.Find("LevelReq").gameObject.SetActive(false);
                 UIButton parent = button.transform.GetComponent<UIButton>();
                 if (parent.normalSprite.Contains("locked")) {
                     parent.normalSprite = parent.normalSprite.Replace(" locked", string.Empty);
