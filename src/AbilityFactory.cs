@@ -21,8 +21,7 @@ public class AbilityFactory
         // Value1 grows linearly with points, e.g. 5 + 3 * 1 = 8 at three points.
         fracture.getValue1Del = (ability, p, level) =>
         {
-            var val = ability.BaseValue1+ p * ability.Modifier;
-            return val;
+            return ability.BaseValue1+ p * ability.Modifier;
         };
         fracture.BaseValue2 = 3;
         data.Add(fracture);

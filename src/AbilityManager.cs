@@ -26,8 +26,7 @@ public class AbilityManager : Singleton<AbilityManager>
     public Ability GetAbility(AbilityId id)
     {
         // Returns null when the id is not in the list, for example AbilityId.None.
-        var value = this.abilities.FirstOrDefault(x => x.Id == id);
-        return value;
+        return this.abilities.FirstOrDefault(x => x.Id == id);
     }
 
     /// <summary>
@@ -37,8 +36,7 @@ public class AbilityManager : Singleton<AbilityManager>
     /// <param name="type">Ability type.</param>
     public List<Ability> GetAbilities(AbilityType type)
     {
-        var value = this.abilities.Where(x => x.Type == type).ToList();
-        return value;
+        return this.abilities.Where(x => x.Type == type).ToList();
     }
 
     /// <summary>
@@ -64,9 +62,7 @@ public class AbilityManager : Singleton<AbilityManager>
     public Ability GetAbilityUnlockedByLevel(int level)
     {
         // Returns only the first match if several abilities share a level.
-        var value = abilities.Where(x => x.LevelRequirement == level & x.Id != AbilityId.Bite).FirstOrDefault();
-
-        return value;
+        return abilities.Where(x => x.LevelRequirement == level & x.Id != AbilityId.Bite).FirstOrDefault();
     }
 
     internal Dictionary<int, int> GetAbilitiesListAsPersistenceData()
@@ -120,8 +116,7 @@ public class AbilityManager : Singleton<AbilityManager>
             default:
                 break;
         }
-        var ab = GetAbility(retId);
-        return ab;
+        return GetAbility(retId);
     }
 
     internal void AddMightPoint(WorldObjectId id)

@@ -27,7 +27,7 @@ public class BattleBackgroundManager : MonoBehaviour {
 		// Old children are removed first so only one background is shown.
 		NGUITools.DestroyChildren (backgroundParent.transform);
 		// Passing false keeps the prefab's local transform under the parent.
-		GameObject go = Object.Instantiate (bg, backgroundParent.transform, false) as GameObject;
+		Object.Instantiate (bg, backgroundParent.transform, false);
 
 	}	
 }

@@ -22,10 +22,8 @@ public class Conjure : BattleAct
 
         yield return new WaitForSeconds(1.75f);
 
-        int dmg = ability.GetBaseValue1();
-
         AttackData ad = new AttackData();
-        ad.damage = dmg;
+        ad.damage = ability.GetBaseValue1();
         ad.damageType = ability.DamageType;
         ad.pointOfImpact = enemyController.defaultMessageAnchor;
 

@@ -27,7 +27,6 @@ public class MonsterAttack : MonsterAct {
 	public override IEnumerator PerformAct(Transform attackEnemyAt, PlayerController playerController, EnemyController enemyController)
 	{
 		printActName ();
-		Transform creatureTransform = enemyController.creatureTransform;
 		// Melee attacks run to the player first and back afterwards; ranged attacks stay in place.
 		if (!isRanged) {
 			yield return StartCoroutine (enemyController.runToPlayerRoutine (enemyController.runToEnemySpeed));

@@ -17,12 +17,10 @@ public class OverTurnsEffectManager : MonoBehaviour {
             // The loop walks a copy because ended effects are removed from dots during it. Each
             // tick finishes before the next one starts.
             foreach (OverTurnsEffect ote in target.dots.ToList()) {
-                bool effectEnded = false;
                 yield return StartCoroutine(ote.effectTick(data, target));
                 // The tick's result is read back from the effect's effectEnded field after the
                 // coroutine completes.
-                effectEnded = ote.effectEnded;
-                if (effectEnded) {
+                if (ote.effectEnded) {
                     target.dots.Remove(ote);
                 }
             }

@@ -31,9 +31,8 @@ public class OverWeaponActionsEffectManager : MonoBehaviour
             // The loop walks a copy so ended effects can be removed while iterating.
             foreach (OverWeaponActionsEffect ote in target.dows.ToList())
             {
-                bool effectEnded = false;
                 // An effect that reports true has already undone its change in effectEnd.
-                effectEnded = ote.effectTick(data, target);
+                bool effectEnded = ote.effectTick(data, target);
                 if (effectEnded)
                 {
                     target.dows.Remove(ote);

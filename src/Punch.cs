@@ -28,10 +28,8 @@ public class Punch : HandHeldAct
 
         yield return new WaitForSeconds(0.5f);
 
-        int dmg = playerController.PlayerData.getHandHeldDamage(this.handHeld, this.handHeldAction);
-
         AttackData ad = new AttackData();
-        ad.damage = dmg;
+        ad.damage = playerController.PlayerData.getHandHeldDamage(this.handHeld, this.handHeldAction);
         // Always blunt, whatever the hand-held action is.
         ad.damageType = DamageType.Blunt;
         ad.critChance = Singleton<Character>.Instance.CriticalChance;
