@@ -37,7 +37,7 @@ public class BattleAct : MonoBehaviour
         // A nonzero id means an ability move, which stays visible only if the ability exists and
         // its requirement is met. Only FocusCost is taken from the ability; StaminaCost keeps its
         // serialized value.
-        if ((int)GetAbilityId () != 0) {
+        if (GetAbilityId () != AbilityId.None) {
 			ability = AbilityManager.Instance.GetAbility (GetAbilityId ());
 			if (ability != null && ability.IsRequirmentFullfilled ()) {
 				gameObject.SetActive (true);

@@ -86,6 +86,6 @@ public class BleedEffect : OverTurnsEffect{
 	private void applyBleedTick(CreatureData target){
 		// The clamp stops resistance from ever lowering the meter: a tick of 20 against resistance
 		// 25 adds 0, not -5.
-		target.bleedMeter += Mathf.RoundToInt(Mathf.Clamp (bleedTickAmount - target.GetBleedResistance(), 0, 2147483647));
+		target.bleedMeter += Mathf.RoundToInt(Mathf.Clamp (bleedTickAmount - target.GetBleedResistance(), 0, int.MaxValue));
 	}
 }

@@ -206,7 +206,7 @@ public class FightInitializer
 
         KillQuestPart interactWithThisArea = null;
         // An id of 0 counts as no area, so no talk after the fight is looked up.
-        if (activeArea != null && ((int)activeArea.id) != 0)
+        if (activeArea != null && activeArea.id != WorldObjectId.NoneImportant)
         {
             // Found before the quest check below so the quest part is known before that check
             // runs.

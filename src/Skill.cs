@@ -65,12 +65,12 @@ public class Skill
             Points++;
             // Skills 1, 2 and 3 raise health by Modifier on every point, rounded by
             // Convert.ToInt32.
-            if (Id == 1 || Id == 2 || Id == 3)
+            if (Id == (int)SkillId.LesserHealth || Id == (int)SkillId.MinorHealth || Id == (int)SkillId.MajorHealth)
             {
                 Singleton<Character>.Instance.AddHealth(System.Convert.ToInt32((float)Modifier));
             }
             // Skill 28 activates the third potion slot on each upgrade it receives.
-            if (Id == 28)
+            if (Id == (int)SkillId.ExtraPocket)
             {
                 MonoSingleton<CraftingManager>.Instance.ActivateThirdPotionSlot();
             }

@@ -158,7 +158,7 @@ public class SkillPartView : PartialView
         foreach (Transform button in buttons) {
             UIButton uiButton = button.GetComponent<UIButton>();
             SkillButton sb = button.GetComponent<SkillButton>();
-            if (sb.skillId == 0)
+            if (sb.skillId == SkillId.None)
                 continue;
 
             Skill skill = Singleton<SkillManager>.Instance.GetSkill((int) sb.skillId);
