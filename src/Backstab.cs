@@ -61,7 +61,7 @@ public class Backstab : BattleAct
         int extraTurnsPassed = 0;
         // BaseValue2 counts every hit including the first. For example, 4 allows up to 3 extra
         // hits.
-        int maximumExtraTurns = (int)ability.BaseValue2 - 1;
+        int maximumExtraTurns = ability.BaseValue2 - 1;
 
         int probability = ability.GetBaseValue1();
         H.print("probabilty of extra attack: " + probability + "%");

@@ -28,7 +28,7 @@ public class BatSwarm : BattleAct
         // Total damage is BaseValue1, spread over BaseValue2 turns.
         DOTBatSwarm dot = new DOTBatSwarm(battleController);
         dot.damage = ability.GetBaseValue1();
-        dot.overTurns = (int)ability.BaseValue2;
+        dot.overTurns = ability.BaseValue2;
 
         dot.attackData = new AttackData();
         // The per-turn damage uses integer division. For example, 50 over 3 turns gives 16 per

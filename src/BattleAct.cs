@@ -107,8 +107,8 @@ public class BattleAct : MonoBehaviour
 	/// Charges both costs directly and ignores isFreeStrike, unlike ReduceFocus and ReduceStamina.
 	/// </summary>
 	protected void SetFocusAndRage(PlayerController characterController){
-		characterController.PlayerData.Focus = (int)characterController.PlayerData.Focus - FocusCost;
-		characterController.PlayerData.Stamina = (int)characterController.PlayerData.Stamina - StaminaCost;
+		characterController.PlayerData.Focus = characterController.PlayerData.Focus - FocusCost;
+		characterController.PlayerData.Stamina = characterController.PlayerData.Stamina - StaminaCost;
 	}
 
 	/// <summary>

@@ -37,7 +37,7 @@ public class Bite : BattleAct
 
         // The heal is the requested damage times BaseValue2, not the damage actually taken. For
         // example, 20 × 2 heals 40.
-        characterController.PlayerData.heal(dmg * (int)ability.BaseValue2, characterController.transform);
+        characterController.PlayerData.heal(dmg * ability.BaseValue2, characterController.transform);
 
         yield return new WaitForSeconds(2.0f);
     }

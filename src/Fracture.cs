@@ -39,7 +39,7 @@ public class Fracture : BattleAct
         }
         // Damage is BaseValue2 × weapon DPS, rounded. For example, 3 × 12.4 = 37.2 gives 37. With
         // no item the DPS is 0, so the damage is 0.
-        int dmg = Mathf.RoundToInt((int)ability.BaseValue2 * dps);
+        int dmg = Mathf.RoundToInt(ability.BaseValue2 * dps);
 
         AttackData ad = new AttackData();
         ad.damage = dmg;
@@ -58,7 +58,7 @@ public class Fracture : BattleAct
 
         // Lowers the blunt, piercing and slashing resistances by BaseValue1 percent for 200 turns.
         ReduceResistancesFractureEffect rre = new ReduceResistancesFractureEffect(battleController);
-        rre.reduceBy = (int)ability.GetBaseValue1();
+        rre.reduceBy = ability.GetBaseValue1();
         rre.overTurns = 200;
         rre.resistances = new List<DamageType> { DamageType.Blunt, DamageType.Piercing, DamageType.Slashing };
 

@@ -35,14 +35,14 @@ public class MonsterDebuff : MonsterAct {
 			List <Resistance> resistances = playerController.PlayerData.GetResistances ();
 			foreach (Resistance r in resistances) {
 				// value is subtracted as a flat amount from each resistance offset.
-				r.Offset = (float) r.Offset - (int) value;
+				r.Offset = r.Offset - value;
 			}
 			InBattleText.Instance.CreateText ("Resistances reduced by " + value + "%!", playerController.transform);
 			break;
 		case DebuffType.MaxHealth:
 			// The floor is 20, e.g. max health 25 minus a value of 5 gives 20, and a further cast
 			// still leaves 20.
-			playerController.PlayerData.maxHealth = Mathf.Clamp (((int) playerController.PlayerData.maxHealth) - ((int) value), 20, 1000);
+			playerController.PlayerData.maxHealth = Mathf.Clamp (playerController.PlayerData.maxHealth - value, 20, 1000);
 			// Bumping the cached animated value makes the UI see a change and redraw the bar.
 			playerController.PlayerData.previousHealthValueAnimated++;
 			playerController.PlayerData.Health = playerController.PlayerData.Health;//for updating the health UI
@@ -50,13 +50,13 @@ public class MonsterDebuff : MonsterAct {
 			InBattleText.Instance.CreateText ("Max health: -" + value + " HP", playerController.transform);
 			break;
 		case DebuffType.MaxFocus:
-			playerController.PlayerData.maxFocus = Mathf.Clamp (((int) playerController.PlayerData.maxFocus) - ((int) value), 1, 1000);
+			playerController.PlayerData.maxFocus = Mathf.Clamp (playerController.PlayerData.maxFocus - value, 1, 1000);
 			playerController.PlayerData.previousFocusValueAnimated++; //to recalculate the text. big fat hack
 			playerController.PlayerData.Focus = playerController.PlayerData.Focus;//for updating the focus UI
 			InBattleText.Instance.CreateText ("Max focus: -" + value + " FP", playerController.transform);
 			break;
 		case DebuffType.MaxStamina:
-			playerController.PlayerData.maxStamina = Mathf.Clamp (((int) playerController.PlayerData.maxStamina) - ((int) value), 1, 1000);
+			playerController.PlayerData.maxStamina = Mathf.Clamp (playerController.PlayerData.maxStamina - value, 1, 1000);
 			playerController.PlayerData.previousStaminaValueAnimated++;
 			playerController.PlayerData.Stamina = playerController.PlayerData.Stamina;
 			InBattleText.Instance.CreateText ("Max Stamina: -" + value + " SP", playerController.transform);
@@ -64,15 +64,15 @@ public class MonsterDebuff : MonsterAct {
 		case DebuffType.FocusRegen:
 			// The floor is 0, so focus regen can stop entirely, while stamina regen below never
 			// drops under 3.
-			playerController.PlayerData.FocusRegen = Mathf.Clamp (((int) playerController.PlayerData.FocusRegen) - ((int) value), 0, 1000);
+			playerController.PlayerData.FocusRegen = Mathf.Clamp (playerController.PlayerData.FocusRegen - value, 0, 1000);
 			InBattleText.Instance.CreateText ("Focus Regen: -" + value + " FP", playerController.transform);
 			break;
 		case DebuffType.StaminaRegen:
-			playerController.PlayerData.StaminaRegen = Mathf.Clamp (((int) playerController.PlayerData.StaminaRegen) - ((int) value), 3, 1000);
+			playerController.PlayerData.StaminaRegen = Mathf.Clamp (playerController.PlayerData.StaminaRegen - value, 3, 1000);
 			InBattleText.Instance.CreateText ("Stamina Regen: -" + value + " SP", playerController.transform);
 			break;
 		case DebuffType.Dodge:
-			playerController.PlayerData.DodgeChance = Mathf.Clamp (((int) playerController.PlayerData.DodgeChance) - ((int) value), 0, 1000);
+			playerController.PlayerData.DodgeChance = Mathf.Clamp (playerController.PlayerData.DodgeChance - value, 0, 1000);
 			InBattleText.Instance.CreateText ("Dodge Chance: -" + value + "%", playerController.transform);
 			break;
 		}

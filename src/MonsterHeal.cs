@@ -17,7 +17,7 @@ public class MonsterHeal : MonsterAct {
 		yield return new WaitForSeconds (secondsDelay);
 		// healPercent is a fraction, e.g. 200 max health * 0.25 = 50. The result is truncated
 		// toward zero.
-		int healAmount = (int) (((int) enemyController.EnemyData.maxHealth) * healPercent);
+		int healAmount = (int) (enemyController.EnemyData.maxHealth * healPercent);
 		enemyController.EnemyData.heal (healAmount, enemyController.defaultMessageAnchor);
 		yield return new WaitForSeconds (1f);
 	}

@@ -17,7 +17,7 @@ public class MonsterHealDOT : MonsterAct {
 		printActName ();
 		enemyController.animator.SetTrigger (triggerName);
 		yield return new WaitForSeconds (secondsDelay);
-		int healAmount = (int) (((int) enemyController.EnemyData.maxHealth) * healPercent);
+		int healAmount = (int) (enemyController.EnemyData.maxHealth * healPercent);
 
 		SimpleDOTHeal sdh = new SimpleDOTHeal (battleController);
 		sdh.heal = healAmount;

@@ -22,7 +22,7 @@ public class Prepare : BattleAct
 
         IncreaseStaminaRegenEffect ote = new IncreaseStaminaRegenEffect(battleController);
         ote.increaseBy = ability.GetBaseValue1();
-        ote.overTurns = (int)ability.BaseValue2;
+        ote.overTurns = ability.BaseValue2;
 
         // Enemy and player are passed in the opposite order to the damaging acts, so the effect
         // lands on the player.

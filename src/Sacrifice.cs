@@ -29,8 +29,8 @@ public class Sacrifice : BattleAct {
 		AddFocusOverTimeEffect ote = new AddFocusOverTimeEffect (battleController);
 		// BaseValue1 is the amount regenerated and BaseValue2 is the number of turns; both are
 		// truncated to int.
-		ote.regenAmount = (int) ability.GetBaseValue1();
-		ote.overTurns = (int) ability.BaseValue2;
+		ote.regenAmount = ability.GetBaseValue1();
+		ote.overTurns = ability.BaseValue2;
 		// The player is both caster and target, so the enemy goes in the first slot.
 		yield return battleController.StartCoroutine (characterController.oteManager.addEffect (enemyController.EnemyData, characterController.PlayerData, ote));
 		InBattleText.Instance.CreateText ("Focus regen increased!", characterController.transform);

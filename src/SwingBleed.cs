@@ -36,9 +36,9 @@ public class SwingBleed : HandHeldAct {
 		BleedEffect ote = new BleedEffect (battleController);
 		// Bleed per tick, e.g. DamagePer10SP 30 with BleedDamageFP 2 gives 30/10*2 = 6, rounded to
 		// the nearest int.
-		ote.bleedDamage = Mathf.RoundToInt(((float) handHeld.DamagePer10SP) / 10f * (int) GameConstants.BleedDamageFP);
-		ote.bleedTickAmount = (int) GameConstants.BleedAddTickAmount;
-		ote.bleedMeterDecreaseTick = (int) GameConstants.BleedMeterDecreaseTick;
+		ote.bleedDamage = Mathf.RoundToInt(handHeld.DamagePer10SP / 10f * GameConstants.BleedDamageFP);
+		ote.bleedTickAmount = GameConstants.BleedAddTickAmount;
+		ote.bleedMeterDecreaseTick = GameConstants.BleedMeterDecreaseTick;
 		// The bleed is added after the hit, so it applies whether or not the hit killed the enemy.
 		yield return battleController.StartCoroutine (playerController.oteManager.addEffect (playerController.PlayerData, enemyController.EnemyData, ote));
 		yield return playerController.StartCoroutine (playerController.characterAnimationController.waitForCurrentAnimationToFinish ());

@@ -29,8 +29,8 @@ public class Terrify : BattleAct {
 		ote.resistances.Add (DamageType.Piercing);
 		ote.resistances.Add (DamageType.Blunt);
 		ote.resistances.Add (DamageType.Slashing);
-		ote.reduceBy = (int) ability.GetBaseValue1();
-		ote.overTurns = (int) ability.BaseValue2;
+		ote.reduceBy = ability.GetBaseValue1();
+		ote.overTurns = ability.BaseValue2;
 		yield return battleController.StartCoroutine (characterController.oteManager.addEffect (characterController.PlayerData, enemyController.EnemyData, ote));
 		InBattleText.Instance.CreateText ("Enemy defenses reduced!", enemyController.transform);
 		yield return new WaitForSeconds (1.3f);

@@ -34,9 +34,9 @@ public class ThrustPoison : HandHeldAct {
 		ad.processAttackOnEnemy (enemyController);
 		PoisonEffect ote = new PoisonEffect (battleController);
 		// Poison per tick, e.g. DamagePer10SP 20 with PoisonDamageFP 3 gives 6.
-		ote.poisonDamage = Mathf.RoundToInt(((float) handHeld.DamagePer10SP) / 10f * (int) GameConstants.PoisonDamageFP);
-		ote.poisonTickAmount = (int) GameConstants.PoisonAddTickAmount;
-		ote.poisonMeterDecreaseTick = (int) GameConstants.PoisonMeterDecreaseTick;
+		ote.poisonDamage = Mathf.RoundToInt(handHeld.DamagePer10SP / 10f * GameConstants.PoisonDamageFP);
+		ote.poisonTickAmount = GameConstants.PoisonAddTickAmount;
+		ote.poisonMeterDecreaseTick = GameConstants.PoisonMeterDecreaseTick;
 		// Runs on the player controller, unlike SwingBleed, which runs on battleController.
 		yield return playerController.StartCoroutine (playerController.oteManager.addEffect (playerController.PlayerData, enemyController.EnemyData, ote));
 		yield return playerController.StartCoroutine (playerController.characterAnimationController.waitForCurrentAnimationToFinish ());
