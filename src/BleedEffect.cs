@@ -61,7 +61,7 @@ public class BleedEffect : OverTurnsEffect{
 			AttackData ad = new AttackData ();
 			ad.damage = bleedDamage;
 			ad.damageType = DamageType.Bleed;
-			ad.critChance = (float)critChance;
+			ad.critChance = critChance;
 
 			ad.pointOfImpact = target.transformAnchor;
 

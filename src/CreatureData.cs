@@ -192,11 +192,11 @@ public class CreatureData
     {
         // Assumes InitResistance has run and a Bleed entry exists, since FirstOrDefault would give
         // null.
-        return (float)Resistances.FirstOrDefault(x => x.DamageType == DamageType.Bleed).GetResistance;
+        return Resistances.FirstOrDefault(x => x.DamageType == DamageType.Bleed).GetResistance;
     }
 
     public virtual float GetPoisonResistance()
     {
-        return (float)Resistances.FirstOrDefault(x => x.DamageType == DamageType.Poison).GetResistance;
+        return Resistances.FirstOrDefault(x => x.DamageType == DamageType.Poison).GetResistance;
     }
 }

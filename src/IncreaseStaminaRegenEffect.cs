@@ -32,7 +32,7 @@ public class IncreaseStaminaRegenEffect : OverTurnsEffect
         PlayerData player = (PlayerData)target;
         // This assigns rather than adds, so a fresh start replaces any earlier boost. The target
         // must be a PlayerData, or the cast throws.
-        player.StaminaRegenBoost = (ObscuredInt)(player.StaminaRegen * ((int)increaseBy / 100f));
+        player.StaminaRegenBoost = (ObscuredInt)(player.StaminaRegen * (increaseBy / 100f));
         yield break;
     }
 
@@ -40,7 +40,7 @@ public class IncreaseStaminaRegenEffect : OverTurnsEffect
     {
         H.print("effectEnd in IncreaseStaminaRegenEffect. turnsLeft: " + turnsLeft);
         PlayerData player = (PlayerData)target;
-        player.StaminaRegenBoost = (ObscuredInt)0;
+        player.StaminaRegenBoost = 0;
         yield break;
     }
 
@@ -67,7 +67,7 @@ public class IncreaseStaminaRegenEffect : OverTurnsEffect
         PlayerData player = (PlayerData)target;
         // This adds a second boost computed from the base regen. Two applications of 50 on a regen
         // of 10 give a boost of 10, while turnsLeft grows by overTurns.
-        player.StaminaRegenBoost += (ObscuredInt)(player.StaminaRegen * ((int)increaseBy / 100f));
+        player.StaminaRegenBoost += (ObscuredInt)(player.StaminaRegen * (increaseBy / 100f));
         H.print("effectEnhance in IncreaseStaminaRegenEffect. turnsLeft: " + turnsLeft);
         yield break;
     }

@@ -24,14 +24,14 @@ public class IncreaseWeaponDamageEffect : OverWeaponActionsEffect
         PlayerData player = (PlayerData)target;
         // increaseBy is read as a percentage, so 25 becomes a boost of 0.25, and starting again
         // replaces rather than adds.
-        player.SharpenWeaponDamageBoost = (ObscuredFloat)(((int)increaseBy / 100f));
+        player.SharpenWeaponDamageBoost = increaseBy / 100f;
     }
 
     public override void effectEnd(CreatureData caster, CreatureData target)
     {
         H.print("effectEnd in IncreaseWeaponDamageEffect. turnsLeft: " + turnsLeft);
         PlayerData player = (PlayerData)target;
-        player.SharpenWeaponDamageBoost = (ObscuredFloat)0f;
+        player.SharpenWeaponDamageBoost = 0f;
     }
 
     public override bool effectTick(CreatureData caster, CreatureData target)
@@ -52,7 +52,7 @@ public class IncreaseWeaponDamageEffect : OverWeaponActionsEffect
     {
         PlayerData player = (PlayerData)target;
         // Each reapply stacks: 25 twice gives 0.5.
-        player.SharpenWeaponDamageBoost = (ObscuredFloat)((float)player.SharpenWeaponDamageBoost + (int)increaseBy / 100f);
+        player.SharpenWeaponDamageBoost = player.SharpenWeaponDamageBoost + increaseBy / 100f;
         H.print("effectEnhance in IncreaseWeaponDamageEffect. turnsLeft: " + turnsLeft);
     }
 }

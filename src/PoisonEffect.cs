@@ -71,7 +71,7 @@ public class PoisonEffect : OverTurnsEffect
     {
         // Resistance higher than poisonTickAmount adds nothing rather than lowering the meter. For
         // example, 30 against a resistance of 10 adds 20, and the cap then applies.
-        target.poisonMeter += (ObscuredInt)(Mathf.RoundToInt(Mathf.Clamp(poisonTickAmount - target.GetPoisonResistance(), 0f, (float)int.MaxValue)));
+        target.poisonMeter += Mathf.RoundToInt(Mathf.Clamp(poisonTickAmount - target.GetPoisonResistance(), 0f, (float)int.MaxValue));
         if (target.poisonMeter > target.poisonMeterMax)
         {
             target.poisonMeter = target.poisonMeterMax;
@@ -83,13 +83,13 @@ public class PoisonEffect : OverTurnsEffect
         H.print("applyPoisonDamage. poisonDamage: " + poisonDamage + ". poisonMeter: " + target.poisonMeter + ". meterMax: " + target.poisonMeterMax);
         // Damage scales with how full the meter is: poisonDamage 10 with the meter at 50 of 100
         // deals 5. The clamp keeps at least 1 damage even when the meter is nearly empty.
-        int damage = Mathf.RoundToInt(poisonDamage * ((float)(int)target.poisonMeter / (float)(int)target.poisonMeterMax));
+        int damage = Mathf.RoundToInt(poisonDamage * ((float)target.poisonMeter / (float)target.poisonMeterMax));
         damage = Mathf.Clamp(damage, 1, int.MaxValue);
         AttackData damageInfo = new AttackData();
-        damageInfo.damage = (ObscuredInt)damage;
+        damageInfo.damage = damage;
         damageInfo.damageType = DamageType.Poison;
         // critChance is passed through as a float.
-        damageInfo.critChance = (ObscuredFloat)((float)critChance);
+        damageInfo.critChance = critChance;
         damageInfo.pointOfImpact = target.transformAnchor;
         target.takeDamage(damageInfo);
         damageInfo.processAttackOnEnemy(battleController.enemyController);
@@ -98,7 +98,7 @@ public class PoisonEffect : OverTurnsEffect
     private void FloatTextPoisonAmount(CreatureData target)
     {
         // The meter fill is rounded to a whole percentage, so 50 of 200 shows 25%.
-        var amount = Mathf.RoundToInt(((float)(int)target.poisonMeter / (float)(int)target.poisonMeterMax) * 100f);
+        var amount = Mathf.RoundToInt(((float)target.poisonMeter / (float)target.poisonMeterMax) * 100f);
         MonoSingleton<InBattleText>.Instance.CreateText("Poison: " + amount + "%!", battleController.enemyController.transform);
     }
 }
