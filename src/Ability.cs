@@ -28,7 +28,7 @@ public class Ability
         {
             // Bite stays hidden as "?" until it has points or the character has been turned into a
             // vampire.
-            if (this.Id == AbilityId.Bite && (int)this.Points == 0 && !Singleton<Character>.Instance.HasWorldEvent(WorldEventId.TurnedIntoVampire))
+            if (this.Id == AbilityId.Bite && this.Points == 0 && !Singleton<Character>.Instance.HasWorldEvent(WorldEventId.TurnedIntoVampire))
             {
                 return "?";
             }
@@ -66,12 +66,12 @@ public class Ability
     {
         // A custom delegate overrides the default formula, base plus points times modifier. For
         // example, base 10, modifier 3 and 2 points gives 16.
-        return (getValue1Del != null) ? (int)getValue1Del(this, pointsToCalc, (int)Singleton<Character>.Instance.Level) : (int)BaseValue1 + pointsToCalc * (int)Modifier;
+        return (getValue1Del != null) ? (int)getValue1Del(this, pointsToCalc, Singleton<Character>.Instance.Level) : BaseValue1 + pointsToCalc * Modifier;
     }
 
     public int GetBaseValue1()
     {
-        return GetBaseValue1((int)Points);
+        return GetBaseValue1(Points);
     }
 
     public bool IsRequirmentFullfilled()
@@ -79,7 +79,7 @@ public class Ability
         // Bite ignores the level requirement and depends only on the vampire event.
         if (this.Id == AbilityId.Bite)
             return Singleton<Character>.Instance.HasWorldEvent(WorldEventId.TurnedIntoVampire);        
-        return (int)Singleton<Character>.Instance.Level >= (int)this.LevelRequirement;
+        return Singleton<Character>.Instance.Level >= this.LevelRequirement;
     }
 
     public void Upgrade()
@@ -93,27 +93,27 @@ public class Ability
 
     internal string GetDescription()
     {
-        if (this.Id == AbilityId.Bite && (int)this.Points == 0 && !Singleton<Character>.Instance.HasWorldEvent(WorldEventId.TurnedIntoVampire))  {
+        if (this.Id == AbilityId.Bite && this.Points == 0 && !Singleton<Character>.Instance.HasWorldEvent(WorldEventId.TurnedIntoVampire))  {
             return "?";
         }
-        else if ((int)this.Points == 0)
+        else if (this.Points == 0)
         {
             // Description is a format string whose {0} is filled with the value. At max points
             // only the current value is shown, otherwise both the next and current values.
             return String.Format("\n" + this.Description, (this.GetBaseValue1(0)));
         }
-        else if ((int)this.Points == (int)GameConstants.MaxNumberOfAbilityPointsPerAbility)
+        else if (this.Points == GameConstants.MaxNumberOfAbilityPointsPerAbility)
         {
             return "\n\n Current:\n " + String.Format(this.Description, this.GetBaseValue1());
         }
         else
         {
-            return "Next:\n" + String.Format(this.Description, (this.GetBaseValue1((int)this.Points + 1))) + "\n\n Current:\n " + String.Format(this.Description, this.GetBaseValue1());
+            return "Next:\n" + String.Format(this.Description, (this.GetBaseValue1(this.Points + 1))) + "\n\n Current:\n " + String.Format(this.Description, this.GetBaseValue1());
         }
     }
 
     public bool CanUpgradeAbility()
     {
-        return (int)this.Points < (int)GameConstants.MaxNumberOfAbilityPointsPerAbility;
+        return this.Points < GameConstants.MaxNumberOfAbilityPointsPerAbility;
     }
 }

@@ -66,7 +66,7 @@ public class AbilityFactory
         conjure.getValue1Del = (ability, p, level) =>
         {
             var val = ability.BaseValue1 + p * ability.Modifier;
-            return (int)val + (int) (level * 1.5f);
+            return val + (int) (level * 1.5f);
         };
         data.Add(conjure);
 
@@ -77,7 +77,7 @@ public class AbilityFactory
         swarm.getValue1Del = (ability, p, level) =>
         {
             var val = ability.BaseValue1 + p * ability.Modifier;
-            return (int)val + level;
+            return val + level;
         };
         data.Add(swarm);
 

@@ -90,14 +90,14 @@ public class Skill
         }
         else if(Points == MaxPoints)
         {
-            return "\n\n Current:\n " + string.Format(string.Format(Description, ((float)Modifier)*((int)Points), ModifierTwo));
+            return "\n\n Current:\n " + string.Format(string.Format(Description, Modifier*Points, ModifierTwo));
         }
         else
         {
             // Between zero and max both values are shown; for example, Modifier 2 with 3 points
             // shows next 8 and current 6.
-            return "Next:\n" + string.Format(Description, ((float)Modifier) * ((int)Points + 1), ModifierTwo) + "\n\n Current:\n " +
-                string.Format(Description, ((float)Modifier) * ((int)Points), ModifierTwo);
+            return "Next:\n" + string.Format(Description, Modifier * (Points + 1), ModifierTwo) + "\n\n Current:\n " +
+                string.Format(Description, Modifier * Points, ModifierTwo);
         }
 
     }
@@ -115,10 +115,10 @@ public class Skill
 
     public float GetSkillModfierVaule()
     {
-        return (int)Points * (float)Modifier;
+        return Points * Modifier;
     }
     public float GetSkillModiferTwo()
     {
-        return (float)ModifierTwo;
+        return ModifierTwo;
     }
 }

@@ -9,7 +9,7 @@ public class SkillManager : Singleton<SkillManager>
     public Skill GetSkill(int id)
     {
         // Single throws if the id is missing or registered twice.
-        return skillList.Where(x => (int)x.Id == id).Single();
+        return skillList.Where(x => x.Id == id).Single();
     }
 
     public void InitSkills()
@@ -47,7 +47,7 @@ public class SkillManager : Singleton<SkillManager>
     public int GetUnusedSkillPoints()
     {
         //We start by one level
-        return ((int)Singleton<Character>.Instance.Level - 1) * (int)GameConstants.SkillPointsPerLevel - GetUsedSkillPoints();
+        return (Singleton<Character>.Instance.Level - 1) * GameConstants.SkillPointsPerLevel - GetUsedSkillPoints();
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ public class SkillManager : Singleton<SkillManager>
         Dictionary<int, int> newList = new Dictionary<int, int>();
         foreach (var item in skillList)
         {
-            newList.Add((int)item.Id, (int)item.Points);
+            newList.Add(item.Id, item.Points);
         }
         return newList;
     }
@@ -69,7 +69,7 @@ public class SkillManager : Singleton<SkillManager>
         {
             // FirstOrDefault gives null for an id no longer registered, so the next line would
             // throw on an old save.
-            Skill skill = skillList.Where(x => (int)x.Id == entry.Key).FirstOrDefault();
+            Skill skill = skillList.Where(x => x.Id == entry.Key).FirstOrDefault();
             skill.Points = entry.Value;
         }
     }
