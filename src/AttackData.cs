@@ -119,7 +119,7 @@ public class AttackData
     void setDamageEffectiveness()
     {
         // Zero damage is handled first so the division below never divides by it.
-        if ((int)damage == 0)
+        if (damage == 0)
         {
             effectiveness = DamageEffectiveness.Ineffective;
             return;

@@ -90,7 +90,7 @@ public class BattleController : MonoBehaviour {
         follow2DEnemy.target = enemyController.transform;
         MonoSingleton<InBattleText>.Instance.InitBattleText(playerCharacter, enemyController);
         enemyData = enemyController.InitEnemyController();
-        enemyData.enemyId = (ObscuredInt)(int)enemy;
+        enemyData.enemyId = (int)enemy;
         gui.SetupGui(playerCharacter.PlayerData, enemyController.EnemyData, addingAnotherEnemy);
 
         // Enemy max health is Level * MonsterHealthPerLevel + HealthOffset - 10. With level 3, 20
@@ -98,8 +98,8 @@ public class BattleController : MonoBehaviour {
         // InitEnemyController, so it replaces whatever that call produced, and the enemy starts at
         // full health.
         enemyController.EnemyData.maxHealth =
-          (ObscuredInt)((int)enemyController.EnemyData.Level * GameConstants.MonsterHealthPerLevel
-            + enemyController.EnemyData.HealthOffset - 10);
+          enemyController.EnemyData.Level * GameConstants.MonsterHealthPerLevel
+            + enemyController.EnemyData.HealthOffset - 10;
         enemyController.EnemyData.Health = enemyController.EnemyData.maxHealth;
     }
 
@@ -182,7 +182,7 @@ public class BattleController : MonoBehaviour {
 
     public IEnumerator playerDoActs() {
         // The vampiric healing tally covers one player turn.
-        playerData.AccumalatedVampiricTouchHealingTurn = (ObscuredInt)0;
+        playerData.AccumalatedVampiricTouchHealingTurn = 0;
         gui.ShowAttackingGUI(false);
         waitingForPlayerInput = false;
         // The end check runs after every single act, so the remaining acts do not run once either
@@ -278,7 +278,7 @@ public class BattleController : MonoBehaviour {
 
         int extraHealing = Singleton<SkillManager>.Instance.GetSkillModiferRounded(SkillId.HealthyCombo);
         if(extraHealing > 0) {
-            playerData.Health += (ObscuredInt)extraHealing;
+            playerData.Health += extraHealing;
             playerData.OnCreatureDataChange(playerData);
         }
     }
@@ -409,7 +409,7 @@ public class BattleController : MonoBehaviour {
             yield return new WaitForSeconds(1);
             if(MonoSingleton<GameInitilizer>.Instance.GetCarryOverData() != null) {
                 MonoSingleton<GameInitilizer>.Instance.GetCarryOverData()
-                    .BeatenEnemies.Add((ObscuredInt)(int)enemyData.enemyId);
+                    .BeatenEnemies.Add(enemyData.enemyId);
             }
             SetUpEnemy(nextEnemy, true);
             enemyController.transform.position =
@@ -424,7 +424,7 @@ public class BattleController : MonoBehaviour {
         } else if(victory) {
             playerCharacter.characterAnimationController.win();
             if(MonoSingleton<GameInitilizer>.Instance.GetCarryOverData() != null) {
-                MonoSingleton<GameInitilizer>.Instance.GetCarryOverData().BeatenEnemies.Add((ObscuredInt)(int)enemyData.enemyId);
+                MonoSingleton<GameInitilizer>.Instance.GetCarryOverData().BeatenEnemies.Add(enemyData.enemyId);
             }
             yield return new WaitForSeconds(2);
             yield return StartCoroutine(MonoSingleton<BasicUI>.Instance.fadeToBlack(1));

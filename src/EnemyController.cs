@@ -92,14 +92,14 @@ public class EnemyController : MonoBehaviour
 	public MonsterAct getNextAttack()
 	{
 		// This is the health fraction; for example, 30 of 120 gives 0.25.
-		float currentHealthPercent = (int)EnemyData.Health / (float)(int)EnemyData.maxHealth;
+		float currentHealthPercent = EnemyData.Health / (float)EnemyData.maxHealth;
 
 		List<MonsterAct> list = new List<MonsterAct>(acts);
-		list.RemoveAll(x => x.hasLimitPerFight && !((int) x.limitPerFight >  0));
+		list.RemoveAll(x => x.hasLimitPerFight && !(x.limitPerFight >  0));
 		// A threshold of zero means no limit. Otherwise the fraction must be strictly below it: at
 		// 0.25, a threshold of 0.5 keeps the act and 0.2 drops it.
-		list.RemoveAll(x => (float)x.doOnlyBelowHealth > 0  &&  currentHealthPercent >= (float)x.doOnlyBelowHealth);
-		list.RemoveAll(x => (float)x.doOnlyAboveHealth > 0  &&  currentHealthPercent <= (float)x.doOnlyAboveHealth );
+		list.RemoveAll(x => x.doOnlyBelowHealth > 0  &&  currentHealthPercent >= x.doOnlyBelowHealth);
+		list.RemoveAll(x => x.doOnlyAboveHealth > 0  &&  currentHealthPercent <= x.doOnlyAboveHealth );
 
 		return returnThisAttack( getRandomActFromList(list) );
 		

@@ -32,7 +32,7 @@ public class EnemyData : CreatureData
 		else attackData.effectiveness = DamageEffectiveness.Ineffective;
 		int actualDamage = H.getDamageWithResistance(attackData.damage, resistance);
 		H.print("Player trying to hit enemy for "+attackData.damage+" "+attackData.damageType.ToString()+" damage. Enemy resistance to "+attackData.damageType.ToString()+" is "+resistance+"%. Actual damage taken is: "+actualDamage+".");
-		if ((float)attackData.critChance > 0 && H.rollForNumber((float)attackData.critChance, false))
+		if (attackData.critChance > 0 && H.rollForNumber(attackData.critChance, false))
 		{
 			attackData.didCrit = true;
             // CriticalHitDamage is read as a percentage, so 150 turns 40 damage into 60.
@@ -50,7 +50,7 @@ public class EnemyData : CreatureData
 
 	void processStunChance(AttackData attackData, bool withHardHitter = false)
 	{
-		float stunChance = (float)attackData.stunChance;
+		float stunChance = attackData.stunChance;
 		// Without a critical hit, a zero stun chance skips the roll. A critical hit adds the
 		// PreciseHitter modifier, so it can stun even when the base chance is zero.
 		if(stunChance <= 0 && !withHardHitter) return;

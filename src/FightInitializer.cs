@@ -173,7 +173,7 @@ public class FightInitializer
             //Analytics for achivement
             Achivement achivement = Singleton<AchivementsManager>.Instance.GetAchivementWorldInformation(wi);
             if (achivement != null)
-                Singleton<AnalyticsController>.Instance.Achivement((int)achivement.Id, (int)Singleton<Character>.Instance.Level);
+                Singleton<AnalyticsController>.Instance.Achivement(achivement.Id, Singleton<Character>.Instance.Level);
         }
     }
 
