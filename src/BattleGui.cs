@@ -159,10 +159,10 @@ public class BattleGui : MonoBehaviour
 		setHealthSliderInstant(playerHealthSlider, playerHealthSliderLabel, player);
 		setHealthSliderInstant(opponentHealthSlider, opponentHealthSliderLabel, opponent);
 
-		setSliderInstant(playerFocusSlider,playerFocusLabel, (int)player.Focus, (int)player.maxFocus, true);
+		setSliderInstant(playerFocusSlider,playerFocusLabel, player.Focus, player.maxFocus, true);
 		// The preview slider is filled with the focus already spent, so it starts at max minus
 		// current; with invert set the bar reads 1 - spent/max.
-		setSliderInstant(playerFocusPreviewSlider, null, (int)player.maxFocus - (int)player.Focus, (int)player.maxFocus, false);
+		setSliderInstant(playerFocusPreviewSlider, null, player.maxFocus - player.Focus, player.maxFocus, false);
 
 		SetPlayerNameLabel(player.Name);
 		SetOpponentNameLabel(opponent.Name);
@@ -271,10 +271,10 @@ public class BattleGui : MonoBehaviour
 
 		// Preview shows stamina missing plus all queued costs, e.g. max 10, stamina 7, queue cost
 		// 2 gives 5/10.
-		setSliderInstant(playerStaminaPreviewSlider, null, (int)playerData.maxStamina - (int)playerData.Stamina + bc.actsQueue.Sum(x => x.act.StaminaCost), (int)playerData.maxStamina, false);
+		setSliderInstant(playerStaminaPreviewSlider, null, playerData.maxStamina - playerData.Stamina + bc.actsQueue.Sum(x => x.act.StaminaCost), playerData.maxStamina, false);
 		// Focus preview is remaining focus after queued costs, drawn inverted like the main focus
 		// slider.
-		setSliderInstant(playerFocusPreviewSlider, playerFocusLabel, (int)playerData.Focus - bc.actsQueue.Sum(x => x.act.FocusCost), (int)playerData.maxFocus, true);
+		setSliderInstant(playerFocusPreviewSlider, playerFocusLabel, playerData.Focus - bc.actsQueue.Sum(x => x.act.FocusCost), playerData.maxFocus, true);
 		setStaminaLabelToQueueText(bc);
 		
 		var actButton = NGUITools.AddChild(battleActsTable.gameObject, BattleActButtonPrefab);
@@ -356,7 +356,7 @@ public class BattleGui : MonoBehaviour
 		H.print("setHEalthSliderInstant");
 		// Slider value is the missing share of health, e.g. 30 of 40 health gives 0.25; a max of
 		// zero divides by zero.
-		slider.value = (((int)cData.maxHealth - (int)cData.Health)/(float)(int)cData.maxHealth);
+		slider.value = ((cData.maxHealth - cData.Health)/(float)cData.maxHealth);
 		label.text = cData.Health + " / " + cData.maxHealth;
 	}
 
@@ -382,13 +382,13 @@ public class BattleGui : MonoBehaviour
 	{
 		// Nothing animates when the baseline already matches, so repeated change events for the
 		// same value do no work.
-		if((int)cData.previousHealthValueAnimated == (int)cData.Health)
+		if(cData.previousHealthValueAnimated == cData.Health)
 		{
 			yield break;
 		}
-		slider.value = (((int)cData.maxHealth - (int)cData.Health)/(float)(int)cData.maxHealth);
-		float from = (int) cData.previousHealthValueAnimated;
-		float to = (int) cData.Health;
+		slider.value = ((cData.maxHealth - cData.Health)/(float)cData.maxHealth);
+		float from = cData.previousHealthValueAnimated;
+		float to = cData.Health;
 		float timePassed = 0;
 
 		float time = 0.5f;
@@ -398,23 +398,23 @@ public class BattleGui : MonoBehaviour
 			
 			float f = Mathf.SmoothStep(from, to, timePassed/time);
 			// Clamps the animated value so the label never reads above max.
-			if(f > (int) cData.maxHealth)
+			if(f > cData.maxHealth)
 			{
-				f = (int) cData.maxHealth;
+				f = cData.maxHealth;
 			}
 			label.text = Mathf.RoundToInt(f) + " / " + cData.maxHealth;
-			slider.value = (((int)cData.maxHealth - f)/(int)cData.maxHealth);
+			slider.value = ((cData.maxHealth - f)/cData.maxHealth);
 			yield return null;
 			timePassed += Time.deltaTime;
 		}
 
 		// A dead creature's bar turns black once the animation ends.
-		if((int)cData.Health == 0)
+		if(cData.Health == 0)
 		{
 			slider.transform.Find("healthbar").GetComponent<UISprite>().color = Color.black;
 		}
 
-		slider.value = ((int)cData.maxHealth - (int)cData.Health)/(float)(int)cData.maxHealth;
+		slider.value = (cData.maxHealth - cData.Health)/(float)cData.maxHealth;
 		label.text = cData.Health + " / " + cData.maxHealth;
 		// The baseline moves forward only after the full animation, so a change arriving
 		// mid-animation restarts from the old value.
@@ -425,27 +425,27 @@ public class BattleGui : MonoBehaviour
 
 	public void setStaminaLabelToQueueText(BattleController bc)
 	{
-		playerStaminaLabel.text = ((int)playerData.Stamina - bc.actsQueue.Sum(x => x.act.StaminaCost)) + " / " + playerData.maxStamina;
+		playerStaminaLabel.text = (playerData.Stamina - bc.actsQueue.Sum(x => x.act.StaminaCost)) + " / " + playerData.maxStamina;
 	}
 
 	public IEnumerator setFocusSlider(UISlider slider, UISlider previewSlider, UILabel label, CreatureData cData)
 	{
-		if((int)cData.previousFocusValueAnimated == (int)cData.Focus)
+		if(cData.previousFocusValueAnimated == cData.Focus)
 		{
 			yield break;
 		}
 
 		// The preview follows only on gains; on a loss it keeps showing the queued-spend preview
 		// set elsewhere.
-		bool updatePreview = (int)cData.previousFocusValueAnimated < (int)cData.Focus;
+		bool updatePreview = cData.previousFocusValueAnimated < cData.Focus;
 
-		slider.value = (((int)cData.maxFocus - (int)cData.Focus)/(float)(int)cData.maxFocus);
+		slider.value = ((cData.maxFocus - cData.Focus)/(float)cData.maxFocus);
 		if(updatePreview)
 		{
-			previewSlider.value = (((int)cData.maxFocus - (int)cData.Focus)/(float)(int)cData.maxFocus);
+			previewSlider.value = ((cData.maxFocus - cData.Focus)/(float)cData.maxFocus);
 		}
-		float from = (int) cData.previousFocusValueAnimated;
-		float to = (int) cData.Focus;
+		float from = cData.previousFocusValueAnimated;
+		float to = cData.Focus;
 		float timePassed = 0;
 
 		float time = 0.5f;
@@ -454,19 +454,19 @@ public class BattleGui : MonoBehaviour
 		{
 			float f = Mathf.SmoothStep(from, to, timePassed/time);
 			label.text = Mathf.RoundToInt(f) + " / " + cData.maxFocus;
-			slider.value = (((int)cData.maxFocus - f)/(int)cData.maxFocus);
+			slider.value = ((cData.maxFocus - f)/cData.maxFocus);
 			if(updatePreview)
 			{
-				previewSlider.value = (((int)cData.maxFocus - f)/(int)cData.maxFocus);
+				previewSlider.value = ((cData.maxFocus - f)/cData.maxFocus);
 			}
 			yield return null;
 			timePassed += Time.deltaTime;
 		}
 
-		slider.value = (((int)cData.maxFocus - (int)cData.Focus)/(float)(int)cData.maxFocus);
+		slider.value = ((cData.maxFocus - cData.Focus)/(float)cData.maxFocus);
 		if(updatePreview)
 		{
-			previewSlider.value = (((int)cData.maxFocus - (int)cData.Focus)/(float)(int)cData.maxFocus);
+			previewSlider.value = ((cData.maxFocus - cData.Focus)/(float)cData.maxFocus);
 		}
 		cData.previousFocusValueAnimated = cData.Focus;
 
@@ -475,20 +475,20 @@ public class BattleGui : MonoBehaviour
 
 	public IEnumerator setStaminaSlider(UISlider slider, UISlider previewSlider, UILabel label, CreatureData cData)
 	{
-		if((int)cData.previousStaminaValueAnimated == (int)cData.Stamina)
+		if(cData.previousStaminaValueAnimated == cData.Stamina)
 		{
 			yield break;
 		}
 
-		bool updatePreview = (int)cData.previousStaminaValueAnimated < (int)cData.Stamina;
+		bool updatePreview = cData.previousStaminaValueAnimated < cData.Stamina;
 
-		slider.value = (((int)cData.maxStamina - (int)cData.Stamina)/(float)(int)cData.maxStamina);
+		slider.value = ((cData.maxStamina - cData.Stamina)/(float)cData.maxStamina);
 		if(updatePreview)
 		{
-			previewSlider.value = (((int)cData.maxStamina - (int)cData.Stamina)/(float)(int)cData.maxStamina);
+			previewSlider.value = ((cData.maxStamina - cData.Stamina)/(float)cData.maxStamina);
 		}
-		float from = (int) cData.previousStaminaValueAnimated;
-		float to = (int) cData.Stamina;
+		float from = cData.previousStaminaValueAnimated;
+		float to = cData.Stamina;
 		float timePassed = 0;
 
 		float time = 0.5f;
@@ -497,18 +497,18 @@ public class BattleGui : MonoBehaviour
 		{
 			float f = Mathf.SmoothStep(from, to, timePassed/time);
 			label.text = Mathf.RoundToInt(f) + " / " + cData.maxStamina;
-			slider.value = (((int)cData.maxStamina - f)/(int)cData.maxStamina);
+			slider.value = ((cData.maxStamina - f)/cData.maxStamina);
 			if(updatePreview)
 			{
-				previewSlider.value = (((int)cData.maxStamina - f)/(int)cData.maxStamina);
+				previewSlider.value = ((cData.maxStamina - f)/cData.maxStamina);
 			}
 			yield return null;
 			timePassed += Time.deltaTime;
 		}
-		slider.value = (((int)cData.maxStamina - (int)cData.Stamina)/(float)(int)cData.maxStamina);
+		slider.value = ((cData.maxStamina - cData.Stamina)/(float)cData.maxStamina);
 			if(updatePreview)
 			{
-				previewSlider.value = (((int)cData.maxStamina - (int)cData.Stamina)/(float)(int)cData.maxStamina);
+				previewSlider.value = ((cData.maxStamina - cData.Stamina)/(float)cData.maxStamina);
 			}
 		cData.previousStaminaValueAnimated = cData.Stamina;
 
