@@ -7,12 +7,6 @@
  * firing the run and idle animator triggers.
  */
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
-using UnityEngine;
-
-using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;

@@ -7,10 +7,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-
-using System;
-using System.Linq;
-using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 [Serializable]
