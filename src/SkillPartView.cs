@@ -121,7 +121,7 @@ public class SkillPartView : PartialView
         if (activeSkill.CanUpgradeSkill() == false)
             return;
         activeSkill.Upgrade();
-        SetSkillInfo((int) activeSkill.Id, string.Empty);
+        SetSkillInfo(activeSkill.Id, string.Empty);
         SetUnUsedSkillPoints();
         SetTreeButtons(SkillTreeAnger);
         SetTreeButtons(SkillTreeVitality);
