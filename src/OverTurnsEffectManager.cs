@@ -12,12 +12,12 @@ public class OverTurnsEffectManager : MonoBehaviour {
     public CreatureData playerData;
     public CreatureData opponentData;
 
-    public IEnumerator tickCreatureData(CreatureData data, CreatureData target) {
+    public IEnumerator tickCreatureData(CreatureData caster, CreatureData target) {
         if (target.dots != null) {
             // The loop walks a copy because ended effects are removed from dots during it. Each
             // tick finishes before the next one starts.
             foreach (OverTurnsEffect ote in target.dots.ToList()) {
-                yield return StartCoroutine(ote.effectTick(data, target));
+                yield return StartCoroutine(ote.effectTick(caster, target));
                 // The tick's result is read back from the effect's effectEnded field after the
                 // coroutine completes.
                 if (ote.effectEnded) {
@@ -27,7 +27,7 @@ public class OverTurnsEffectManager : MonoBehaviour {
         }
     }
 
-    public IEnumerator addEffect(CreatureData data, CreatureData target, OverTurnsEffect ote) {
+    public IEnumerator addEffect(CreatureData caster, CreatureData target, OverTurnsEffect ote) {
         // Check if we already have a dot of this type. If so, then only reapply it.
         OverTurnsEffect oteInList = target.dots.Where(x => x.GetType() == ote.GetType()).FirstOrDefault();
         // Matching is by exact runtime type. A second PoisonEffect therefore enhances the first,
@@ -35,9 +35,9 @@ public class OverTurnsEffectManager : MonoBehaviour {
         if (oteInList == null) {
             // The effect is listed before effectStart runs.
             target.dots.Add(ote);
-            yield return StartCoroutine(ote.effectStart(data, target));
+            yield return StartCoroutine(ote.effectStart(caster, target));
         } else {
-            yield return StartCoroutine(oteInList.effectEnhance(data, target));
+            yield return StartCoroutine(oteInList.effectEnhance(caster, target));
         }
     }
 }

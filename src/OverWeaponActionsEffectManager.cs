@@ -24,7 +24,7 @@ public class OverWeaponActionsEffectManager : MonoBehaviour
         tickCreatureData(playerData, opponentData);
     }
 
-    public void tickCreatureData(CreatureData data, CreatureData target)
+    public void tickCreatureData(CreatureData caster, CreatureData target)
     {
         if (target.dows != null)
         {
@@ -32,7 +32,7 @@ public class OverWeaponActionsEffectManager : MonoBehaviour
             foreach (OverWeaponActionsEffect ote in target.dows.ToList())
             {
                 // An effect that reports true has already undone its change in effectEnd.
-                bool effectEnded = ote.effectTick(data, target);
+                bool effectEnded = ote.effectTick(caster, target);
                 if (effectEnded)
                 {
                     target.dows.Remove(ote);
@@ -41,7 +41,7 @@ public class OverWeaponActionsEffectManager : MonoBehaviour
         }
     }
 
-    public void addEffect(CreatureData data, CreatureData target, OverWeaponActionsEffect ote)
+    public void addEffect(CreatureData caster, CreatureData target, OverWeaponActionsEffect ote)
     {
         // Check if we already have a dot of this type. If so, then only reapply it.
         OverWeaponActionsEffect oteInList = target.dows.Where(x => x.GetType() == ote.GetType()).FirstOrDefault();
@@ -50,11 +50,11 @@ public class OverWeaponActionsEffectManager : MonoBehaviour
             // Only the first effect of a given type is stored. Later ones of that type enhance it
             // and are then discarded.
             target.dows.Add(ote);
-            ote.effectStart(data, target);
+            ote.effectStart(caster, target);
         }
         else
         {
-            oteInList.effectEnhance(data, target);
+            oteInList.effectEnhance(caster, target);
         }
     }
 }
