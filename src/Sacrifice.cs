@@ -27,8 +27,7 @@ public class Sacrifice : BattleAct {
 		ReduceFocus (characterController.PlayerData);
 		yield return new WaitForSeconds (1.3f);
 		AddFocusOverTimeEffect ote = new AddFocusOverTimeEffect (battleController);
-		// BaseValue1 is the amount regenerated and BaseValue2 is the number of turns; both are
-		// truncated to int.
+		// BaseValue1 is the amount regenerated and BaseValue2 is the number of turns.
 		ote.regenAmount = ability.GetBaseValue1();
 		ote.overTurns = ability.BaseValue2;
 		// The player is both caster and target, so the enemy goes in the first slot.
