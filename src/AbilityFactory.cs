@@ -21,8 +21,7 @@ public class AbilityFactory
         // Value1 grows linearly with points, e.g. 5 + 3 * 1 = 8 at three points.
         fracture.getValue1Del = (ability, p, level) =>
         {
-            var val = ability.BaseValue1+ p * ability.Modifier;
-            return val;
+            return ability.BaseValue1+ p * ability.Modifier;
         };
         fracture.BaseValue2 = 3;
         data.Add(fracture);
@@ -67,7 +66,7 @@ public class AbilityFactory
         conjure.getValue1Del = (ability, p, level) =>
         {
             var val = ability.BaseValue1 + p * ability.Modifier;
-            return (int)val + (int) (level * 1.5f);
+            return val + (int) (level * 1.5f);
         };
         data.Add(conjure);
 
@@ -78,7 +77,7 @@ public class AbilityFactory
         swarm.getValue1Del = (ability, p, level) =>
         {
             var val = ability.BaseValue1 + p * ability.Modifier;
-            return (int)val + level;
+            return val + level;
         };
         data.Add(swarm);
 

@@ -37,7 +37,7 @@ public class BattleAct : MonoBehaviour
         // A nonzero id means an ability move, which stays visible only if the ability exists and
         // its requirement is met. Only FocusCost is taken from the ability; StaminaCost keeps its
         // serialized value.
-        if ((int)GetAbilityId () != 0) {
+        if (GetAbilityId () != AbilityId.None) {
 			ability = AbilityManager.Instance.GetAbility (GetAbilityId ());
 			if (ability != null && ability.IsRequirmentFullfilled ()) {
 				gameObject.SetActive (true);
@@ -107,8 +107,8 @@ public class BattleAct : MonoBehaviour
 	/// Charges both costs directly and ignores isFreeStrike, unlike ReduceFocus and ReduceStamina.
 	/// </summary>
 	protected void SetFocusAndRage(PlayerController characterController){
-		characterController.PlayerData.Focus = (int)characterController.PlayerData.Focus - FocusCost;
-		characterController.PlayerData.Stamina = (int)characterController.PlayerData.Stamina - StaminaCost;
+		characterController.PlayerData.Focus = characterController.PlayerData.Focus - FocusCost;
+		characterController.PlayerData.Stamina = characterController.PlayerData.Stamina - StaminaCost;
 	}
 
 	/// <summary>

@@ -171,9 +171,9 @@ public class FightInitializer
             Singleton<Character>.Instance.AddWorldInformation(wi);
 
             //Analytics for achivement
-            Achivement a = Singleton<AchivementsManager>.Instance.GetAchivementWorldInformation(wi);
-            if (a != null)
-                Singleton<AnalyticsController>.Instance.Achivement((int)a.Id, (int)Singleton<Character>.Instance.Level);
+            Achivement achivement = Singleton<AchivementsManager>.Instance.GetAchivementWorldInformation(wi);
+            if (achivement != null)
+                Singleton<AnalyticsController>.Instance.Achivement(achivement.Id, Singleton<Character>.Instance.Level);
         }
     }
 
@@ -206,7 +206,7 @@ public class FightInitializer
 
         KillQuestPart interactWithThisArea = null;
         // An id of 0 counts as no area, so no talk after the fight is looked up.
-        if (activeArea != null && ((int)activeArea.id) != 0)
+        if (activeArea != null && activeArea.id != WorldObjectId.NoneImportant)
         {
             // Found before the quest check below so the quest part is known before that check
             // runs.
